@@ -1,0 +1,7 @@
+namespace Cylavel.Common
+{
+    public interface ICylavelMasterTask : ICylavelTask
+    {
+        void TaskRunFirst();
+    }
+}

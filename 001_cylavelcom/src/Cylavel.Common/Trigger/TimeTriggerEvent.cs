@@ -1,0 +1,10 @@
+namespace Cylavel.Common.Trigger
+{
+    public abstract class TimeTriggerEvent : TriggerEvent
+    {
+        protected TimeTriggerEvent(TriggerEventType type)
+            : base(type)
+        {
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using BeeMobile.ProgressBar;
+
+namespace Cylavel.HMI.Controls
+{
+    public class HmiDatagrid : BeeMobile.DataGrid.DataGrid, IHmiControl
+    {
+    }
+}

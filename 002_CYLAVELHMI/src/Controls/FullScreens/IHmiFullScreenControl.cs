@@ -1,0 +1,11 @@
+using System;
+
+namespace Cylavel.HMI.Controls.FullScreens {
+	public interface IHmiFullScreenControl {
+		void Hide();
+		void Show();
+		void BringToFront();
+
+		event EventHandler OnClose;
+	}
+}

@@ -1,0 +1,12 @@
+using BeeMobile.ProgressBar;
+
+namespace Cylavel.HMI.Controls
+{
+    public class HmiProgressBar: ProgressBar, IHmiControl
+    {
+        public HmiProgressBar()
+            : base()
+        {
+        }
+    }
+}

@@ -1,0 +1,259 @@
+using System;
+using Cylavel.Common;
+using Cylavel.Library;
+using Cylavel.Library.Generation;
+using Cylavel.Tags;
+using System.Drawing;
+using System.ComponentModel;
+using System.Windows.Forms;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
+
+namespace Cylavel.HMI.Controls.Screens
+{
+    public class StepPurgeScreen : HmiSubScreen
+    {       
+       Cylavel.Library.Generation.Type ctlType;
+       TagDouble stepDuration;
+
+       private System.ComponentModel.IContainer components;
+       private HmiRoundPanel pnlStep;
+       private HmiButton btDuration;
+       private HmiLabel lbDuration;
+       private HmiLabel lbDurationUnits;
+       private HmiLabel lbStepName;
+       
+        #region Ctors
+        public StepPurgeScreen(HmiScreen screen)
+            : this(screen, Library.Generation.Type.Instant)
+        {
+        }
+        public StepPurgeScreen(HmiScreen screen, Library.Generation.Type type)
+            : base(screen)
+        {
+            InitializeComponent();
+
+            ctlType = type;
+
+            applySkin();
+        }
+        #endregion
+
+        #region Screens data flows
+        public override void OpenScreen()
+        {
+            if (this.InvokeRequired) { this.Invoke(new MethodInvoker(OpenScreen)); return; }
+
+            try
+            {
+                UpdateStepInfo();
+
+                stepDuration.OnTagValueChange += new EventHandler<TagEventArgs>(StepDuration_OnTagValueChange);
+               
+            }
+            catch (Exception ex)
+            {
+                Shell.Log.Info(string.Format("StepPurgeScreen.OpenScreen exception: {0}", ex.Message));
+            }
+            finally
+            {
+                base.OpenScreen();
+            }
+        }
+
+        public override void CloseScreen()
+        {
+            if (this.InvokeRequired) { this.Invoke(new MethodInvoker(CloseScreen)); return; }
+
+            try
+            {
+                stepDuration.OnTagValueChange -= new EventHandler<TagEventArgs>(StepDuration_OnTagValueChange);
+            }
+            catch (Exception ex)
+            {
+                Shell.Log.Info(string.Format("StepPurgeScreen.CloseScreen already called: {0}", ex.Message));
+                
+            }
+            finally
+            {
+                base.CloseScreen();
+            }
+        }
+       #endregion
+
+        override public void Initialize()
+        {
+            if (this.InvokeRequired) { this.Invoke(new MethodInvoker(Initialize)); return; }
+
+            try
+            {
+               
+                lbDuration.Text = Localizer.GetRequiredString("Duration");
+                lbDurationUnits.Text = Localizer.GetRequiredString("Minutes");
+
+                lbStepName.Text = Localizer.GetRequiredString("Purge").ToUpper();
+
+               
+                if (ctlType != Library.Generation.Type.Instant)
+                {
+                    pnlStep.Height = lbDuration.Location.Y - 1;
+                }
+
+                // Here we do from code the LINKING of the tags to GUI elements.
+                stepDuration = Shell.TagsManager.FindByName<TagDouble>("STEP_DURATION");
+                
+
+            }
+            catch (Exception ex)
+            {
+                Shell.Log.Error(string.Format("StepPurgeScreen.Initialize exception: {0}", ex.Message));
+            }
+            finally
+            {
+                base.Initialize();
+            }
+        }
+
+
+        /// <summary>
+        /// Apply the Cylavel skin to GUI
+        /// </summary>
+        private void applySkin()
+        {
+            if (Shell == null)
+                return;
+
+            HmiSkinner.Apply(this);
+
+            HmiSkinner.Apply(pnlStep, SkinType.Light);
+            HmiSkinner.Apply(lbStepName, SkinType.Light);
+            HmiSkinner.Apply(lbDuration, SkinType.Light);
+            HmiSkinner.Apply(lbDurationUnits, SkinType.Light);
+            HmiSkinner.Apply(btDuration, SkinType.Editable);
+        }
+
+        private void UpdateStepInfo()
+        {
+            UpdateDuration();
+        }
+
+       
+        void UpdateDuration()
+        {
+            if (this.InvokeRequired) { this.Invoke(new MethodInvoker(UpdateDuration)); return; }
+
+            btDuration.Text = stepDuration.HmiValueStr;
+
+        }
+
+        void StepDuration_OnTagValueChange(object sender, TagEventArgs e)
+        {
+            UpdateDuration();
+        }
+
+        private void btStepDuration_Click(object sender, System.EventArgs e)
+        {
+            if (this.InvokeRequired) { this.Invoke(new MethodInvoker<Object, EventArgs>(btStepDuration_Click), new object[] { sender, e }); return; }
+
+            try
+            {
+                stepDuration.ValueStr = (string)Shell.ShowEditor(stepDuration);
+               
+            }
+            catch
+            {
+            }
+        }
+
+        #region Windows Form Designer generated code
+        private void InitializeComponent()
+        {
+            this.pnlStep = new Cylavel.HMI.HmiRoundPanel();
+            this.lbStepName = new Cylavel.HMI.HmiLabel();
+            this.lbDurationUnits = new Cylavel.HMI.HmiLabel();
+            this.btDuration = new Cylavel.HMI.HmiButton();
+            this.lbDuration = new Cylavel.HMI.HmiLabel();
+            this.pnlStep.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // pnlStep
+            // 
+            this.pnlStep.BorderColor = System.Drawing.Color.Black;
+            this.pnlStep.Controls.Add(this.lbStepName);
+            this.pnlStep.Controls.Add(this.lbDurationUnits);
+            this.pnlStep.Controls.Add(this.btDuration);
+            this.pnlStep.Controls.Add(this.lbDuration);
+            this.pnlStep.GradientBackground.Color1 = System.Drawing.Color.FromArgb(((int)(((byte)(224)))), ((int)(((byte)(224)))), ((int)(((byte)(224)))));
+            this.pnlStep.GradientBackground.Color4 = System.Drawing.Color.Silver;
+            this.pnlStep.Location = new System.Drawing.Point(0, 0);
+            this.pnlStep.Name = "pnlStep";
+            this.pnlStep.Radius = 24;
+            this.pnlStep.Size = new System.Drawing.Size(561, 98);
+            // 
+            // lbStepName
+            // 
+            this.lbStepName.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbStepName.BackColor = System.Drawing.Color.Transparent;
+            this.lbStepName.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
+            this.lbStepName.Location = new System.Drawing.Point(6, 3);
+            this.lbStepName.MarginLeftRight = 2;
+            this.lbStepName.Name = "lbStepName";
+            this.lbStepName.Size = new System.Drawing.Size(75, 30);
+            this.lbStepName.Text = "PURGE";
+            this.lbStepName.TextAlignVertical = System.Drawing.StringAlignment.Center;
+            // 
+            // lbDurationUnits
+            // 
+            this.lbDurationUnits.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbDurationUnits.BackColor = System.Drawing.Color.Transparent;
+            this.lbDurationUnits.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
+            this.lbDurationUnits.Location = new System.Drawing.Point(355, 39);
+            this.lbDurationUnits.MarginLeftRight = 2;
+            this.lbDurationUnits.Name = "lbDurationUnits";
+            this.lbDurationUnits.Size = new System.Drawing.Size(170, 50);
+            this.lbDurationUnits.Text = "Minutes";
+            this.lbDurationUnits.TextAlignVertical = System.Drawing.StringAlignment.Center;
+            // 
+            // btDuration
+            // 
+            this.btDuration.DialogResult = System.Windows.Forms.DialogResult.None;
+            this.btDuration.DisabledBackColor = System.Drawing.Color.Empty;
+            this.btDuration.DisabledColor = System.Drawing.Color.Empty;
+            this.btDuration.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
+            this.btDuration.ForeColor = System.Drawing.Color.White;
+            this.btDuration.Location = new System.Drawing.Point(226, 39);
+            this.btDuration.Name = "btDuration";
+            this.btDuration.Size = new System.Drawing.Size(125, 50);
+            this.btDuration.TabIndex = 60;
+            this.btDuration.Text = "Duration";
+            this.btDuration.Click += new System.EventHandler(this.btStepDuration_Click);
+            // 
+            // lbDuration
+            // 
+            this.lbDuration.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbDuration.BackColor = System.Drawing.Color.Transparent;
+            this.lbDuration.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
+            this.lbDuration.Location = new System.Drawing.Point(58, 39);
+            this.lbDuration.MarginLeftRight = 2;
+            this.lbDuration.Name = "lbDuration";
+            this.lbDuration.Size = new System.Drawing.Size(161, 50);
+            this.lbDuration.Text = "Duration";
+            this.lbDuration.TextAlignHorizontal = System.Drawing.StringAlignment.Far;
+            this.lbDuration.TextAlignVertical = System.Drawing.StringAlignment.Center;
+            // 
+            // StepPurgeScreen
+            // 
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Dpi;
+            this.Controls.Add(this.pnlStep);
+            this.Name = "StepPurgeScreen";
+            this.Size = new System.Drawing.Size(561, 245);
+            this.pnlStep.ResumeLayout(false);
+            this.ResumeLayout(false);
+
+        }
+        #endregion
+
+       
+
+       
+    }
+}

@@ -26,6 +26,10 @@ namespace Cylavel.Tags
             return _instance;
         }
 
+        public override T Encode<T>(ITagEncoder<T> encoder) { return default(T); }
+        public override void RemotingServerSetValue(bool isValid, string value, DateTime lastModified) { }
+        public override void RemotingClientSetValue(bool isValid, string value, DateTime lastModified) { }
+
         public override ITagProperties GetProperties()
         {
             return new Properties(this.m_props);

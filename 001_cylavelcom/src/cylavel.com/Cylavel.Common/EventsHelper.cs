@@ -5,7 +5,7 @@ namespace Cylavel.Common
 {
     public static class EventsHelper
     {
-        public static void FireEvent<E>(EventHandler<E> evt, object sender, E e) where E: EventArgs
+        public static void FireEvent<E>(this EventHandler<E> evt, object sender, E e) where E: EventArgs
         {
             if (evt != null)
             {
@@ -29,7 +29,7 @@ namespace Cylavel.Common
             }
         }
 
-        public static void FireEvent(EventHandler del, object sender, EventArgs e)
+        public static void FireEvent(this EventHandler del, object sender, EventArgs e)
         {
             if (del != null)
             {
@@ -103,12 +103,12 @@ namespace Cylavel.Common
             UnsafeFire(del, t, u, v, w, x);
         }
 
-        public static void Fire<T, U, V, W, X, Y>(MethodInvoker<T, U, V, W, X> del, T t, U u, V v, W w, X x, Y y)
+        public static void Fire<T, U, V, W, X, Y>(MethodInvoker<T, U, V, W, X, Y> del, T t, U u, V v, W w, X x, Y y)
         {
             UnsafeFire(del, t, u, v, w, x, y);
         }
 
-        public static void Fire<T, U, V, W, X, Y, Z>(MethodInvoker<T, U, V, W, X> del, T t, U u, V v, W w, X x, Y y, Z z)
+        public static void Fire<T, U, V, W, X, Y, Z>(MethodInvoker<T, U, V, W, X, Y, Z> del, T t, U u, V v, W w, X x, Y y, Z z)
         {
             UnsafeFire(del, t, u, v, w, x, y, z);
         }

@@ -15,13 +15,13 @@ namespace Cylavel.Common
     {
         #region RootFolder and roles
 
-        static readonly public string TempFolder = Path.GetFullPath(RootFolder + @"\Temp");
-        static readonly public string TaskFolder = Path.GetFullPath(RootFolder + @"\Applications");
-        static readonly public string DriverFolder = Path.GetFullPath(RootFolder + @"\Instruments");
-        static readonly public string ConfigFolder = Path.GetFullPath(RootFolder + @"\Configuration");
-        static readonly public string DataLogFolder = Path.GetFullPath(RootFolder + @"\DataLog");
-        static readonly public string WebServerFolder = Path.GetFullPath(RootFolder + @"\WebServer");
-        static readonly public string LocalizationFolder = Path.GetFullPath(RootFolder + @"\Local");
+        static readonly public string TempFolder = Path.GetFullPath(Path.Combine(RootFolder, "Temp"));
+        static readonly public string TaskFolder = Path.GetFullPath(Path.Combine(RootFolder, "Applications"));
+        static readonly public string DriverFolder = Path.GetFullPath(Path.Combine(RootFolder, "Instruments"));
+        static readonly public string ConfigFolder = Path.GetFullPath(Path.Combine(RootFolder, "Configuration"));
+        static readonly public string DataLogFolder = Path.GetFullPath(Path.Combine(RootFolder, "DataLog"));
+        static readonly public string WebServerFolder = Path.GetFullPath(Path.Combine(RootFolder, "WebServer"));
+        static readonly public string LocalizationFolder = Path.GetFullPath(Path.Combine(RootFolder, "Local"));
        
         [XmlIgnore]
         static public string RootFolder
@@ -197,7 +197,8 @@ namespace Cylavel.Common
                         return Path.Combine(RootFolder, ConfigFile);                                    
 
                     var rootPath = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) ;
-                    string appLocalFolder = Path.Combine(rootPath, @"Zenritro\NumaViewRemote\");
+                    string appLocalFolder = Path.Combine(Path.Combine(rootPath, "Zenritro"), "NumaViewRemote");
+                    Directory.CreateDirectory(appLocalFolder);
                     string fullpathname = Path.Combine(appLocalFolder, ConfigFile);
                     return fullpathname;
                 }

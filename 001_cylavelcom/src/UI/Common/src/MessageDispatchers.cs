@@ -58,7 +58,7 @@ namespace Cylavel.Common.Messaging
         {
             Message m = new Message();
             ReadWriteResult result = rxQueue.Receive(m);
-            if (result == ReadWriteResult.Success)
+            if (result == ReadWriteResult.OK)
             {
                 dispatcher.DispatchMessage(m);
             }

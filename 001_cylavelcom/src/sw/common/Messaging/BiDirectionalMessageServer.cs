@@ -106,7 +106,7 @@ namespace Cylavel.Common.Messaging
         {
             IMessage msg = new Message();
             ReadWriteResult res = rxQueue.Receive(msg);
-            if (res == ReadWriteResult.Ok && RawMessage.IsValid(msg.Frame))
+            if (res == ReadWriteResult.OK && RawMessage.IsValid(msg.Frame))
             {
                 // check for client connect
                 byte id = RawMessage.GetSource(msg.Frame);

@@ -6,7 +6,7 @@ using System.Xml;
 
 namespace Cylavel.Tags.Serializer
 {
-    public class TagDefinitionXmlDecoder : Cylavel.Common.ITagDecoder<System.IO.StreamReader>
+    public class TagDefinitionXmlDecoder : ITagDecoder<System.IO.StreamReader>
     {
 		private bool parseValue;
 

@@ -6,7 +6,7 @@ using System.Xml;
 
 namespace Cylavel.Tags.Serializer
 {
-	public class TagDefinitionXmlEncoder : Cylavel.Common.ITagEncoder<string>
+	public class TagDefinitionXmlEncoder : ITagEncoder<string>
 	{
 		private bool persistValue;
 

@@ -7,10 +7,7 @@ using Cylavel.Common;
 using Cylavel.Library;
 using Cylavel.Tags;
 
-using mirabyte.Mobile.TouchControls2;
 
-using BeeMobile.DataGrid;
-using BeeMobile.Common;
 using System.Runtime.CompilerServices;
 
 namespace Cylavel.HMI.Controls.Screens
@@ -379,7 +376,7 @@ namespace Cylavel.HMI.Controls.Screens
             this.lbDateTime = new Cylavel.HMI.Controls.Screens.HmiLabel();
             this.cbDST = new Cylavel.HMI.Controls.Screens.HmiCheckbox();
             this.pnlTimeZone = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
-            this.tlTimeZone = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+            this.tlTimeZone = new Cylavel.HMI.Controls.TouchListBoxA();
             this.panelZones = new Cylavel.HMI.Controls.Screens.HmiPanel();
             this.pnlDateTime.SuspendLayout();
             this.pnlTimeZone.SuspendLayout();

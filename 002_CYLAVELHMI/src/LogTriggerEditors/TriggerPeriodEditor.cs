@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using OpenNETCF.Drawing;
 using Cylavel.Common;
 using Cylavel.Tags;
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using OpenNETCF.Drawing;
 using Cylavel.Common;
 using mirabyte.Mobile.TouchControls2;
 using Cylavel.Tags;

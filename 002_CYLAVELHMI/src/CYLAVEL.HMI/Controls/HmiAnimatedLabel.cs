@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using BeeMobile.TransparentControls;
-using BeeMobile.ProgressBar;
 using Cylavel.Common;
 
 namespace Cylavel.HMI.Controls

@@ -1,4 +1,3 @@
-using BeeMobile.ProgressBar;
 
 namespace Cylavel.HMI.Controls
 {

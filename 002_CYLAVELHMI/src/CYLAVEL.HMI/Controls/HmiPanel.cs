@@ -1,7 +1,5 @@
 using System.Drawing;
 using System.Windows.Forms;
-using BeeMobile.TransparentControls;
-using Cylavel.HMI.Smoothway;
 
 namespace Cylavel.HMI.Controls
 {

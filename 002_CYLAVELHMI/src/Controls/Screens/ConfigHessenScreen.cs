@@ -4,16 +4,11 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Gauge.Display;
-using mirabyte.Mobile.TouchControls2;
-using OpenNETCF.Windows.Forms;
-using OpenNETCF.Threading;
 using Cylavel.Common;
 using Cylavel.Library;
 using Cylavel.Tags;
 using Cylavel.HMI;
 using Cylavel.HMI.MsgApi;
-using QCRTGraphNetCF.GraphObjects;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 

@@ -13,7 +13,7 @@ namespace Cylavel.HMI.Controls.Screens
 		{
 			this.panelContent = new Cylavel.HMI.Controls.Screens.HmiPanel();
 			this.panelLog = new Cylavel.HMI.Controls.Screens.HmiPanel();
-			this.listBoxDatalogs = new Cylavel.HMI.TouchListBoxA();
+			this.listBoxDatalogs = new Cylavel.HMI.Controls.TouchListBoxA();
 			this.labelTitle = new Cylavel.HMI.Controls.Screens.HmiLabel();
 			this.panelContent.SuspendLayout();
 			this.panelLog.SuspendLayout();

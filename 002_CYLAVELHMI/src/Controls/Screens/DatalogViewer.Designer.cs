@@ -1,4 +1,3 @@
-using mirabyte.Mobile.TouchControls2;
 using Cylavel.HMI.Controls.Screens.Configurations;
 using Cylavel.Common;
 using Cylavel.Library;
@@ -21,7 +20,7 @@ namespace Cylavel.HMI.Controls.Screens
             this.panelContent = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
             this.labelTitle = new Cylavel.HMI.Controls.Screens.HmiLabel();
             this.labelSubtitle = new Cylavel.HMI.Controls.Screens.HmiLabel();
-            this.listDatasets = new Cylavel.HMI.TouchListBoxA();
+            this.listDatasets = new Cylavel.HMI.Controls.TouchListBoxA();
             this.btClose = new Cylavel.HMI.Controls.Screens.HmiButton();
             this.btnView = new Cylavel.HMI.Controls.Screens.HmiButton();
             this.panelScreen = new System.Windows.Forms.Panel();

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Cylavel.Common;
 using Cylavel.Tags;
-using TouchControlsSuite;
 using Cylavel.Tags.Concentration;
 using Cylavel.Library;
 using Cylavel.HMI.Common.Extensions;

@@ -7,7 +7,6 @@ namespace Cylavel.HMI.Controls.Screens
     using System.Collections.Generic;
     using System.Linq;
     using mirabyte.Mobile.TouchControls2;
-    using BeeMobile.Common.CF35.Scrolling.EventArgs;
     using Cylavel.Common;
     using Cylavel.Tags;
     using Cylavel.Tags.Outputs;

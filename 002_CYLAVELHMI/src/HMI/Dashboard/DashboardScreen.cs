@@ -6,7 +6,6 @@ using System.Drawing;
 using System.IO;
 using System.IO.IsolatedStorage;
 
-using OpenNETCF.ComponentModel;
 using Cylavel.Common;
 using Cylavel.Library;
 

@@ -2,11 +2,8 @@ using System;
 using System.Linq;
 using System.Drawing;
 using System.Windows.Forms;
-using BeeMobile.TransparentControls;
 using Cylavel.Common;
 using Cylavel.Tags;
-using mirabyte.Mobile.Controls;
-using mirabyte.Mobile.TouchControls2;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
@@ -592,7 +589,7 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             this.panelList = new Cylavel.HMI.Controls.Screens.HmiPanel();
-            this.listBoxGasList = new mirabyte.Mobile.Controls.TouchListBoxA();
+            this.listBoxGasList = new Cylavel.HMI.Controls.TouchListBoxA();
             this.btEdit = new Cylavel.HMI.Controls.Screens.HmiButton();
             this.btInsertBefore = new Cylavel.HMI.Controls.Screens.HmiButton();
             this.btDelete = new Cylavel.HMI.Controls.Screens.HmiButton();
@@ -690,7 +687,7 @@ namespace Cylavel.HMI.Controls.Screens
 
         private Controls.Screens.HmiPanel panelList;
 
-        private mirabyte.Mobile.Controls.TouchListBoxA listBoxGasList;
+        private Cylavel.HMI.Controls.TouchListBoxA listBoxGasList;
 
         private Controls.Screens.HmiButton btEdit;
         private Controls.Screens.HmiButton btInsertBefore;

@@ -1,7 +1,5 @@
 using System;
 using System.Windows.Forms;
-using BeeMobile.TransparentControls;
-using BeeMobile.ProgressBar;
 using Cylavel.HMI.Ampere6;
 using Cylavel.Tags.EU;
 using Cylavel.Common;

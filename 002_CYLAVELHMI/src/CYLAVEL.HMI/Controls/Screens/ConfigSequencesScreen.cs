@@ -5,8 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
-using mirabyte.Mobile.BeeMobile.RoundButton;
-using mirabyte.Mobile.TouchControls2;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
@@ -858,7 +856,7 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             this.panelList = new Cylavel.HMI.HmiPanel();
-            this.listBoxSeqs = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+            this.listBoxSeqs = new Cylavel.HMI.Controls.TouchListBoxA();
             this.btEdit = new Cylavel.HMI.HmiButton();
             this.btInsert = new Cylavel.HMI.HmiButton();
             this.btDelete = new Cylavel.HMI.HmiButton();

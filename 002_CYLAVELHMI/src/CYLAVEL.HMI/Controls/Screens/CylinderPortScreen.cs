@@ -9,7 +9,6 @@ using Cylavel.Common;
 
 using Cylavel.HMI.Controls.Widgets;
 
-using BeeMobile.TouchControls;
 
 namespace Cylavel.HMI.Controls.Screens
 {

@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Forms;
 using Cylavel.Tags;
-using BeeMobile.TextViewer;
-using QCWindowsHelpers;
 using Cylavel.Common;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 

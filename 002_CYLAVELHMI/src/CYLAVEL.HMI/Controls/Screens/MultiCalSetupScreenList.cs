@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Cylavel.Tags;
 using Cylavel.Common;
 using Cylavel.Tags.Concentration;
-using mirabyte.Mobile.TouchControls2;
 
 namespace Cylavel.HMI.Controls.Screens
 {

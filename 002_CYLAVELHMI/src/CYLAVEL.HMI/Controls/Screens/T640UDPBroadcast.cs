@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Net;
 using System.Windows.Forms;
 using Cylavel.Tags;
-using BeeMobile.TouchControls;
 using Cylavel.Common;
 using Cylavel.HMI.Controls.Widgets;
 

@@ -1,4 +1,3 @@
-using BeeMobile.ProgressBar;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -11,7 +10,6 @@ using Cylavel.Tags;
 using Cylavel.Tags.Common;
 using Cylavel.Library;
 using Cylavel.Library.Setpoints;
-using BeeMobile;
 using Cylavel.Tags.Commands;
 using System.Collections;
 using Cylavel.Library.AnalogOutput;

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
 
-using mirabyte.Mobile.TouchControls2;
 using Font = System.Drawing.Font;
 
 namespace Cylavel.HMI.Controls.Editors

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
-using OpenNETCF.Windows.Forms;
 
 using Cylavel.Common;
 using Cylavel.Tags;

@@ -9,7 +9,6 @@ using Cylavel.Tags;
 using Cylavel.Library;
 using Cylavel.HmiShell;
 
-using mirabyte.Mobile.TouchControls2;
 using Cylavel.TaskMonitor;
 
 namespace Cylavel.HMI.Controls.Screens

@@ -5,9 +5,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.ComponentModel;
 using mirabyte.Mobile.TouchControls2;
-using mirabyte.Mobile.Drawing;
-using mirabyte.Mobile.Layouts;
-using BeeMobile.DataGrid;
 using Cylavel.Common;
 using Cylavel.Tags;
 using Cylavel.Tags.Outputs;
@@ -559,9 +556,9 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             this.panelListOuts = new Cylavel.HMI.Controls.Screens.HmiPanel();
-            this.listBoxOuts = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+            this.listBoxOuts = new Cylavel.HMI.Controls.TouchListBoxA();
             this.btPolarity = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.listBoxSigs = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+            this.listBoxSigs = new Cylavel.HMI.Controls.TouchListBoxA();
             this.panelListSigs = new Cylavel.HMI.Controls.Screens.HmiPanel();
             this.btMap = new Cylavel.HMI.Controls.Screens.HmiButton();
             this.btApply = new Cylavel.HMI.Controls.Screens.HmiButton();

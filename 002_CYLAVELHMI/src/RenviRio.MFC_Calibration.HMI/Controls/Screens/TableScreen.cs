@@ -6,7 +6,6 @@ using Cylavel.Tags.MFC;
 using System.Linq;
 using Cylavel.Common;
 
-using mirabyte.Mobile.TouchControls2;
 
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.Threading;
 
-using BeeMobile.TransparentControls;
 using Cylavel.Common;
 using Cylavel.Tags;
 using Cylavel.Library;

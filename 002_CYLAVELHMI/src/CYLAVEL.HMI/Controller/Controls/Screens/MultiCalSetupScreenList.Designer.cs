@@ -17,11 +17,11 @@ namespace Cylavel.HMI.Controls.Screens
         {
             this.panelControl = new Cylavel.HMI.Controls.HmiRoundPanel();
             this.pnlValve = new Cylavel.HMI.Controls.HmiPanel();
-            this.listBoxValve = new BeeMobile.TouchControls4BMI.TouchListBoxA();
+            this.listBoxValve = new Cylavel.HMI.Controls.TouchListBoxA();
             this.hmiPanel2 = new Cylavel.HMI.Controls.HmiPanel();
-            this.listBoxRange = new BeeMobile.TouchControls4BMI.TouchListBoxA();
+            this.listBoxRange = new Cylavel.HMI.Controls.TouchListBoxA();
             this.pnlGas = new Cylavel.HMI.Controls.HmiPanel();
-            this.listBoxGas = new BeeMobile.TouchControls4BMI.TouchListBoxA();
+            this.listBoxGas = new Cylavel.HMI.Controls.TouchListBoxA();
             this.lbValve = new Cylavel.HMI.Controls.HmiLabel();
             this.lbRange = new Cylavel.HMI.Controls.HmiLabel();
             this.btStart = new Cylavel.HMI.Controls.HmiButton();
@@ -163,11 +163,11 @@ namespace Cylavel.HMI.Controls.Screens
         private HmiRoundPanel panelControl;
         private HmiButton btStart;
         private HmiLabel lbGas;
-        private BeeMobile.TouchControls4BMI.TouchListBoxA listBoxGas;
+        private Cylavel.HMI.Controls.TouchListBoxA listBoxGas;
         private HmiLabel lbValve;
         private HmiLabel lbRange;
-        private BeeMobile.TouchControls4BMI.TouchListBoxA listBoxValve;
-        private BeeMobile.TouchControls4BMI.TouchListBoxA listBoxRange;
+        private Cylavel.HMI.Controls.TouchListBoxA listBoxValve;
+        private Cylavel.HMI.Controls.TouchListBoxA listBoxRange;
         private HmiPanel pnlGas;
         private HmiPanel pnlValve;
         private HmiPanel hmiPanel2;

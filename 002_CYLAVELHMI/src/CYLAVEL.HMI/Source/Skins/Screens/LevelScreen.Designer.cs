@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
 
-using TIC = TouchControlsSuite.TouchControls;
 using PT = Cylavel.HMI.Controls.Panels;
 
 namespace Cylavel.HMI.Controls.Screens

@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Cylavel.Common;
 using System.Reflection;
 using Cylavel.Library.Service;
-using BeeMobile;
 
 namespace Cylavel.HMI.Controls.Widgets
 {

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Cylavel.HMI.Controls;
 using Cylavel.HMI.Controls.Widgets;
-using BeeMobile.TransparentControls;
 using Cylavel.Tags.Outputs;
 using Cylavel.Tags;
 using Cylavel.Common;

@@ -1,5 +1,4 @@
 using Cylavel.HMI.Controls;
-using BeeMobile.TransparentControls;
 using Cylavel.Tags;
 
 namespace Cylavel.HMI.Controls.Screens

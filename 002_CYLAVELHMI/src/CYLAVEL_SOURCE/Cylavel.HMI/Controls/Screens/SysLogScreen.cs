@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Cylavel.Common;
 
 using System.Windows.Forms;
-using BeeMobile.Common;
 using Cylavel.Common.Logger;
 using System.Net;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using mirabyte.Mobile.TouchControls2;
 
 using Cylavel.Common;
 using Cylavel.HMI.Controls;

@@ -1,5 +1,4 @@
 namespace Cylavel.HMI.Controls.Screens {
-    using BeeMobile.RoundComboBox;
     using System;
     using System.Collections.Generic;
     using System.Drawing;

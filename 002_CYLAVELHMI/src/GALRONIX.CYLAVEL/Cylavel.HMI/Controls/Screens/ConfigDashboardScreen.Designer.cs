@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 
-using mirabyte.Mobile.TouchControls2;
 
 namespace Cylavel.HMI.Controls.Screens {
     partial class ConfigDashboardScreen {
@@ -31,9 +30,9 @@ namespace Cylavel.HMI.Controls.Screens {
         private void InitializeComponent() {
             this.labelTags = new Cylavel.HMI.Controls.HmiLabel();
             this.panelTags = new Cylavel.HMI.Controls.HmiPanel();
-            this.listBoxTags = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+            this.listBoxTags = new Cylavel.HMI.Controls.TouchListBoxA();
             this.panelDash = new Cylavel.HMI.Controls.HmiPanel();
-            this.listBoxDash = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+            this.listBoxDash = new Cylavel.HMI.Controls.TouchListBoxA();
             this.labelDash = new Cylavel.HMI.Controls.HmiLabel();
             this.buttonAdd = new Cylavel.HMI.Controls.HmiButton();
             this.buttonRemove = new Cylavel.HMI.Controls.HmiButton();

@@ -1,7 +1,6 @@
 using System;
 using Cylavel.HMI.Controls;
 using Cylavel.Tags;
-using OpenNETCF;
 using OpenNETCF.WindowsCE;
 using System.IO;
 

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using BeeMobile.TransparentControls;
 using Cylavel.Common;
 using Cylavel.Tags;
 using MethodInvoker = Cylavel.Common.MethodInvoker;

@@ -2,10 +2,6 @@ using System;
 using System.Windows.Forms;
 
 using System.Drawing;
-using OpenNETCF.Windows.Forms;
-using OpenNETCF.GDIPlus;
-using mirabyte.Mobile.TouchControls;
-using mirabyte.Mobile.TouchControls2;
 
 using CommonUtil;
 using Cylavel.Common;
@@ -545,7 +541,7 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             this.panelList = new Cylavel.HMI.Controls.Screens.HmiPanel();
-            this.listBoxLevels = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+            this.listBoxLevels = new Cylavel.HMI.Controls.TouchListBoxA();
             this.btEdit = new Cylavel.HMI.Controls.Screens.HmiButton();
             this.btInsert = new Cylavel.HMI.Controls.Screens.HmiButton();
             this.btDelete = new Cylavel.HMI.Controls.Screens.HmiButton();

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using mirabyte.Mobile.TouchControls2;
 using Cylavel.Common;
 
 namespace Cylavel.HMI.Controls.Screens

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using mirabyte.Mobile.TouchControls2;
 using Cylavel.Common;
 using Cylavel.Library.Generation;
 using Cylavel.Tags;
@@ -373,7 +372,7 @@ namespace Cylavel.HMI.Controls.Screens
             this.lbDuration = new Cylavel.HMI.Controls.HmiLabel();
             this.lbStepName = new Cylavel.HMI.Controls.HmiLabel();
             this.panelList = new Cylavel.HMI.Controls.HmiPanel();
-            this.listBoxLevs = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+            this.listBoxLevs = new Cylavel.HMI.Controls.TouchListBoxA();
             this.pnlStep.SuspendLayout();
             this.panelList.SuspendLayout();
             this.SuspendLayout();

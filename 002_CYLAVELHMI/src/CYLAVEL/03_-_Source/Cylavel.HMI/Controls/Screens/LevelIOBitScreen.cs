@@ -1,5 +1,4 @@
 using System;
-using mirabyte.Mobile.TouchControls2;
 using Cylavel.Common;
 using Cylavel.Tags;
 

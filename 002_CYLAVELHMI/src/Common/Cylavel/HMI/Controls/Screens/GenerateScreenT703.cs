@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
-using BeeMobile.Common;
 using Cylavel.Common;
 using Cylavel.Library.Generation;
 using Cylavel.Tags;

@@ -4,8 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using OpenNETCF.ComponentModel;
-using mirabyte.Mobile.TouchControls2;
 using Cylavel.Common;
 using Cylavel.Tags;
 
@@ -404,7 +402,7 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             this.panelList = new Cylavel.HMI.Controls.HmiPanel();
-            this.listBoxIO = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+            this.listBoxIO = new Cylavel.HMI.Controls.TouchListBoxA();
             this.panelInfo = new Cylavel.HMI.Controls.HmiRoundPanel();
             this.btValue = new Cylavel.HMI.Controls.HmiButton();
             this.lbInput = new Cylavel.HMI.Controls.HmiLabel();

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
-using Mbe.RoundControls;
 using Cylavel.HMI.Controls;
 using Cylavel.Common;
 using Cylavel.HMI.Controls.Forms;

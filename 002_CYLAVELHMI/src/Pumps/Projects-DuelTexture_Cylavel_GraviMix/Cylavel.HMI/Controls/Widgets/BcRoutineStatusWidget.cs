@@ -1,10 +1,6 @@
 namespace Cylavel.HMI.Controls.Screens {
     using System;
     using System.Windows.Forms;
-    using BeeMobile.DataGrid;
-    using BeeMobile.TextViewer;
-    using BeeMobile.TransparentControls;
-    using OpenNETCF.Drawing;
     using Cylavel.HMI.Controls.Widgets;
     using Cylavel.Tags;
 

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using OpenNETCF.WindowsCE;
 using Microsoft.Win32;
-using TouchControls.Controls;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Threading;
 using Cylavel.Common;
 using Cylavel.Tags;
-using mirabyte.Mobile.TouchControls2;
 using System.Drawing;
 using System.Windows.Forms;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
@@ -290,7 +289,7 @@ namespace Cylavel.HMI.Controls.Screens
 		private void InitializeComponent()
 		{
 			this.panelList = new Cylavel.HMI.HmiPanel();
-			this.listBoxIO = new mirabyte.Mobile.TouchControls2.TouchListBoxA();
+			this.listBoxIO = new Cylavel.HMI.Controls.TouchListBoxA();
 			this.lbTitle = new Cylavel.HMI.HmiLabel();
 			this.panelList.SuspendLayout();
 			this.SuspendLayout();

@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.HMI;
-using mirabyte.Mobile.TouchControls2;
 using System.Drawing;
 using Cylavel.Tags;
 

@@ -3,8 +3,6 @@ using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
 using Cylavel.Library.Utils;
-using OpenNETCF.Forms;
-using OpenNETCF.Drawing;
 using Microsoft.Win32;
 using Cylavel.HMI.Controls.Widgets;
 

@@ -1,5 +1,4 @@
 using System;
-using BeeMobile.RoundComboBox;
 using Cylavel.Common;
 using Cylavel.HMI.Controls;
 using Cylavel.Tags;

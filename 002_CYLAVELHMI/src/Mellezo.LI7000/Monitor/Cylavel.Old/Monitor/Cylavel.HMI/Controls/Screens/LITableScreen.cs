@@ -3,8 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Text;
 using System.Windows.Forms;
-using OpenNETCF.Net.BindableHtml;
-using mirabyte.Mobile.TouchControls2;
 using Cylavel.Common;
 using Cylavel.Tags;
 using Cylavel.HMI.Controls;

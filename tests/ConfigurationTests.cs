@@ -2,6 +2,9 @@ using System.IO;
 using Cylavel.Common;
 using Xunit;
 
+// the tests share the program's statics (Configuration, Localizer) and its sockets: run them one at a time
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace NumaView.Tests
 {
     public class ConfigurationTests

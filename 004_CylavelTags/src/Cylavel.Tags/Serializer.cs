@@ -55,7 +55,7 @@ namespace Cylavel.Tags.Serializer
         /// </summary>
         public string Encode(TagValue t)
         {
-            return string.Format(JsonTagString, t.Id, t.IsValueValid, t.Timestamp.Ticks, t.Value);
+            return string.Format(JsonTagString, t.Id, t.IsValueValid, t.Timestamp.Ticks, t.Value.Replace("\\", "\\\\").Replace("\"", "\\\""));
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Cylavel.Tags.Serializer
                 t.TagID.ToString(),
                 t.IsValueValid.ToString(),
                 t.LastUpdated.Ticks,
-                t.ValueStr);
+                t.ValueStr.Replace("\\", "\\\\").Replace("\"", "\\\""));
         }
     }
 

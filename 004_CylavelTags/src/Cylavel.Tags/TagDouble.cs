@@ -94,6 +94,7 @@ namespace Cylavel.Tags
             finally
             {
                 base.InitializeProperties(p);
+                num_format = "N" + m_props.Precision;
             }
         }
         #endregion

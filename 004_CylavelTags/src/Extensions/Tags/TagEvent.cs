@@ -242,6 +242,8 @@ namespace Cylavel.Tags
                 this.TriggerThresholdValue2 = value;
             else if (IS_LATCHING.Equals(property, StringComparison.OrdinalIgnoreCase))
                 this.IsLatching = bool.Parse(value);
+            else if (WAIT_FOR_WARMUP.Equals(property, StringComparison.OrdinalIgnoreCase))
+                this.WaitForWarmup = bool.Parse(value);
             else
                 return base.Sub_SetProperty(property, value);
             return true;

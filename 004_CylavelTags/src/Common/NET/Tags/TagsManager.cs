@@ -282,6 +282,7 @@ namespace Cylavel.Tags
                     Tag.Properties theProperties = (Tag.Properties)properties;
                     theProperties.Name = name;
                     baseTag.InitializeProperties(theProperties);
+                    baseTag.Group = theProperties.Group;
                 }
 
                 // Call to register it after we are assigned an properties
@@ -396,7 +397,7 @@ namespace Cylavel.Tags
 
         public ITag FindById(int id)
         {
-            return this[id];
+            return m_idTags.ContainsKey(id) ? this[id] : null;
         }
 
         public T FindById<T>(int id) where T : ITag

@@ -220,7 +220,7 @@ namespace Cylavel.Tags.EU
             catch
             {
                 string gas = Cylavel.Tags.Concentration.Conc.GasNameFromTagName(gasTag.Name);
-                return EuConverterFactory<T>.CreateConverter(native, eu, gas, EuConverterFactory<T>.GasConstants.StandardTempK, EuConverterFactory<T>.GasConstants.StandardPres);
+                return EuConverterFactory<T>.CreateConverter(native, eu, gas, EuConverterFactory<T>.GasConstants.StandardTempK - 273, EuConverterFactory<T>.GasConstants.StandardPres);
             }
         }
 

@@ -4,6 +4,7 @@ using Xunit;
 
 namespace NumaView.Tests
 {
+    [Collection("Configuration")]
     public class ConfigurationTests
     {
         [Fact]

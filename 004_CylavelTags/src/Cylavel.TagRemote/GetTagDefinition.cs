@@ -65,6 +65,31 @@ namespace Cylavel.Tags.Remoting
         public Tag Tag { get; set; }
 
         /// <summary>
+        /// Encode the command request message: the id of the tag.
+        /// </summary>
+        /// <returns>A message string to send to the server.</returns>
+        protected override string EncodeRequest()
+        {
+            return (this.TagId.ToString());
+        }
+
+        /// <summary>
+        /// Decode the command request message.
+        /// </summary>
+        /// <param name="data"></param>
+        /// <returns>true if request decoding is successful.</returns>
+        protected override bool DecodeRequest(string data)
+        {
+            int id;
+            if (!int.TryParse(data, out id))
+            {
+                return (false);
+            }
+            this.TagId = id;
+            return (true);
+        }
+
+        /// <summary>
         /// Decode the command response message.
         /// </summary>
         /// <param name="data"></param>

@@ -197,7 +197,11 @@ namespace Cylavel.Tags.Remoting
                                     TagControlCommand cmd = _commands[msg.Id].Clone();
                                     cmd.DecodeMessage(ref msg, TagControlCommand.MessageType.Request);
 
-                                    if (cmd.Execute(_handlers)) // if the message was executed successfully
+                                    bool executed;
+                                    try { executed = cmd.Execute(_handlers); }
+                                    catch (NotSupportedException) { executed = false; } // a command its handler does not support (GetSystemInfo) fails
+
+                                    if (executed) // if the message was executed successfully
                                     {
                                         status = cmd.EncodeMessage(TagControlCommand.MessageType.Response);
                                     }

@@ -187,7 +187,7 @@ namespace Cylavel.Tags
                 if (!String.IsNullOrEmpty(value) && m_props.HmiLabel != value)
                 {
                     m_HmiName = m_props.HmiLabel = value;
-                    NotifyTagPropertyChanged("HmiLabel", m_props.Name);
+                    NotifyTagPropertyChanged("HmiLabel", value);
                 }
             }
         }

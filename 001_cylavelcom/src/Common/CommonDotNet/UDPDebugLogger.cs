@@ -5,7 +5,6 @@ using System.Threading;
 using System.Text;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.Runtime.Remoting.Messaging;
 
 // This object is designed solely for logging and currently only logging is done on it.
 
@@ -78,6 +77,7 @@ namespace Cylavel.Common
                 m_stayAlive = true;
                 m_taskThread = new Thread(new ThreadStart(rxWorkerThread));
                 m_taskThread.Name = "UDP Debug "+ name;
+                m_taskThread.IsBackground = true; // the debug listener must not keep the process alive
                 m_taskThread.Start();
 
             }

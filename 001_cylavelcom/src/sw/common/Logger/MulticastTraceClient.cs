@@ -74,7 +74,7 @@ namespace Cylavel.Common.Logger
 
                 // bind to local end point
                 _localEndPoint = new IPEndPoint(_localIp, _mcastPort);
-                _mcastSocket.Bind(_localEndPoint);
+                _mcastSocket.Bind(new IPEndPoint(IPAddress.Any, _mcastPort)); // Linux: a socket bound to a unicast address receives no multicast
 
                 // join muticast group
                 _mcastOption = new MulticastOption(_mcastGroup);
@@ -169,7 +169,7 @@ namespace Cylavel.Common.Logger
             // close UDP socket
             if (_mcastSocket != null)
             {
-                _mcastSocket.Shutdown(SocketShutdown.Both);
+                try { _mcastSocket.Shutdown(SocketShutdown.Both); } catch (SocketException) { } // Mono: throws on a UDP socket that never connected
                 _mcastSocket.Close();
                 _mcastSocket = null;
             }

@@ -396,7 +396,9 @@ namespace Cylavel.Tags
 
         public ITag FindById(int id)
         {
-            return this[id];
+            ITag tag;
+            m_idTags.TryGetValue(id, out tag);
+            return tag;
         }
 
         public T FindById<T>(int id) where T : ITag

@@ -182,7 +182,7 @@ namespace Cylavel.Tags.Remoting {
                  * Bind the socket to a local end point, so that
                  * non-blocking reads are available
                  * */
-                _mcastSocket.Bind( _localEndPoint );
+                _mcastSocket.Bind( new IPEndPoint( IPAddress.Any, _mcastPort ) ); // Linux: a socket bound to a unicast address receives no multicast
 
                 /*
                  * Define the multicast group this socket needs to
@@ -325,7 +325,7 @@ namespace Cylavel.Tags.Remoting {
         private void shutdown() {
 
             if( null != _mcastSocket ) {
-                _mcastSocket.Shutdown( SocketShutdown.Both );
+                try { _mcastSocket.Shutdown( SocketShutdown.Both ); } catch( SocketException ) { } // Mono: throws on a UDP socket that never connected
                 _mcastSocket.Close();
                 _mcastSocket = null;
             }

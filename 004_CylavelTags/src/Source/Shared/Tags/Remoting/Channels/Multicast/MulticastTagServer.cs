@@ -202,7 +202,7 @@ namespace Cylavel.Tags.Remoting {
         private void shutdown() {
 
             if( null != _mcastSocket ) {
-                _mcastSocket.Shutdown( SocketShutdown.Both );
+                try { _mcastSocket.Shutdown( SocketShutdown.Both ); } catch( SocketException ) { } // Mono: throws on a UDP socket that never connected
                 _mcastSocket.Close();
                 _mcastSocket = null;
             }

@@ -7,6 +7,7 @@ using Xunit;
 
 namespace NumaView.Tests
 {
+    [Collection("Configuration")]
     public class ConfigurationTests
     {
         [Fact]

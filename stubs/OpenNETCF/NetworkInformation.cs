@@ -15,6 +15,7 @@ namespace OpenNETCF.Net.NetworkInformation
         IPAddress CurrentIpAddress { get; set; }
         IPAddress CurrentSubnetMask { get; set; }
         IPInterfaceProperties GetIPProperties();
+        Sys.PhysicalAddress GetPhysicalAddress();
         void Rebind();
     }
 
@@ -77,6 +78,7 @@ namespace OpenNETCF.Net.NetworkInformation
         public IPAddress CurrentIpAddress { get { return _addr.Address; } set { throw Refused(); } }
         public IPAddress CurrentSubnetMask { get { return _addr.IPv4Mask ?? IPAddress.Any; } set { throw Refused(); } }
         public IPInterfaceProperties GetIPProperties() { return new IPInterfaceProperties(_nic.GetIPProperties()); }
+        public Sys.PhysicalAddress GetPhysicalAddress() { return _nic.GetPhysicalAddress(); }
         public void Rebind() { throw Refused(); }
 
         private static Exception Refused() { return new NotSupportedException("The network settings of this computer are set by its operating system."); }

@@ -37,7 +37,7 @@ namespace Cylavel.Library
       m_ShortName = ShortName;
       m_LongName = LongName;
       m_Id = Id;
-      LOG_FILE = Configuration.TempFolder + "\\" + m_ShortName + "_tag_event_log.txt";
+      LOG_FILE = Path.Combine(Configuration.TempFolder, m_ShortName + "_tag_event_log.txt");
     }
 
     #endregion

@@ -193,7 +193,7 @@ namespace Cylavel.Library.DigitalOutput
 
             foreach (var part in parts)
             {
-                string[] trueVals = part.Split(new char[] { ':' });
+                string[] trueVals = part.Split(new char[] { ':' }, 2);
                 //Double check all required parameters exist
                 if (trueVals.Length >= 2)
                 {

@@ -66,6 +66,46 @@ namespace Cylavel.Library
             return success;
         }
 
+        public static bool EncryptFile(MemoryStream input, string outputFile, string encryptionKey)
+        {
+            bool success = false;
+
+            try
+            {
+                var uEncode = new System.Text.UnicodeEncoding();
+                var RMCrypto = new RijndaelManaged();
+                ICryptoTransform encryptor = RMCrypto.CreateEncryptor(uEncode.GetBytes(encryptionKey), uEncode.GetBytes(INITIALIZATION_VECTOR));
+                byte[] data = input.ToArray();
+
+                using (FileStream fsOut = new FileStream(outputFile, FileMode.Create))
+                using (CryptoStream cs = new CryptoStream(fsOut, encryptor, CryptoStreamMode.Write))
+                {
+                    cs.Write(data, 0, data.Length);
+                }
+                success = true;
+            }
+            catch
+            {
+                success = false;
+            }
+
+            return success;
+        }
+
+        public static MemoryStream DecryptFile(MemoryStream input, string decryptionKey)
+        {
+            var uEncode = new System.Text.UnicodeEncoding();
+            var RMCrypto = new RijndaelManaged();
+            MemoryStream output = new MemoryStream();
+
+            using (CryptoStream cs = new CryptoStream(new MemoryStream(input.ToArray()), RMCrypto.CreateDecryptor(uEncode.GetBytes(decryptionKey), uEncode.GetBytes(INITIALIZATION_VECTOR)), CryptoStreamMode.Read))
+            {
+                cs.CopyTo(output);
+            }
+
+            return output;
+        }
+
         public static bool DecryptFile(string inputFile, string outputFile, string decryptionKey, ref bool cancelFlag, int startPercent, int endPercent)
         {
             bool success = false;

@@ -4,7 +4,6 @@ using System.Threading;
 using Cylavel.Common;
 using Cylavel.Tags;
 using Cylavel.Tags.Serializer;
-using Cylavel.TaskMonitor;
 using Ionic.Zip;
 using Cylavel.Library.Service;
 
@@ -19,16 +18,16 @@ namespace Cylavel.Library
         public const string ZIP_FILE_EXTENSION = ".zip";
         public const string CONFIG_FILE_EXTENSION = ".tapicfg";
         public const string CONFIG_FILE_NAME = ZIP_FILE_NAME + CONFIG_FILE_EXTENSION;
-        public const string CONFIG_FILE_PATH = @"\Hard Disk\Configuration";
+        public static readonly string CONFIG_FILE_PATH = Configuration.ConfigFolder;
 
-        public const string TEMP_FILE_PATH = @"\Hard Disk\Temp";
+        public static readonly string TEMP_FILE_PATH = Configuration.TempFolder;
         
-        public const string TAGS_FILE_PATH = @"\Hard Disk\Configuration";
+        public static readonly string TAGS_FILE_PATH = Configuration.ConfigFolder;
         public const string TAGS_FILE_NAME_EXTENSION = "tags.xml";
 
         public const string ZIP_FILE_NAME_EXTENSION = ZIP_FILE_NAME + ZIP_FILE_EXTENSION;
         
-        public const string NEW_TAGS_FILE_PATH = TEMP_FILE_PATH;
+        public static readonly string NEW_TAGS_FILE_PATH = TEMP_FILE_PATH;
         public const string NEW_TAGS_FILE_NAME_EXTENSION = "newtags.xml";
 
         private const Int32 MAX_BYTES_TO_READ = 32768;
@@ -177,7 +176,7 @@ namespace Cylavel.Library
             Result callbackResult = Result.UNDEFINED;
             States callbackState = States.IDLE;
 
-            string configFilesDirectory = di.Name;
+            string configFilesDirectory = di.FullName;
             string desiredFileNameWithPath =Path.Combine(configFilesDirectory, "NV_" + instrumentModel + "_" + DateTime.Now.ToString("MMddyy_HHmmss") + CONFIG_FILE_EXTENSION);
             string configZipFile =Path.Combine(CONFIG_FILE_PATH, ZIP_FILE_NAME + ZIP_FILE_EXTENSION);
             string configFile =Path.Combine(CONFIG_FILE_PATH, CONFIG_FILE_NAME);
@@ -586,7 +585,7 @@ namespace Cylavel.Library
                     {
                         if (!IsEntryPathWithinFolder(e.FileName))
                             continue;
-                        e.Extract(@"\Hard Disk\Temp", ExtractExistingFileAction.OverwriteSilently);
+                        e.Extract(TEMP_FILE_PATH, ExtractExistingFileAction.OverwriteSilently);
                     }
                 }
             }// section 2.4
@@ -734,7 +733,7 @@ namespace Cylavel.Library
 
                                 switch (newDatalog.Category)
                                 {
-                                    case TagDatalog.CategoryType.Interval:
+                                    case TagDatalog.CategoryType.PeriodicInterval:
                                         currentDatalog.Interval = newDatalog.Interval;
                                         break;
 
@@ -742,7 +741,7 @@ namespace Cylavel.Library
                                         currentDatalog.SpecificTimes = newDatalog.SpecificTimes;
                                         break;
 
-                                    case TagDatalog.CategoryType.Trigger:
+                                    case TagDatalog.CategoryType.TagTrigger:
                                         currentDatalog.TriggerTag = newDatalog.TriggerTag;
                                         currentDatalog.TriggerCondition = newDatalog.TriggerCondition;
                                         currentDatalog.TriggerThresholdValue1 = newDatalog.TriggerThresholdValue1;
@@ -1192,6 +1191,13 @@ namespace Cylavel.Library
             UPLOAD_FAILED_COPYING_FILE = 11,
             UPLOAD_FAILED_EXTRACTING_ZIP_FILE = 12,
             UPLOAD_FAILED_UPLOADING = 13,
+            // values the USB utility screen names
+            DriveFull = 14,
+            DriveRemoved = 15,
+            DriveEmpty = 16,
+            FileAccessError = 17,
+            FileWriteActionFailed = 18,
+            FileReadActionFailed = 19,
         }
 
         private enum States

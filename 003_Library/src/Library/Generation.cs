@@ -9,7 +9,21 @@ namespace Cylavel.Library
         {
             Sequence,
             Direct,
-            Level        
+            Level,
+            // values the step and generate screens name
+            NONE,
+            MODEL_TYPE_DEFAULT,
+            Disabled,
+            Instant,
+            Static,
+            DynamicCal,
+            Gas1,
+            LIMA,
+            LevelStudy,
+            StoMo,
+            CONFIG_SEQUENCE,
+            GEN,
+            PROC
         }
     }
 }

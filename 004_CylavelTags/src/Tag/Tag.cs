@@ -69,6 +69,13 @@ namespace Cylavel.Tags
             remove { lock (this) { m_onClientTagPropertyUpdate = (EventHandler<PropertyEventArgs>)Delegate.Remove(m_onClientTagPropertyUpdate, value); } }
         }
 
+        /// <summary>
+        /// Invocation lists of the tag's events (reported by TaskTagEventDebugger).
+        /// </summary>
+        public Delegate[] TagValueUpdateDelegate { get { return m_onTagValueUpdate?.GetInvocationList(); } }
+        public Delegate[] TagValueChangeDelegate { get { return m_onTagValueChange?.GetInvocationList(); } }
+        public Delegate[] TagPropertyUpdateDelegate { get { return m_onTagPropertyUpdate?.GetInvocationList(); } }
+
         public static class Default
         {
             public static readonly int IdUndef = -1;

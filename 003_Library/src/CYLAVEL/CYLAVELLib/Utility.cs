@@ -15,8 +15,8 @@ namespace Cylavel.Library
     {
         public class RegistryBackup
         {
-            public const string REG_TOUCHSCREEN_FILENAME = @"Hard Disk\TouchScreenRegInfo.txt";
-            public const string REG_NETWORK_FILENAME = @"Hard Disk\NetworkRegInfo.txt";
+            public static readonly string REG_TOUCHSCREEN_FILENAME = Path.Combine(Configuration.RootFolder, "TouchScreenRegInfo.txt");
+            public static readonly string REG_NETWORK_FILENAME = Path.Combine(Configuration.RootFolder, "NetworkRegInfo.txt");
 
             public const string REG_SOFTWARE_HAMPSHIRE_CURRENTVERSION_GLOBAL = @"Software\Hampshire\CurrentVersion\Global";
             public const string REG_SOFTWARE_COMM_PCI_R60401_PARMS_TCPIP = @"Comm\PCI\R60401\Parms\TcpIp";
@@ -211,13 +211,13 @@ namespace Cylavel.Library
             private static displayUpdater displayUpdate;
 
             public FactoryOptionGas(string fo, string gas) {
-                if (CylavelServiceLocator.Instance.Tags.TryFindByName<TagBool>(fo, ref foTag) && CylavelServiceLocator.Instance.Tags.TryFindByName<TagDouble>(gas, ref gasTag))
+                if (CylavelServiceLocator.Instance.Tags.TryFindByName<TagBool>(fo, out foTag) && CylavelServiceLocator.Instance.Tags.TryFindByName<TagDouble>(gas, out gasTag))
                 {
                     foTag.OnTagValueChange += new EventHandler<TagEventArgs>(fo_TagValueChange);
                     fo_TagValueChange(null, null);
                 }
                 else
-                    CylavelServiceLocator.Instance.Logger.Log(Logger.TraceLevel.Error, String.Format("Factory option {0} or Gas tag {1} not found.", fo, gas));
+                    CylavelServiceLocator.Instance.Logger.Log(Cylavel.Common.Logger.TraceLevel.Error, String.Format("Factory option {0} or Gas tag {1} not found.", fo, gas));
             }
 
             private void fo_TagValueChange(object sender, TagEventArgs e) {
@@ -368,7 +368,7 @@ namespace Cylavel.Library
         {
             try
             {
-                using (StreamWriter w = File.AppendText(Configuration.TempFolder + "\\log.txt"))
+                using (StreamWriter w = File.AppendText(Path.Combine(Configuration.TempFolder, "log.txt")))
                 {
                     LogLine(str, w);
                 }
@@ -384,7 +384,7 @@ namespace Cylavel.Library
         {
             try
             {
-                using (StreamWriter w = File.AppendText(Configuration.TempFolder + "\\log.txt"))
+                using (StreamWriter w = File.AppendText(Path.Combine(Configuration.TempFolder, "log.txt")))
                 {
                     Log(str, w);
                 }
@@ -396,7 +396,7 @@ namespace Cylavel.Library
             return true;
         }
         public static void DebugLog(string str) {
-            CylavelServiceLocator.Instance.Logger.Log(Logger.TraceLevel.Debug, str);
+            CylavelServiceLocator.Instance.Logger.Log(Cylavel.Common.Logger.TraceLevel.Debug, str);
 
         }
 
@@ -501,7 +501,7 @@ namespace Cylavel.Library
         public static bool IsNewFirmwareAlreadyDownloaded(string newVersion)
         {
             bool isDownloaded;
-            string encryptedUpgradePath = Path.Combine(@"\Hard Disk\Upgrade", "fw_encrypted.cylavel");
+            string encryptedUpgradePath = Path.Combine(FirmwareUpdate.FIRMWARE_UPGRADE_PATH, "fw_encrypted.cylavel");
             if (System.IO.File.Exists(encryptedUpgradePath) == true)
             {
                 isDownloaded = false;
@@ -539,7 +539,7 @@ namespace Cylavel.Library
             bool bRes;
             try {
 
-                string filename = @"\Hard Disk\version.txt";
+                string filename = Path.Combine(Configuration.RootFolder, "version.txt");
                 if (System.IO.File.Exists(filename) == true) {
                     using (System.IO.StreamReader sr = new System.IO.StreamReader(filename)) {
                         string fileContent = sr.ReadLine().Trim();
@@ -579,6 +579,7 @@ namespace Cylavel.Library
             private string defaultGateway;
             private string dns1;
             private string dns2;
+            private string mac;
 
             public AddressType TypeOfAddress
             {
@@ -607,6 +608,10 @@ namespace Cylavel.Library
             {
                 get { return dns2; }
             }
+            public string MAC
+            {
+                get { return mac; }
+            }
 
             private NetworkSettings()
             {
@@ -616,6 +621,7 @@ namespace Cylavel.Library
                 defaultGateway = UNDEFINED;
                 dns1 = UNDEFINED;
                 dns2 = UNDEFINED;
+                mac = UNDEFINED;
             }
 
             public static bool GetNetworkSettings(ICylavelPlatform platform, out NetworkSettings ns)
@@ -636,6 +642,7 @@ namespace Cylavel.Library
                         ns.defaultGateway = ipProperties.GatewayAddresses.Count > 0 ? ipProperties.GatewayAddresses[0].Address.ToString() : Utility.NetworkSettings.NOT_APPLICABLE;
                         ns.dns1 = ipProperties.DnsAddresses.Count > 0 ? ipProperties.DnsAddresses[0].ToString() : Utility.NetworkSettings.NOT_APPLICABLE;
                         ns.dns2 = ipProperties.DnsAddresses.Count > 1 ? ipProperties.DnsAddresses[1].ToString() : Utility.NetworkSettings.NOT_APPLICABLE;
+                        ns.mac = nic.GetPhysicalAddress().ToString();
                         bRes = true;
                     }
                     else {

@@ -5,12 +5,13 @@ using Rebex.Net;
 using Rebex.Security.Certificates;
 using System.Collections.Generic;
 using System.Security.Cryptography.X509Certificates;
+using Cylavel.Common;
 
 namespace Cylavel.Library
 {
     public class AWSServices
     {
-        private const string TEMP_FOLDER_PATH = "\\Hard Disk\\Temp";
+        private static readonly string TEMP_FOLDER_PATH = Configuration.TempFolder;
         private const string TEMP_REPORT_FILENAME = "report.bin";
         private const byte STARTING_XOR_BYTE = 147;
 
@@ -25,7 +26,7 @@ namespace Cylavel.Library
                     CustomCertificateVerifier.CustomCertificateValidator);
                 creator.Register();
                 creator.Settings.SslAllowedVersions = TlsVersion.TLS10 | TlsVersion.TLS11 | TlsVersion.TLS12;
-                string url = "https://reports.example/prod";
+                string url = Configuration.Instance.ReportUploadUrl;
                 string postUrl = string.Format("{0}/{1}?{2}={3}", url, "uploadreport", "reportName", Path.GetFileName(reportFileNameWithPath));
                 HttpRequest req = creator.Create(postUrl);
                 req.Method = "POST";

@@ -6,7 +6,7 @@ namespace Cylavel.Library
     using Cylavel.Tags;
     using Cylavel.Common;
     using Cylavel.Library.Service;
-    using Utility;
+    using static Cylavel.Library.Utility;
 
     public class FeatureLicense
     {

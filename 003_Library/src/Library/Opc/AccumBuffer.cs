@@ -130,6 +130,7 @@ namespace Cylavel.Library.Opc
             {
                 ewh.WaitOne();
                 m_Buffer.SetSize(value);
+                m_size = value;
                 ewh.Set();
             }
         }

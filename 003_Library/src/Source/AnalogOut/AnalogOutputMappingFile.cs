@@ -283,7 +283,7 @@ namespace Cylavel.Library.AnalogOutput
 
             foreach (string str in strings)
             {
-                string[] pieces = str.Split(':');
+                string[] pieces = str.Split(new char[] { ':' }, 2);
                 if (pieces.Length >= 2)
                 {
                     string value = pieces[1].Trim();

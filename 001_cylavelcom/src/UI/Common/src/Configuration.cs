@@ -22,6 +22,7 @@ namespace Cylavel.Common
         static readonly public string DataLogFolder = Path.GetFullPath(Path.Combine(RootFolder, "DataLog"));
         static readonly public string WebServerFolder = Path.GetFullPath(Path.Combine(RootFolder, "WebServer"));
         static readonly public string LocalizationFolder = Path.GetFullPath(Path.Combine(RootFolder, "Local"));
+        static readonly public string ReportFolder = Path.GetFullPath(Path.Combine(RootFolder, "Report"));
        
         [XmlIgnore]
         static public string RootFolder
@@ -101,6 +102,9 @@ namespace Cylavel.Common
             public string HttpServerDefaultIPAddress = "127.0.0.1";
         }
         public HttpSeverConfiguration HttpServer = new HttpSeverConfiguration();
+
+        /// <summary>Base address of the report upload service (AWSServices.uploadReport).</summary>
+        public string ReportUploadUrl = "https://reports.example/prod";
 
 
         [Serializable]

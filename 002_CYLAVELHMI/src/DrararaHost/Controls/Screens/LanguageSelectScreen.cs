@@ -266,8 +266,8 @@ namespace Cylavel.HMI.Controls.Screens
                     {
                         kvp = new Cylavel.Library.Localization.LanguageRegistry.RegistryKeyValuePair[]
                         {
-                            new Cylavel.Library.Localization.LanguageRegistry.RegistryKeyValuePair(Cylavel.Library.Localization.LanguageRegistry.REGISTRY_KEY_VALUE_NAME.NEW_LANGUAGE, lang.languageCultureCode),
-                            new Cylavel.Library.Localization.LanguageRegistry.RegistryKeyValuePair(Cylavel.Library.Localization.LanguageRegistry.REGISTRY_KEY_VALUE_NAME.LANGUAGE_CHANGED, Boolean.TrueString)
+                            new Cylavel.Library.Localization.LanguageRegistry.RegistryKeyValuePair(Cylavel.Library.Localization.LanguageRegistry.REGISTRY_KEY_VALUE_NAME.NEXT_LANGUAGE, lang.languageCultureCode),
+                            new Cylavel.Library.Localization.LanguageRegistry.RegistryKeyValuePair(Cylavel.Library.Localization.LanguageRegistry.REGISTRY_KEY_VALUE_NAME.COPY_LANGUAGE_PACK, Boolean.TrueString)
                         };
 
                         Cylavel.Library.Localization.LanguageRegistry.Write(kvp);

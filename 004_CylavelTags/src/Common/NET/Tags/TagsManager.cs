@@ -114,6 +114,15 @@ namespace Cylavel.Tags
         /// Collection of all of the tags.
         /// </summary>
         public ITag[] Tags { get { return m_idTags.Values.ToArray();} }
+
+        /// <summary>
+        /// Invocation lists of the manager's events (reported by TaskTagEventDebugger).
+        /// </summary>
+        public Delegate[] TagValueUpdatedDelegate { get { return OnTagValueUpdatedImpl?.GetInvocationList(); } }
+        public Delegate[] TagValueChangedDelegate { get { return OnTagValueChangedImpl?.GetInvocationList(); } }
+        public Delegate[] TagPropertyUpdatedDelegate { get { return OnUpdateTagImpl?.GetInvocationList(); } }
+        public Delegate[] TagCreatedDelegate { get { return OnCreateTagImpl?.GetInvocationList(); } }
+        public Delegate[] TagDeletedDelegate { get { return OnDeleteTagImpl?.GetInvocationList(); } }
         #endregion
 
         #region Remoting

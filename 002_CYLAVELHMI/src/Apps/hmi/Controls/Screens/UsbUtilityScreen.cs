@@ -1022,11 +1022,11 @@ namespace Cylavel.HMI.Controls.Screens {
         }
 
         private void cfgUploadDownload_OnDownloadConfigComplete(object sender, ConfigUploadDownload.ConfigDownloadUploadEventArgs e) {
-            if (e.Result == ConfigUploadDownload.Result.Success) {
+            if (e.Result == ConfigUploadDownload.Result.SUCCESS) {
                 cfgUploadDownloadState = ConfigUploadDownloadState.Success;
                 cfgUploadDownloadFile = e.FileName;
             }
-            else if (e.Result == ConfigUploadDownload.Result.Failed
+            else if (e.Result == ConfigUploadDownload.Result.FAILED_UNKNOWN
                     || e.Result == ConfigUploadDownload.Result.DriveFull
                     || e.Result == ConfigUploadDownload.Result.DriveRemoved
                     || e.Result == ConfigUploadDownload.Result.FileAccessError
@@ -1034,7 +1034,7 @@ namespace Cylavel.HMI.Controls.Screens {
                     || e.Result == ConfigUploadDownload.Result.FileReadActionFailed) {
                 cfgUploadDownloadState = ConfigUploadDownloadState.Failed;
             }
-            else if (e.Result == ConfigUploadDownload.Result.Cancelled) {
+            else if (e.Result == ConfigUploadDownload.Result.CANCELLED) {
                 cfgUploadDownloadState = ConfigUploadDownloadState.Cancelled;
             }
             
@@ -1042,28 +1042,28 @@ namespace Cylavel.HMI.Controls.Screens {
         }
 
         private void cfgUploadDownload_OnLatestUploadConfigFileFound(object sender, ConfigUploadDownload.ConfigDownloadUploadEventArgs e) {
-            if (e.Result == ConfigUploadDownload.Result.Success) {
+            if (e.Result == ConfigUploadDownload.Result.SUCCESS) {
                 cfgUploadDownloadState = ConfigUploadDownloadState.Uploading;
                 this.cfgUploadDownloadModule.StartUpload(Configuration.Instance.InstrumentFamily, Configuration.Instance.InstrumentModel, e.FileName);
             }
-            else if (e.Result == ConfigUploadDownload.Result.FileInvalid) {
+            else if (e.Result == ConfigUploadDownload.Result.UPLOAD_FAILED_NO_VALID_CONFIG_FILES) {
                 this.cfgUploadDownloadState = ConfigUploadDownloadState.FailedNoConfigFileFound;
             }
             else if (e.Result == ConfigUploadDownload.Result.DriveEmpty) {
                 this.cfgUploadDownloadState = ConfigUploadDownloadState.Failed;
             }
-            else if (e.Result == ConfigUploadDownload.Result.Cancelled) {
+            else if (e.Result == ConfigUploadDownload.Result.CANCELLED) {
                 this.cfgUploadDownloadState = ConfigUploadDownloadState.Cancelled;
             }
             updateControls();
         }
 
         private void cfgUploadDownload_OnUploadConfigComplete(object sender, ConfigUploadDownload.ConfigDownloadUploadEventArgs e) {
-            if (e.Result == ConfigUploadDownload.Result.Success) {
+            if (e.Result == ConfigUploadDownload.Result.SUCCESS) {
                 cfgUploadDownloadState = ConfigUploadDownloadState.Success;
                 cfgUploadDownloadFile = e.FileName;
             }
-            else if (e.Result == ConfigUploadDownload.Result.Failed
+            else if (e.Result == ConfigUploadDownload.Result.FAILED_UNKNOWN
                     || e.Result == ConfigUploadDownload.Result.DriveFull
                     || e.Result == ConfigUploadDownload.Result.DriveRemoved
                     || e.Result == ConfigUploadDownload.Result.FileAccessError
@@ -1071,7 +1071,7 @@ namespace Cylavel.HMI.Controls.Screens {
                     || e.Result == ConfigUploadDownload.Result.FileReadActionFailed) {
                 cfgUploadDownloadState = ConfigUploadDownloadState.Failed;
             }
-            else if (e.Result == ConfigUploadDownload.Result.Cancelled) {
+            else if (e.Result == ConfigUploadDownload.Result.CANCELLED) {
                 cfgUploadDownloadState = ConfigUploadDownloadState.Cancelled;
             }
 

@@ -233,7 +233,7 @@ namespace Cylavel.HMI.Controls.Screens
                 {
                     if (name != null)
                     {
-                        if ((ctlType == Type.SEQUENCE) || ((seqName != null) && (name != seqName.ValueStr)))
+                        if ((ctlType == Type.Sequence) || ((seqName != null) && (name != seqName.ValueStr)))
                         {
                             TouchListDefaultItemA item = InitItem(name);
 

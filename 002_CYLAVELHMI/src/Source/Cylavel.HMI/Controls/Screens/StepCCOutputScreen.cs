@@ -43,7 +43,7 @@ namespace Cylavel.HMI.Controls.Screens
         #region Constructors
 
         public StepCCOutputScreen(HmiScreen screen)
-            : this(screen, Type.None)
+            : this(screen, Type.NONE)
         {
             
         }
@@ -141,7 +141,7 @@ namespace Cylavel.HMI.Controls.Screens
                 lbStepName.Text = Localizer.GetRequiredString("CCOutput").ToUpper();
 
                 // Adjust for Basic CC screen
-                if (ctlType != Type.None)
+                if (ctlType != Type.NONE)
                     pnlStep.Height = lbDuration.Location.Y - 1;
 
                 outputEnable = Shell.TagsManager.FindByName<TagBool>("STEP_CCOUTPUT_ENABLE");

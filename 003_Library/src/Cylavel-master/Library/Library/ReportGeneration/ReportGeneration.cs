@@ -74,12 +74,12 @@ namespace Cylavel.Library
                     {                        
                         reportGenerationStateTag.ValueStr = "UPLOADING";
                         uploadToUSB(reportFileWithPath);
+                        reportGenerationStateTag.ValueStr = "SUCCESS";
                     }
                     else
                     {
                         reportGenerationStateTag.ValueStr = "NO_ROOM";
                     }
-                    reportGenerationStateTag.ValueStr = "SUCCESS";
                 }
                 else
                 {
@@ -208,7 +208,7 @@ namespace Cylavel.Library
         {
             try
             {
-                File.Copy(reportFilePath, Path.Combine("\\USB Storage", Path.GetFileName(reportFilePath)), true);
+                File.Copy(reportFilePath, Path.Combine(Configuration.UsbFolder, Path.GetFileName(reportFilePath)), true);
             }
             catch (Exception ex)
             {
@@ -270,7 +270,7 @@ namespace Cylavel.Library
             ulong thresholdValue = 0;
             FileInfo fi = new FileInfo(reportFileName);
             thresholdValue += (ulong)fi.Length;
-            return IsEnoughDiskSpaceAvailable(service.Platform, "USB Storage", thresholdValue);
+            return IsEnoughDiskSpaceAvailable(service.Platform, Configuration.UsbFolder, thresholdValue);
         }
 
         private static bool IsEnoughDiskSpaceAvailable(ICylavelPlatform platform, string folder, ulong thresholdValue)

@@ -70,6 +70,23 @@ namespace NumaView.Tests
         }
 
         [Fact]
+        public void ConfigDownloadEndsFailedWhenTheFlushFails()
+        {
+            var tm = Kit.NewService();
+            var flush = Kit.Enum(tm, "TAGS_FLUSH_CONTROL", "IDLE", "FLUSH");
+            var flushState = Kit.Enum(tm, "TAGS_FLUSH_STATE", "IDLE", "SUCCESS", "FAILED");
+            flush.OnTagValueChange += (s, e) => flushState.ValueStr = "FAILED";
+            DirectoryInfo usb = Kit.TempDir();
+            var cud = new ConfigUploadDownload();
+            ConfigUploadDownload.ConfigDownloadUploadEventArgs done = null;
+            cud.OnDownloadConfigComplete += (s, e) => done = e;
+            cud.StartDownload(usb, "123", "FAM", "MOD", tm);
+            Assert.True(Kit.WaitFor(() => done != null, 30));
+            Assert.Equal(ConfigUploadDownload.Result.FAILED_UNKNOWN, done.Result);
+            Assert.Empty(usb.GetFiles());
+        }
+
+        [Fact]
         public void ConfigFileWithAChangedByteIsRejected()
         {
             DirectoryInfo dir = Kit.TempDir();

@@ -328,7 +328,7 @@ namespace Cylavel.Library
             #region Delete Flash files
             try
             {
-                SetState(out callbackState, States.DOWNLOAD_DELETING_FILES);
+                if (bSuccess) SetState(out callbackState, States.DOWNLOAD_DELETING_FILES); // keep the state of a failed step for its result
 
                 // Clean up temporary files, regardless of the cancel/error state above
                 if (File.Exists(configZipFile)) File.Delete(configZipFile);

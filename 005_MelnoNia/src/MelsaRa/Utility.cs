@@ -713,7 +713,7 @@ namespace MelsaRa
 
             try
             {
-                string path = @"C:\Temp";
+                string path = Configuration.TempFolder;
                 string filename = "ReadAllDatalogTags.txt";
                 string fullFilename = Path.Combine(path, filename);
                 if (!Directory.Exists(path))
@@ -871,7 +871,7 @@ namespace MelsaRa
 
         public static String GetApplicationDataFilesPath()
         {
-            string targetFilesPath = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Zenritro\\NumaViewRemote\\");
+            string targetFilesPath = Path.Combine(Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "Zenritro"), "NumaViewRemote");
             if (!Directory.Exists(targetFilesPath))
             {
                 Directory.CreateDirectory(targetFilesPath);

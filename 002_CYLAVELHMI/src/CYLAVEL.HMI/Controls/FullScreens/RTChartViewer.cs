@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using BeeMobile.TransparentControls;
 using BeeMobile.ProgressBar;
-using Cylavel.HMI.Ampere6;
 using Cylavel.Tags.EU;
 using Cylavel.Common;
 using Cylavel.Tags;
@@ -219,7 +218,7 @@ namespace Cylavel.HMI.Controls.FullScreens
 
         private void autoScale_CheckStateChanged(object sender, EventArgs e)
         {
-            plot.LeftYAxis.AutoScale(cbAutoScale.Checked);
+            plot.LeftYAxis.AutoScale(cbAutoScale.Checked, false);
         }
         private void tButtonClose_Click(object sender, EventArgs e)
         {

@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using Cylavel.Common;
 using System.Drawing;
-using TouchControlsSuite.KeyBoard;
 
 namespace Cylavel.HMI.Controls.Editors
 {

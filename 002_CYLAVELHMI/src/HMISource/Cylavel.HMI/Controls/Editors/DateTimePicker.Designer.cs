@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Cylavel.HMI.Controls.System;
 using mirabyte.Mobile.TouchControls2;
 
 namespace Cylavel.HMI.Controls.Editors {

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Reflection;
 using System.Windows.Forms;
 using Cylavel.Common;
-using Cylavel.HMI.Controls.System;
 using mirabyte.Mobile.TouchControls2;
 
 namespace Cylavel.HMI.Controls.Editors {

@@ -3,12 +3,8 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 using OpenNETCF.IoC;
-using OpenNETCF.Windows.Forms;
-using BeeMobile.Common;
-using BeeMobile.Common.Controls;
 using Cylavel.HMI.Controls;
 using Cylavel.HMI.Controls.Widgets;
-using Cylavel.Config.Logs;
 
 namespace Cylavel.HMI
 {
@@ -593,6 +589,7 @@ namespace Cylavel.HMI
             }
         }
 
+#if HMI_WIDGETS // the display widgets come into the build with the widgets issue, which removes this #if
         /// <summary>
         /// skin a gas display widget
         /// </summary>
@@ -702,6 +699,7 @@ namespace Cylavel.HMI
             wid.NameColor = HmiSkinner.Shell.Skin.WidgetDarkText;
         }
 
+#endif
         /// <summary>
         /// skin a checkbox
         /// </summary>

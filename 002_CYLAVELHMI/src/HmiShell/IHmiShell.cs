@@ -7,7 +7,7 @@ using Cylavel.Tags;
 using Cylavel.Tags.Historical;
 using mirabyte.Mobile.TouchControls2;
 using System.Windows.Forms;
-using Cylavel.HMI.Controls.Editors.StringPicker;
+using Tuple = Cylavel.HMI.Controls.Editors.StringPicker.Tuple;
 
 
 namespace Cylavel.HMI.Controls
@@ -20,7 +20,7 @@ namespace Cylavel.HMI.Controls
 		TagHistoryManager TagHistoryManager { get; }
 
 		ILogger Log { get; }
-		HmiSkinner Skinner { get; }
+		Cylavel.HMI.Skin.HmiSkinner Skinner { get; }
 		IHmiSkin Skin { get; }
 		IHmiSkinV2 SkinV2 { get; }
 		HmiSkin SkinV3 { get; }

@@ -10,14 +10,4 @@ namespace Cylavel.HMI {
 		Color DisabledText { get; }
 		Color Highlight { get; }
 	}
-
-	public enum SkinType {
-		Regular = 0,
-		Light = 1,
-		Dark = 2,
-		Highlight = 3,
-		Editable = 4,
-		Shell = 5,
-		Sub = 6,
-	}
 }

@@ -1,7 +1,6 @@
 using System;
 using Cylavel.HMI.Controls;
 using Cylavel.Tags;
-using OpenNETCF;
 using OpenNETCF.WindowsCE;
 using System.IO;
 
@@ -107,7 +106,7 @@ namespace Cylavel.HMI.Controls
 
         protected bool isUsbDrivePresent()
         {
-            DirectoryInfo di = new DirectoryInfo("\\");
+            DirectoryInfo di = new DirectoryInfo(Path.GetDirectoryName(Common.Configuration.UsbFolder));
             DirectoryInfo[] tlds = di.GetDirectories();
             foreach (DirectoryInfo info in tlds)
             {
@@ -147,7 +146,7 @@ namespace Cylavel.HMI.Controls
                 {
                     try
                     {
-                        usbDi = new DirectoryInfo("\\USB Storage");
+                        usbDi = new DirectoryInfo(Common.Configuration.UsbFolder);
                         usbPresent = true;
                         ev.Present = true;
                         ev.Directory = usbDi;

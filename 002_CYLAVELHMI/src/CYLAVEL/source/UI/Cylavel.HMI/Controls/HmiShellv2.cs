@@ -7,7 +7,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.HMI.Controls.Editors;
-using Cylavel.HMI.Controls.Editors.StringPicker;
 using Cylavel.HMI.Controls.FullScreens;
 using Cylavel.HMI.Controls.TouchMenu;
 using Cylavel.HMI.Menu;
@@ -77,7 +76,7 @@ namespace Cylavel.HMI.Controls
             //initialize skin
             Skin = new DefaultHmiSkin();
             SkinV2 = new DefaultHmiSkinV2();
-            Skinner = new HmiSkinner(this);
+            Skinner = new Cylavel.HMI.Skin.HmiSkinner(this);
             Access = new HmiSecurityAccess();
             Access.OnAccessLevelChanged += access_OnAccessLevelChanged;
 
@@ -165,7 +164,7 @@ namespace Cylavel.HMI.Controls
 
         public HmiSkin SkinV3 { get; private set; }
 
-        public HmiSkinner Skinner { get; private set; }
+        public Cylavel.HMI.Skin.HmiSkinner Skinner { get; private set; }
 
         public ITagsManager TagsManager { get; private set; }
 
@@ -446,7 +445,7 @@ namespace Cylavel.HMI.Controls
             }
             else
             {
-                if(Configuration.applicationType == Configuration.ApplicationType.Gobi)
+                if(Configuration.applicationType == Configuration.ApplicationType.INSTRUMENT)
                 {
                     xmlMenuPath = Path.Combine(Configuration.ConfigFolder, XmlMenuFile);
                 }

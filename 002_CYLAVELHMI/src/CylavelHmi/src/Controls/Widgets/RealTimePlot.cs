@@ -5,13 +5,15 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
+using AmcLib.Graph.RTDataGraph;
 
 namespace Cylavel.HMI.Controls.Widgets
 {
     /// <summary>
     /// Real-time chart of the values of tags, sampled once a second, against a left and a right Y axis.
+    /// Drawn with GDI+; the rendering settings of the chart library it was built on are kept as plain properties.
     /// </summary>
-    public class RealTimePlot : AmcLib.Graph.RTDataGraph
+    public class RealTimePlot : Control
     {
         /// <summary>
         /// A tag to plot, with the scale its axis starts with and whether the axis' top / bottom follow the data.
@@ -97,6 +99,15 @@ namespace Cylavel.HMI.Controls.Widgets
 
         public YAxis LeftYAxis { get; private set; }
         public YAxis RightYAxis { get; private set; }
+
+        public bool ShowYAxisLabels { get; set; }
+        public bool BackgroundDrawEnable { get; set; }
+        public bool DoubleBufferEnable { get; set; }
+        public bool DrawEnable { get; set; }
+        public bool ZOrderSortEnable { get; set; }
+        public PreRenderingModes PreRenderingMode { get; set; }
+        public RenderingModes RenderingMode { get; set; }
+        public ResizeModes ResizeMode { get; set; }
 
         public void StartChart(RTPlotTag left, RTPlotTag right, IHmiShell shell)
         {

@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Reflection.Emit;
+using System.Resources;
+using System.Runtime.Remoting.Messaging;
+using IMessage = System.Runtime.Remoting.Messaging.IMessage;
+using System.Runtime.Remoting.Proxies;
+using System.Windows.Forms;
+using Cylavel.Common;
+using Cylavel.Common.Logger;
+using Cylavel.HMI;
+using Cylavel.HMI.Controls;
+using Cylavel.HMI.Menu;
+using Cylavel.Tags;
+using Xunit;
+
+namespace NumaView.Tests
+{
+    [CollectionDefinition("HMI", DisableParallelization = true)]
+    public class HmiCollection { }
+
+    /// <summary>A screen that counts the hooks the shell calls.</summary>
+    public class ProbeScreen : HmiScreen
+    {
+        public int Initialized, GotFocus, LostFocus;
+        public ProbeScreen(string title, string name) : base(title) { Name = name; }
+        public override void OnInitialize() { Initialized++; }
+        public override void OnGotFocus() { GotFocus++; }
+        public override void OnLostFocus() { LostFocus++; }
+    }
+
+    /// <summary>
+    /// Hosts a HmiShellv2 in HmiForm as the program does, on a TagsManager with the tags the shell looks up,
+    /// a platform double (not WinCE, menu folder in a temp dir) and the localisation assemblies Localizer loads.
+    /// </summary>
+    public static class ShellHost
+    {
+        public static readonly string MenuFolder = Path.Combine(Path.GetTempPath(), "numaview-hmi-test");
+        public static readonly string[] Keys = { "Mode", "True", "False", "Close", "AutoScale", "Date", "Time", "Day", "Month", "Year", "Hours", "Minutes" };
+
+        static ShellHost()
+        {
+            writeResources("Cylavel.Local.Common");
+            writeResources("Cylavel.Local.Family" + Configuration.Instance.InstrumentFamily);
+            ScreenFactory.Screens["home"] = () => new ProbeScreen("Home", "HomeScreen");
+            ScreenFactory.Screens["probe"] = () => new ProbeScreen("Probe", "ProbeScreen");
+            ScreenFactory.Screens["setupprobe"] = () => new ProbeScreen("Setup probe", "SetupProbeScreen");
+            MenuLoader.Template.Screens.Add(new HmiMenuScreen { Id = "home", Label = "Home" });
+            MenuLoader.Template.Screens.Add(new HmiMenuScreen { Id = "probe", Label = "Probe", DisallowedModes = { "CAL" } });
+            MenuLoader.Template.Screens.Add(new HmiMenuScreen { Id = "nosuchscreen", Label = "Missing" });
+            MenuLoader.Template.Groups.Add(new HmiMenuGroup { Id = "setup", Label = "Setup", Access = HmiSecurityAccess.Level.One,
+                Screens = { new HmiMenuScreen { Id = "setupprobe", Label = "Setup probe" } } });
+        }
+
+        /// <summary>Resource assembly name.dll in the Local folder, each key's value the key itself (kept when present).</summary>
+        private static void writeResources(string name)
+        {
+            Directory.CreateDirectory(Configuration.LocalizationFolder);
+            if (File.Exists(Path.Combine(Configuration.LocalizationFolder, name + ".dll"))) return;
+            var ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName(name), AssemblyBuilderAccess.Save, Configuration.LocalizationFolder);
+            var rw = ab.DefineDynamicModule(name, name + ".dll").DefineResource(name + ".Resources.resources", "", ResourceAttributes.Public);
+            foreach (var k in Keys) rw.AddResource(k, k);
+            ab.Save(name + ".dll");
+        }
+
+        public class Service : ICylavelService
+        {
+            public ICylavelPlatform Platform { get; set; }
+            public ILogger Logger { get; set; }
+            public ITagsManager Tags { get; set; }
+        }
+
+        /// <summary>The platform double: IsWinCE false, GetPathToHMIMenuXML gives MenuFolder, everything else default.</summary>
+        private class Platform : RealProxy
+        {
+            public Platform() : base(typeof(ICylavelPlatform)) { }
+            public override IMessage Invoke(IMessage msg)
+            {
+                var call = (IMethodCallMessage)msg;
+                object ret = call.MethodName == "GetPathToHMIMenuXML" ? MenuFolder : (object)false;
+                return new ReturnMessage(ret, null, 0, call.LogicalCallContext, call);
+            }
+        }
+
+        public static TagsManager NewTags()
+        {
+            var tags = new TagsManager();
+            var mode = tags.CreateTag<TagEnum>("INST_MODE");
+            mode.Enums = new List<EnumItem> { new EnumItem("SAMPLE"), new EnumItem("CAL"), new EnumItem("ALERT") { Param = "BLINK" } };
+            tags.CreateTag<TagString>("INSTRUMENT_TIME");
+            tags.CreateTag<TagString>("ACTIVE_SEQUENCE_NAME");
+            tags.CreateTag<TagInt>("ACTIVE_SEQUENCE_STEP_SELECT");
+            tags.CreateTag<TagInt>("ACTION_PROGRESS_PERCENT").Value = -1;
+            tags.CreateTag<TagBool>("ACTION_PROGRESS_CANCEL");
+            tags.CreateTag<TagBool>("ACTION_PROGRESS_CANCEL_ENABLE");
+            tags.CreateTag<TagString>("ACTION_PROGRESS_TITLE");
+            return tags;
+        }
+
+        /// <summary>Builds, shows and starts the shell as the program's start does: OnLoad (menu), OnStart.</summary>
+        public static HmiShellv2 Start(TagsManager tags)
+        {
+            var service = new Service { Platform = (ICylavelPlatform)new Platform().GetTransparentProxy(), Logger = NullLogger.Instance, Tags = tags };
+            var shell = new HmiShellv2(service, tags);
+            var form = new HmiForm(shell);
+            form.Show();
+            shell.OnLoad();
+            shell.OnStart();
+            Application.DoEvents();
+            return shell;
+        }
+
+        public static void Stop(HmiShellv2 shell)
+        {
+            shell.OnClose();
+            shell.FindForm().Dispose();
+        }
+
+        public static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>Texts of the menu entries the shell lists.</summary>
+        public static string[] Menu(HmiShellv2 shell)
+        {
+            return Find<TouchListBoxA>(shell, "MenuListBox").Items
+                .Select(i => (string)i.GetType().GetProperty("Text").GetValue(i, null)).ToArray();
+        }
+
+        /// <summary>Processes window messages (timers) until the condition holds or the time is up.</summary>
+        public static bool Pump(int milliseconds, Func<bool> until)
+        {
+            var end = DateTime.Now.AddMilliseconds(milliseconds);
+            while (!until() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return until();
+        }
+
+        /// <summary>When the next dialog form opens, clicks its buttons with these texts in turn.</summary>
+        public static void PressOnDialog(params string[] buttons)
+        {
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is HmiForm) && f.Visible);
+                if (dialog == null) return;
+                timer.Dispose();
+                foreach (var text in buttons)
+                    Click(all(dialog).OfType<Button>().First(b => b.Visible && b.Text == text));
+            };
+            timer.Start();
+        }
+
+        /// <summary>Clicks as a touch does (the HMI's buttons are plain Controls).</summary>
+        public static void Click(Control c)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(c, new object[] { EventArgs.Empty });
+        }
+
+        private static IEnumerable<Control> all(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(all(x)));
+        }
+    }
+
+    [Collection("HMI")]
+    public class HmiShellTests
+    {
+        [Fact]
+        public void MenuIsWrittenFromTemplateOnFirstUseAndListsTheScreensItCreates()
+        {
+            var file = Path.Combine(ShellHost.MenuFolder, "hmi-menu.xml");
+            if (File.Exists(file)) File.Delete(file);
+            var shell = ShellHost.Start(ShellHost.NewTags());
+            try
+            {
+                Assert.True(File.Exists(file));
+                Assert.Equal(new[] { "Home", "Probe" }, ShellHost.Menu(shell));
+                var home = (ProbeScreen)shell.FindScreen("HomeScreen");
+                Assert.Equal(1, home.Initialized);
+                Assert.NotNull(shell.FindScreen("SetupProbeScreen"));
+            }
+            finally { ShellHost.Stop(shell); }
+        }
+
+        [Fact]
+        public void SelectingAMenuItemShowsItsScreenAndCallsTheFocusHooks()
+        {
+            var shell = ShellHost.Start(ShellHost.NewTags());
+            try
+            {
+                var home = (ProbeScreen)shell.FindScreen("HomeScreen");
+                var probe = (ProbeScreen)shell.FindScreen("ProbeScreen");
+                Assert.True(home.Visible);
+                Assert.Equal(1, home.GotFocus);
+
+                ShellHost.Find<TouchListBoxA>(shell, "MenuListBox").SelectedIndex = 1;
+
+                Assert.Equal(1, home.LostFocus);
+                Assert.Equal(1, probe.GotFocus);
+                Assert.True(probe.Visible);
+                Assert.False(home.Visible);
+                Assert.Equal("Probe", ShellHost.Find<HmiLabel>(shell, "labelScreen").Text);
+            }
+            finally { ShellHost.Stop(shell); }
+        }
+
+        [Fact]
+        public void PinEntryShowsTheProtectedGroupUntilTheLoginTimesOut()
+        {
+            var shell = ShellHost.Start(ShellHost.NewTags());
+            try
+            {
+                ShellHost.PressOnDialog("CLR", "9", "2", "9", "ENTER");
+                ShellHost.Click(ShellHost.Find<HmiButton>(shell, "btnLevel0"));
+                Assert.Equal(HmiSecurityAccess.Level.One, shell.Access.ActiveLevel);
+                Assert.Equal(new[] { "Home", "Probe", "Setup" }, ShellHost.Menu(shell));
+
+                // 31 minutes later the shell's security timer logs off
+                typeof(HmiSecurityAccess).GetField("loginStart", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .SetValue(shell.Access, DateTime.Now.AddMinutes(-31));
+                Assert.True(ShellHost.Pump(7000, () => shell.Access.ActiveLevel == HmiSecurityAccess.Level.Zero));
+                Assert.Equal(new[] { "Home", "Probe" }, ShellHost.Menu(shell));
+            }
+            finally { ShellHost.Stop(shell); }
+        }
+
+        [Fact]
+        public void StatusLabelAndMenuFollowInstrumentModeAndTheIconFollowsTheStatus()
+        {
+            var tags = ShellHost.NewTags();
+            var shell = ShellHost.Start(tags);
+            try
+            {
+                var mode = tags.FindByName<TagEnum>("INST_MODE");
+                var label = ShellHost.Find<HmiLabel>(shell, "labelStatus");
+                mode.IsValueValid = true;
+                mode.ValueStr = "CAL";
+                Assert.Equal("Mode: CAL", label.Text);
+                Assert.True(ShellHost.Pump(3000, () => !ShellHost.Menu(shell).Contains("Probe")));
+
+                mode.ValueStr = "ALERT";        // its Param says BLINK
+                Assert.True(ShellHost.Pump(3000, () => label.Text == "Mode:"));
+                Assert.True(ShellHost.Pump(3000, () => label.Text == "Mode: ALERT"));
+
+                shell.UpdateStatusIcon(HmiIcon.Type.Warning);
+                Assert.True(ShellHost.Find<HmiButton>(shell, "btnStatusWarn").Visible);
+                Assert.False(ShellHost.Find<HmiPictureBox>(shell, "picStatusNorm").Visible);
+            }
+            finally { ShellHost.Stop(shell); }
+        }
+    }
+}

@@ -30,7 +30,7 @@ namespace Cylavel.HMI.Controls.Editors
       {
         Button bt = new Button();
         bt.Text = keys[i];
-        bt.Font = new Font("Tahoma", keys[i].Length > 1 ? 10F : 16F, FontStyle.Bold);
+        bt.Font = new Font("Tahoma", keys[i].Length > 1 ? 8F : 16F, FontStyle.Bold);
         bt.ForeColor = Color.Black;
         bt.BackColor = Color.Gray;
         bt.SetBounds(4 + (i % 6) * 64, 4 + (i / 6) * 52, 60, 48);

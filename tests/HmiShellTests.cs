@@ -32,6 +32,20 @@ namespace NumaView.Tests
         public override void OnLostFocus() { LostFocus++; }
     }
 
+    /// <summary>A screen shown only while the instrument option FO_GATED is set.</summary>
+    public class GatedScreen : HmiScreen
+    {
+        TagBool option;
+        public GatedScreen() : base("Gated") { Name = "GatedScreen"; }
+        public override void OnInitialize() { InitCheckAllowed(); }
+        protected override void InitCheckAllowedDefault()
+        {
+            option = Shell.TagsManager.FindByName<TagBool>("FO_GATED");
+            option.OnTagValueChange += DisplayAllow_TagValueChange;
+        }
+        protected override bool CheckAllowedDefault() { return option.Value; }
+    }
+
     /// <summary>
     /// Hosts a HmiShellv2 in HmiForm as the program does, on a TagsManager with the tags the shell looks up,
     /// a platform double (not WinCE, menu folder in a temp dir) and the localisation assemblies Localizer loads.
@@ -47,10 +61,12 @@ namespace NumaView.Tests
             writeResources("Cylavel.Local.Family" + Configuration.Instance.InstrumentFamily);
             ScreenFactory.Screens["home"] = () => new ProbeScreen("Home", "HomeScreen");
             ScreenFactory.Screens["probe"] = () => new ProbeScreen("Probe", "ProbeScreen");
+            ScreenFactory.Screens["gated"] = () => new GatedScreen();
             ScreenFactory.Screens["setupprobe"] = () => new ProbeScreen("Setup probe", "SetupProbeScreen");
             MenuLoader.Template.Screens.Add(new HmiMenuScreen { Id = "home", Label = "Home" });
             MenuLoader.Template.Screens.Add(new HmiMenuScreen { Id = "probe", Label = "Probe", DisallowedModes = { "CAL" } });
             MenuLoader.Template.Screens.Add(new HmiMenuScreen { Id = "nosuchscreen", Label = "Missing" });
+            MenuLoader.Template.Screens.Add(new HmiMenuScreen { Id = "gated", Label = "Gated" });
             MenuLoader.Template.Groups.Add(new HmiMenuGroup { Id = "setup", Label = "Setup", Access = HmiSecurityAccess.Level.One,
                 Screens = { new HmiMenuScreen { Id = "setupprobe", Label = "Setup probe" } } });
         }
@@ -97,6 +113,7 @@ namespace NumaView.Tests
             tags.CreateTag<TagBool>("ACTION_PROGRESS_CANCEL");
             tags.CreateTag<TagBool>("ACTION_PROGRESS_CANCEL_ENABLE");
             tags.CreateTag<TagString>("ACTION_PROGRESS_TITLE");
+            tags.CreateTag<TagBool>("FO_GATED");
             return tags;
         }
 
@@ -208,6 +225,20 @@ namespace NumaView.Tests
                 Assert.True(probe.Visible);
                 Assert.False(home.Visible);
                 Assert.Equal("Probe", ShellHost.Find<HmiLabel>(shell, "labelScreen").Text);
+            }
+            finally { ShellHost.Stop(shell); }
+        }
+
+        [Fact]
+        public void ScreenTheInstrumentDisallowsIsListedOnlyOnceItsOptionIsSet()
+        {
+            var tags = ShellHost.NewTags();
+            var shell = ShellHost.Start(tags);
+            try
+            {
+                Assert.DoesNotContain("Gated", ShellHost.Menu(shell));
+                tags.FindByName<TagBool>("FO_GATED").Value = true;
+                Assert.True(ShellHost.Pump(3000, () => ShellHost.Menu(shell).Contains("Gated")));
             }
             finally { ShellHost.Stop(shell); }
         }

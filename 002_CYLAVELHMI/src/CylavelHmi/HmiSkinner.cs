@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using OpenNETCF.IoC;
 using Cylavel.HMI.Controls;
 using Cylavel.HMI.Controls.Widgets;
-using Cylavel.Config.Logs;
 
 namespace Cylavel.HMI
 {
@@ -590,6 +589,7 @@ namespace Cylavel.HMI
             }
         }
 
+#if HMI_WIDGETS // the display widgets come into the build with the widgets issue, which removes this #if
         /// <summary>
         /// skin a gas display widget
         /// </summary>
@@ -699,6 +699,7 @@ namespace Cylavel.HMI
             wid.NameColor = HmiSkinner.Shell.Skin.WidgetDarkText;
         }
 
+#endif
         /// <summary>
         /// skin a checkbox
         /// </summary>

@@ -19,6 +19,8 @@ namespace Cylavel.DataLogger
     {
         #region variables
         private bool cancelUpload = false;
+        private DateTime uploadFrom = DateTime.MinValue;
+        private DateTime uploadTo = DateTime.MaxValue;
 
         private static DASUpload _instance = null;
         private ICylavelService service = null;
@@ -58,8 +60,12 @@ namespace Cylavel.DataLogger
                 case DatalogEngine.DAS_UPLOAD_COMMAND_NONE:
                     break;
                 case DatalogEngine.DAS_UPLOAD_COMMAND_UPLOAD:
+                case DatalogEngine.DAS_UPLOAD_COMMAND_UPLOAD_SINCE_LAST:
+                case DatalogEngine.DAS_UPLOAD_COMMAND_UPLOAD_ALL_SINCE_T1:
+                case DatalogEngine.DAS_UPLOAD_COMMAND_UPLOAD_ALL_BETWEEN_T1_AND_T2:
                     if (uploadStateCurrentValue == DatalogEngine.DAS_UPLOAD_STATE_IDLE)
                     {
+                        SetUploadTimeWindow(command);
                         if (IsEnoughSpaceAvailable())
                         {
                             newUploadState = DatalogEngine.DAS_UPLOAD_STATE_UPLOADING;
@@ -98,6 +104,36 @@ namespace Cylavel.DataLogger
             }
         }
 
+        /// <summary>
+        /// Sets the time window of the rows to upload from the command UsbDasDownloadScreen sends.
+        /// </summary>
+        private void SetUploadTimeWindow(string command)
+        {
+            uploadFrom = DateTime.MinValue;
+            uploadTo = DateTime.MaxValue;
+            switch (command)
+            {
+                case DatalogEngine.DAS_UPLOAD_COMMAND_UPLOAD_SINCE_LAST:
+                    uploadFrom = ReadTimeTag("DL_LAST_DOWNLOAD_TIME", DateTime.MinValue);
+                    break;
+                case DatalogEngine.DAS_UPLOAD_COMMAND_UPLOAD_ALL_SINCE_T1:
+                    uploadFrom = ReadTimeTag("DL_DAS_DOWNLOAD_FROM", DateTime.MinValue);
+                    break;
+                case DatalogEngine.DAS_UPLOAD_COMMAND_UPLOAD_ALL_BETWEEN_T1_AND_T2:
+                    uploadFrom = ReadTimeTag("DL_DAS_DOWNLOAD_T1", DateTime.MinValue);
+                    uploadTo = ReadTimeTag("DL_DAS_DOWNLOAD_T2", DateTime.MaxValue);
+                    break;
+            }
+        }
+
+        private DateTime ReadTimeTag(string tagName, DateTime fallback)
+        {
+            ITag tag;
+            DateTime time;
+            service.Tags.TryFindByName(tagName, out tag);
+            return (tag != null && DateTime.TryParse(tag.ValueStr, out time)) ? time : fallback;
+        }
+
         private FileInfo[] GetFilesToCopy(string path, string pattern)
         {
             /* 
@@ -128,7 +164,7 @@ namespace Cylavel.DataLogger
             service.Logger.Debug(string.Format("DL: Finished determining if enough space is available @ {0}", DateTime.Now.ToLongTimeString()));
 
             // Get the available free space on the USB and see if it enough to copy the files.
-            return DataLogger.Utilities.IsEnoughDiskSpaceAvailable(service.Platform, "USB Storage", filesSize);
+            return DataLogger.Utilities.IsEnoughDiskSpaceAvailable(service.Platform, Configuration.UsbFolder, filesSize);
         }
 
         private void PerformUpload()
@@ -149,9 +185,10 @@ namespace Cylavel.DataLogger
                     /*
                      * 1. Create a folder named DL_MMDDYY_HHMMSS w.r.t. the current system time in the USB
                      */
-                    string time = DateTime.Now.ToString("MMddyy_HHmmss");
+                    DateTime uploadStartTime = DateTime.Now;
+                    string time = uploadStartTime.ToString("MMddyy_HHmmss");
                     string folderName = "DL_" + time;
-                    string outputFolderPath = System.IO.Path.Combine("USB Storage", folderName);
+                    string outputFolderPath = System.IO.Path.Combine(Configuration.UsbFolder, folderName);
 
                     if (Directory.Exists(outputFolderPath) == false)
                     {
@@ -300,6 +337,12 @@ namespace Cylavel.DataLogger
                                                     }
                                                 }
 
+                                                if (ignoreCurrentLine == false && (uploadFrom != DateTime.MinValue || uploadTo != DateTime.MaxValue))
+                                                {
+                                                    DateTime rowTime = DateTime.Parse(dataLine.Split(',')[0]);
+                                                    ignoreCurrentLine = rowTime < uploadFrom || rowTime > uploadTo;
+                                                }
+
                                                 if (ignoreCurrentLine == false)
                                                 {
                                                     outLine.Length = 0;
@@ -362,7 +405,13 @@ namespace Cylavel.DataLogger
                     }
 
                     if (!cancelUpload)
+                    {
                         success = true;
+
+                        ITag lastDownloadTime;
+                        if (service.Tags.TryFindByName("DL_LAST_DOWNLOAD_TIME", out lastDownloadTime))
+                            lastDownloadTime.ValueStr = uploadStartTime.ToString();
+                    }
                 }
                 catch
                 {
@@ -459,6 +508,9 @@ namespace Cylavel.DataLogger
         public const string DAS_UPLOAD_COMMAND_NONE = "NONE";
         public const string DAS_UPLOAD_COMMAND_UPLOAD = "UPLOAD";
         public const string DAS_UPLOAD_COMMAND_CANCEL = "CANCEL";
+        public const string DAS_UPLOAD_COMMAND_UPLOAD_SINCE_LAST = "UPLOAD_SINCE_LAST";
+        public const string DAS_UPLOAD_COMMAND_UPLOAD_ALL_SINCE_T1 = "UPLOAD_ALL_SINCE_T1";
+        public const string DAS_UPLOAD_COMMAND_UPLOAD_ALL_BETWEEN_T1_AND_T2 = "UPLOAD_ALL_BETWEEN_T1_AND_T2";
 
         /* DAS Upload States */
         public const string DAS_UPLOAD_STATE_IDLE = "IDLE";

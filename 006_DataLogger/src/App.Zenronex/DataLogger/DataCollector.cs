@@ -662,7 +662,7 @@ namespace Cylavel.DataLogger
 
                 //update the next report time for the collector here if it is time triggered and 
                 //  not set the datalogTime property for this collector directly
-                if ((dlTag.Category == TagDatalog.CategoryType.PeriodicTimeTrigger)
+                if ((dlTag.Category == TagDatalog.CategoryType.PeriodicInterval)
                     && (dlTag.IsAveraged))
                 {
                     if (dlTag.Interval.TotalMinutes > 1)
@@ -692,7 +692,7 @@ namespace Cylavel.DataLogger
 
             switch (triggerEvent.Type)
             {
-                case TriggerEvent.TriggerEventType.PeriodicTimeTrigger: //you can also use SpecificTimeTrigger here
+                case TriggerEvent.TriggerEventType.TIME_TRIGGERED_PERIODIC: //you can also use SpecificTimeTrigger here
 
                     if (isAveraged == true)
                     {
@@ -800,7 +800,7 @@ namespace Cylavel.DataLogger
                 {
                     case "TagInt":
                     case "TagDouble":
-                        if ((triggerEvent.Type == TriggerEvent.TriggerEventType.PeriodicTimeTrigger) &&(isAveraged))
+                        if ((triggerEvent.Type == TriggerEvent.TriggerEventType.TIME_TRIGGERED_PERIODIC) &&(isAveraged))
                         {
                             filterSize = (int)(dlTag.Interval.TotalMinutes); //minutes to be precise
                         }
@@ -835,7 +835,7 @@ namespace Cylavel.DataLogger
             {
                 switch (dlTag.Category)
                 {
-                    case TagDatalog.CategoryType.PeriodicTimeTrigger:
+                    case TagDatalog.CategoryType.PeriodicInterval:
 
                         //Calculate the NextReportTime
                         this.isAveraged = dlTag.IsAveraged;
@@ -864,7 +864,7 @@ namespace Cylavel.DataLogger
 
                         break;
 
-                    case TagDatalog.CategoryType.SpecificTimeTrigger:
+                    case TagDatalog.CategoryType.SpecificTimes:
 
                         isAveraged = false; //no averaging for these data collectors
 

@@ -178,9 +178,9 @@ namespace Cylavel.DataLogger
 
             if (m_TagTriggeredCollectors.ContainsKey(dataCollector.ID) == false)
             {
-                if ((dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.BoolTagTrigger) ||
-                    (dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.Int32TagTrigger) ||
-                    (dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.DoubleTagTrigger))
+                if ((dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.TAG_TRIGGERED_BOOLEAN) ||
+                    (dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.TAG_TRIGGERED_INTEGER) ||
+                    (dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.TAG_TRIGGERED_DOUBLE))
                 {
                     m_TagTriggeredCollectors.Add(dataCollector.ID, dataCollector);
                     added = true;
@@ -189,8 +189,8 @@ namespace Cylavel.DataLogger
 
             if (m_TimeTriggeredCollectors.ContainsKey(dataCollector.ID) == false)
             {
-                if ((dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.PeriodicTimeTrigger) ||
-                    (dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.SpecificTimeTrigger))
+                if ((dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.TIME_TRIGGERED_PERIODIC) ||
+                    (dataCollector.TriggeredEvent.Type == TriggerEvent.TriggerEventType.TIME_TRIGGERED_SPECIFIC_TIMES))
                 {
                     m_TimeTriggeredCollectors.Add(dataCollector.ID, dataCollector);
                     added = true;

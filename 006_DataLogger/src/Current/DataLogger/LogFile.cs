@@ -12,7 +12,7 @@ namespace Cylavel.DataLogger
         #region Class static members
         const long MAX_SIZE = 524288;	// 2^19, well under the areas of overflow and nice to read.
 
-        const string LOG_FILENAME = "DataLogger.log";
+        internal const string LOG_FILENAME = "DataLogger.log";
         static readonly string LOG_FILE_FOLDER = Common.Configuration.DataLogFolder;
 
         readonly static object logFileLock = new object();

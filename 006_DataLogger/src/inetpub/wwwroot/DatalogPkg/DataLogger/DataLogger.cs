@@ -4,12 +4,7 @@ using System.Threading;
 using System.Diagnostics;
 using System.IO;
 
-using OpenNETCF;
-using OpenNETCF.IO;
-
-
 using Cylavel.Common;
-using Cylavel.Library;
 using Cylavel.Tags;
 
 namespace Cylavel.DataLogger
@@ -99,7 +94,7 @@ namespace Cylavel.DataLogger
             int RAMSizeMB;
             try
             {
-                service.Platform.GetDiskFreeSpace("/Hard Disk/", out TotalNumberOfBytes, out TotalNumberOfFreeBytes, out TotalNumberOfFreeBytesForUser);
+                service.Platform.GetDiskFreeSpace(Configuration.RootFolder, out TotalNumberOfBytes, out TotalNumberOfFreeBytes, out TotalNumberOfFreeBytesForUser);
                 RAMSizeMB = (int)(TotalNumberOfFreeBytes / 1024) / 1024;
                 if (RAMSizeMB < 400)
                 {
@@ -546,11 +541,12 @@ namespace Cylavel.DataLogger
                                 recordCount += i.recordCount;
                             }
                             recordCount = recordCount + m.CurrentFile.recordCount;
-                            if (t.MaxRecords < recordCount - m.FinalizedFiles[0].recordCount)
+                            // finalized files are sorted newest first: the oldest is the last one
+                            if (t.MaxRecords < recordCount - m.FinalizedFiles[m.FinalizedFiles.Count - 1].recordCount)
                             {
                                 outTag = Utilities.GetOldestFileForDataCollector(Configuration.DataLogFolder, di.FileName, false);
                                 File.Delete(Path.Combine(Configuration.DataLogFolder, outTag));
-                                m.FinalizedFiles.RemoveAt(0);
+                                m.FinalizedFiles.RemoveAt(m.FinalizedFiles.Count - 1);
                                 m.Flush();
                                 metaDataUpdated = true;
                             }
@@ -691,7 +687,7 @@ namespace Cylavel.DataLogger
                     service.Logger.Debug(string.Format("DL: Started determining which files should be deleted @ {0}", DateTime.Now.ToLongTimeString()));
                     foreach (string s in files)
                     {
-                        bool ok2Delete = true;
+                        bool ok2Delete = Path.GetFileName(s) != LogFile.LOG_FILENAME;   // keep the audit log
                         string temp = Path.GetFileNameWithoutExtension(s);
                         foreach (ActiveFileInfo a in currentFiles.Values)
                         {

@@ -3,10 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 using System.IO;
 
-using OpenNETCF;
-using OpenNETCF.Diagnostics;
-using OpenNETCF.IO;
-
 using Cylavel.Common;
 
 namespace Cylavel.DataLogger

@@ -128,14 +128,14 @@ namespace NumaView.Tests
             for (DateTime end = DateTime.Now.AddSeconds(seconds); !condition() && DateTime.Now < end; ) Thread.Sleep(200);
         }
 
-        /// <summary>Toggles the trigger tag n times, one row a second (the collector logs at most once a second), then flushes.</summary>
+        /// <summary>Toggles the trigger tag n times, rows in distinct seconds (the collector logs at most once a second), then flushes.</summary>
         public void Toggle(int n)
         {
             WaitUntil(Started.AddSeconds(62));
             for (int i = 0; i < n; i++)
             {
                 Tags.FindByName<TagBool>("TRIG").Value ^= true;
-                Thread.Sleep(1100);
+                Thread.Sleep(1600);
                 if (i % 2 == 1) Flush();
             }
             Flush();

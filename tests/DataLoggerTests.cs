@@ -16,16 +16,16 @@ namespace System.Runtime.CompilerServices { internal sealed class ModuleInitiali
 
 namespace NumaView.Tests
 {
-    /// <summary>All tests run in a fresh temporary root folder (Configuration.RootFolder is the current directory).</summary>
-    internal static class TempRoot
+    /// <summary>All tests run in a root folder emptied at each run (Configuration.RootFolder is the current directory).</summary>
+    internal static class TestRoot
     {
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Enter()
         {
-            string root = Path.Combine(Path.GetTempPath(), "numaview-tests-" + Guid.NewGuid().ToString("N"));
+            string root = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestRoot");
+            if (Directory.Exists(root)) Directory.Delete(root, true);
             Directory.CreateDirectory(root);
             Directory.SetCurrentDirectory(root);   // before anything touches Configuration: its folders are fixed on first use
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => { try { Directory.Delete(root, true); } catch (IOException) { } };
         }
     }
 

@@ -1,15 +1,11 @@
 using System;
-using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Threading;
-using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.DataLogger;
 using Cylavel.Library.Service;
 using Cylavel.Tags;
-using OpenNETCF.Net.NetworkInformation;
 using Xunit;
 
 namespace System.Runtime.CompilerServices { internal sealed class ModuleInitializerAttribute : Attribute { } }
@@ -27,40 +23,6 @@ namespace NumaView.Tests
             Directory.CreateDirectory(root);
             Directory.SetCurrentDirectory(root);   // before anything touches Configuration: its folders are fixed on first use
         }
-    }
-
-    /// <summary>Test double of the program's platform: only the disk free space is asked by the datalogger.</summary>
-    public class TestPlatform : ICylavelPlatform
-    {
-        public ulong FreeBytes = 1UL << 40;
-        public bool GetDiskFreeSpace(string dir, out ulong free, out ulong total, out ulong totalFree)
-        {
-            free = totalFree = FreeBytes; total = 1UL << 41; return true;
-        }
-        public bool IsWinCE => false;
-        public void CalibrateTouchInput() => throw new NotSupportedException();
-        public INetworkInterface GetNic() => throw new NotSupportedException();
-        public string GetPlatformInfo() => throw new NotSupportedException();
-        public uint GetMemoryLoad() => throw new NotSupportedException();
-        public ulong GetTotalPhysicalRam() => throw new NotSupportedException();
-        public ulong GetFreePhysicalRam() => throw new NotSupportedException();
-        public ulong GetTotalVirtualRam() => throw new NotSupportedException();
-        public ulong GetFreeVirtualRam() => throw new NotSupportedException();
-        public IMessageQueue CreateMessageQueue(bool isReadOnly, string queueName) => throw new NotSupportedException();
-        public void HideCaret(Control ctl) => throw new NotSupportedException();
-        public object USBDeviceMon() => throw new NotSupportedException();
-        public bool SetSystemDateTime(DateTime dtSet) => throw new NotSupportedException();
-        public bool SetLocalDateTime(DateTime dtSet) => throw new NotSupportedException();
-        public TimeZoneCommon LocalTZInfo() => throw new NotSupportedException();
-        public bool SetLocalTZ(TimeZoneCommon tzi) => throw new NotSupportedException();
-        public List<TimeZoneCommon> TZList() => throw new NotSupportedException();
-        public bool GetAutoDST() => throw new NotSupportedException();
-        public bool SetAutoDST(bool enabled) => throw new NotSupportedException();
-        public void SetSystemCulture(CultureInfo culture) => throw new NotSupportedException();
-        public string GetPathToHMIMenuXML(string additionToBasePath) => throw new NotSupportedException();
-        public string GetPathToLocalFolder() => throw new NotSupportedException();
-        public string GetPathToLanguagesFolder() => throw new NotSupportedException();
-        public void ExtractZipFile(string zipFileName, string targetDirectory) => throw new NotSupportedException();
     }
 
     /// <summary>Runs DataLoggerTask once, as the instrument host does, on made-up tags.</summary>
@@ -101,7 +63,7 @@ namespace NumaView.Tests
             Tags.OnInitialize();
 
             CylavelServiceLocator.Instance.Tags = Tags;
-            CylavelServiceLocator.Instance.Platform = new TestPlatform();
+            CylavelServiceLocator.Instance.Platform = new TestPlatform();   // LibraryKitTests' double: big disks
             task.TaskLoad(new string[0], CylavelServiceLocator.Instance);
             task.TaskInitialize();
             new Thread(task.TaskRun) { IsBackground = true }.Start();

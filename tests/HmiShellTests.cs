@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Reflection.Emit;
 using System.Resources;
 using System.Runtime.Remoting.Messaging;
 using IMessage = System.Runtime.Remoting.Messaging.IMessage;
@@ -48,17 +47,14 @@ namespace NumaView.Tests
 
     /// <summary>
     /// Hosts a HmiShellv2 in HmiForm as the program does, on a TagsManager with the tags the shell looks up,
-    /// a platform double (not WinCE, menu folder in a temp dir) and the localisation assemblies Localizer loads.
+    /// a platform double (not WinCE, menu folder in a temp dir).
     /// </summary>
     public static class ShellHost
     {
         public static readonly string MenuFolder = Path.Combine(Path.GetTempPath(), "numaview-hmi-test");
-        public static readonly string[] Keys = { "Mode", "True", "False", "Close", "AutoScale", "Date", "Time", "Day", "Month", "Year", "Hours", "Minutes" };
 
         static ShellHost()
         {
-            writeResources("Cylavel.Local.Common");
-            writeResources("Cylavel.Local.Family" + Configuration.Instance.InstrumentFamily);
             ScreenFactory.Screens["home"] = () => new ProbeScreen("Home", "HomeScreen");
             ScreenFactory.Screens["probe"] = () => new ProbeScreen("Probe", "ProbeScreen");
             ScreenFactory.Screens["gated"] = () => new GatedScreen();
@@ -69,17 +65,6 @@ namespace NumaView.Tests
             MenuLoader.Template.Screens.Add(new HmiMenuScreen { Id = "gated", Label = "Gated" });
             MenuLoader.Template.Groups.Add(new HmiMenuGroup { Id = "setup", Label = "Setup", Access = HmiSecurityAccess.Level.One,
                 Screens = { new HmiMenuScreen { Id = "setupprobe", Label = "Setup probe" } } });
-        }
-
-        /// <summary>Resource assembly name.dll in the Local folder, each key's value the key itself (kept when present).</summary>
-        private static void writeResources(string name)
-        {
-            Directory.CreateDirectory(Configuration.LocalizationFolder);
-            if (File.Exists(Path.Combine(Configuration.LocalizationFolder, name + ".dll"))) return;
-            var ab = AppDomain.CurrentDomain.DefineDynamicAssembly(new AssemblyName(name), AssemblyBuilderAccess.Save, Configuration.LocalizationFolder);
-            var rw = ab.DefineDynamicModule(name, name + ".dll").DefineResource(name + ".Resources.resources", "", ResourceAttributes.Public);
-            foreach (var k in Keys) rw.AddResource(k, k);
-            ab.Save(name + ".dll");
         }
 
         public class Service : ICylavelService

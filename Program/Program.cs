@@ -1,0 +1,150 @@
+#region Using Directives
+
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Threading;
+using System.Windows.Forms;
+using Cylavel.Common;
+using Cylavel.Common.Logger;
+using Cylavel.DataLogger;
+using Cylavel.HMI.Controls;
+using Cylavel.Library;
+using Cylavel.Library.Service;
+using Cylavel.Tags;
+using Cylavel.Tags.Remoting;
+using Cylavel.Tags.Serializer;
+
+#endregion
+
+namespace Cylavel
+{
+    /// <summary>
+    /// The start of NumaView: as the instrument's front panel (INSTRUMENT: driver, tags, remote-tag server, system log,
+    /// tasks and the HMI) or as a remote HMI (REMOTE: the HMI on the tags of a remote instrument).
+    /// </summary>
+    public static class Program
+    {
+        [STAThread]
+        public static void Main(string[] args)
+        {
+            Configuration.applicationType = (args.Length > 0)
+                ? (Configuration.ApplicationType)Enum.Parse(typeof(Configuration.ApplicationType), args[0], true)
+                : Configuration.ApplicationType.INSTRUMENT;
+
+            using (Host host = (Configuration.applicationType == Configuration.ApplicationType.REMOTE) ? Host.StartRemote() : Host.StartInstrument(args))
+            {
+                Application.EnableVisualStyles();
+                IHmiShellEngine shell = CreateShell(host.Service, host.Tags);
+                using (HmiForm form = new HmiForm(shell))
+                {
+                    shell.OnLoad();
+                    shell.OnStart();
+                    Application.Run(form);
+                    shell.OnClose();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The shell class that cylavel.xml names (HmiShellClass), on the given tags.
+        /// </summary>
+        public static IHmiShellEngine CreateShell(ICylavelService service, ITagsManager tags)
+        {
+            Type type = typeof(HmiForm).Assembly.GetTypes().First(t => t.Name == Configuration.Instance.HmiShellClass);
+            return (IHmiShellEngine)Activator.CreateInstance(type, service, tags);
+        }
+
+        /// <summary>
+        /// What runs behind the HMI; Dispose closes it all.
+        /// </summary>
+        public sealed class Host : IDisposable
+        {
+            private IInstrument _driver;
+            private RemoteTagServer _server;
+            private RemoteTagClient _client;
+            private MulticastTraceListener _log;
+            private readonly List<ICylavelTask> _tasks = new List<ICylavelTask>();
+
+            public CylavelServiceLocator Service { get; private set; }
+            public ITagsManager Tags { get { return Service.Tags; } }
+
+            private Host()
+            {
+                Configuration.InitializeApplicationFolders();
+                Service = CylavelServiceLocator.Instance;
+                Service.Platform = new DesktopPlatform();
+                Service.Logger = new CylavelLogger();
+            }
+
+            /// <summary>
+            /// The instrument: its driver (Configuration.InstrumentDriver, from the Instruments folder) with the tags of
+            /// ConfigFolder/tags.xml, the remote-tag server and the system log on the settings, and the tasks.
+            /// </summary>
+            public static Host StartInstrument(string[] args)
+            {
+                Configuration conf = Configuration.Instance;
+                Host host = new Host();
+                Type driverType = System.Reflection.Assembly.LoadFrom(Path.Combine(Configuration.DriverFolder, conf.InstrumentDriver))
+                    .GetTypes().First(t => typeof(IInstrument).IsAssignableFrom(t));
+                host._driver = (IInstrument)Activator.CreateInstance(driverType, host.Service);
+                TagsManager tags = (TagsManager)host._driver.Tags;
+                host.Service.Tags = tags;
+                using (StreamReader xml = new StreamReader(conf.GetConfigurationPath(conf.XmlTags)))
+                {
+                    new TagDefinitionXmlDecoder(true).DecodeTags(tags, xml);
+                }
+                tags.OnInitialize(true);
+                FeatureLicense.UpdateLicensedFeatures();
+
+                Configuration.SystemLogConfiguration sl = conf.SystemLog;
+                host._log = new MulticastTraceListener(conf.InstrumentModel, IPAddress.Loopback, IPAddress.Parse(sl.MulticastGroup), sl.MulticastPort, sl.MulticastTTL);
+                host._log.Open();
+                Trace.Listeners.Add(host._log);
+
+                Configuration.TagRemoteServiceConfiguration rs = conf.TagRemoteService;
+                host._server = new RemoteTagServer(tags, IPAddress.Parse(rs.TagUpdateGroup), rs.TagUpdatePort, rs.TagUpdateTTL, rs.TagControlPort, IPAddress.Any);
+                host._server.Open();
+
+                host._tasks.Add(new DataLoggerTask());
+                foreach (ICylavelTask task in host._tasks)
+                {
+                    task.TaskLoad(args, host.Service);
+                    task.TaskInitialize();
+                    new Thread(task.TaskRun) { IsBackground = true, Name = task.GetType().Name }.Start();   // TaskRun returns at TaskShutdown
+                }
+                return host;
+            }
+
+            /// <summary>
+            /// A remote HMI: the tags of the instrument at TagRemoteService.TagControlIp.
+            /// </summary>
+            public static Host StartRemote()
+            {
+                Configuration.TagRemoteServiceConfiguration rs = Configuration.Instance.TagRemoteService;
+                Host host = new Host();
+                host._client = new RemoteTagClient(IPAddress.Parse(rs.TagUpdateGroup), rs.TagUpdatePort, rs.TagUpdateTTL, IPAddress.Parse(rs.TagControlIp), rs.TagControlPort);
+                host._client.Connect(true);
+                host.Service.Tags = host._client.Tags;
+                return host;
+            }
+
+            public void Dispose()
+            {
+                foreach (ICylavelTask task in _tasks)
+                    task.TaskShutdown();
+                if (_server != null) _server.Close();
+                if (_client != null) _client.Close();
+                if (_log != null)
+                {
+                    Trace.Listeners.Remove(_log);
+                    _log.Close();
+                }
+                if (_driver is IDisposable) ((IDisposable)_driver).Dispose();
+            }
+        }
+    }
+}

@@ -1,0 +1,67 @@
+// Stand-in for the instrument's hardware and native firmware (a device, not rebuilt): the driver
+// Cylavel.Instruments.NullDriver that cylavel.xml names. It owns the instrument's TagsManager, into which the program
+// loads the tag set (tags.xml beside this file, installed as ConfigFolder/tags.xml, in the project's own tag XML
+// format); it reports its native tags, keeps INSTRUMENT_TIME ticking, prints each tag write it receives so that a run shows a command
+// arrived, and answers a TAGS_FLUSH_CONTROL=FLUSH request by writing the tag set back to tags.xml. It measures and
+// computes nothing else.
+using System;
+using System.IO;
+using System.Threading;
+using Cylavel.Common;
+using Cylavel.Tags;
+using Cylavel.Tags.Serializer;
+
+namespace Cylavel.Instruments
+{
+    public class NullDriver : IInstrument, IDisposable
+    {
+        private readonly TagsManager _tags;
+        private Timer _clock;
+
+        public NullDriver(ICylavelService service)
+        {
+            Service = service;
+            _tags = new TagsManager(this);
+            _tags.OnTagValueChanged += (s, e) =>
+            {
+                if (e.Tag.Name != "INSTRUMENT_TIME")
+                    Console.WriteLine("NullDriver: {0} = {1}", e.Tag.Name, e.Tag.ValueStr);
+                if (e.Tag.Name == "TAGS_FLUSH_CONTROL" && e.Tag.ValueStr == "FLUSH")
+                    flushTags();
+            };
+            _clock = new Timer(tick, null, 0, 1000);
+        }
+
+        public ICylavelService Service { get; private set; }
+        public string InstrumentType { get { return "NullDriver"; } }
+        public bool IsRunning { get { return _clock != null; } }
+        public ITagsManager Tags { get { return _tags; } }
+
+        // the device reports its native (read-only) tags: the clock each second, the others as they are
+        private void tick(object state)
+        {
+            foreach (Tag t in _tags)
+            {
+                if (t.Name == "INSTRUMENT_TIME")
+                    t.RemotingServerSetValue(true, DateTime.Now.ToString("MM/dd/yyyy HH:mm:ss"), DateTime.Now);
+                else if (t.IsNative && !t.IsValueValid)
+                    t.RemotingServerSetValue(true, t.ValueStr, DateTime.Now);
+            }
+        }
+
+        // the instrument keeps its tag set in ConfigFolder/tags.xml: write it when asked to flush
+        private void flushTags()
+        {
+            Configuration conf = Configuration.Instance;
+            File.WriteAllText(conf.GetConfigurationPath(conf.XmlTags), new TagDefinitionXmlEncoder(true).EncodeTags(_tags));
+            _tags.FindByName("TAGS_FLUSH_STATE").ValueStr = "SUCCESS";
+            _tags.FindByName("TAGS_FLUSH_CONTROL").ValueStr = "IDLE";
+        }
+
+        public void Dispose()
+        {
+            if (_clock != null) _clock.Dispose();
+            _clock = null;
+        }
+    }
+}

@@ -55,6 +55,8 @@ namespace NumaView.Tests
 
         static ShellHost()
         {
+            MenuLoader.Template.Screens.Clear();   // the tests' own menu
+            MenuLoader.Template.Groups.Clear();
             ScreenFactory.Screens["home"] = () => new ProbeScreen("Home", "HomeScreen");
             ScreenFactory.Screens["probe"] = () => new ProbeScreen("Probe", "ProbeScreen");
             ScreenFactory.Screens["gated"] = () => new GatedScreen();
@@ -105,6 +107,7 @@ namespace NumaView.Tests
         /// <summary>Builds, shows and starts the shell as the program's start does: OnLoad (menu), OnStart.</summary>
         public static HmiShellv2 Start(TagsManager tags)
         {
+            Configuration.applicationType = Configuration.ApplicationType.DEMO;   // menu through the platform, not ConfigFolder
             var service = new Service { Platform = (ICylavelPlatform)new Platform().GetTransparentProxy(), Logger = NullLogger.Instance, Tags = tags };
             var shell = new HmiShellv2(service, tags);
             var form = new HmiForm(shell);

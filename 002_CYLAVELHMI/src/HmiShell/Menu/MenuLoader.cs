@@ -15,6 +15,84 @@ namespace Cylavel.HMI.Menu
         {
             Id = "root",
             Label = "Home",
+            Screens =
+            {
+            },
+            Groups =
+            {
+                new HmiMenuGroup
+                {
+                    Id = "generate",
+                    Label = "Generate",
+                    Screens =
+                    {
+                    },
+                },
+                new HmiMenuGroup
+                {
+                    Id = "sequences",
+                    Label = "Sequences",
+                    Screens =
+                    {
+                    },
+                },
+                new HmiMenuGroup
+                {
+                    Id = "calibration",
+                    Label = "Calibration",
+                    Screens =
+                    {
+                    },
+                },
+                new HmiMenuGroup
+                {
+                    Id = "io",
+                    Label = "Inputs/Outputs",
+                    Screens =
+                    {
+                    },
+                },
+                new HmiMenuGroup
+                {
+                    Id = "configuration",
+                    Label = "Configuration",
+                    Screens =
+                    {
+                    },
+                },
+                new HmiMenuGroup
+                {
+                    Id = "system",
+                    Label = "System",
+                    Screens =
+                    {
+                    },
+                },
+                new HmiMenuGroup
+                {
+                    Id = "usb",
+                    Label = "USB",
+                    Screens =
+                    {
+                    },
+                },
+                new HmiMenuGroup
+                {
+                    Id = "datalog",
+                    Label = "Data Log",
+                    Screens =
+                    {
+                    },
+                },
+                new HmiMenuGroup
+                {
+                    Id = "service",
+                    Label = "Service",
+                    Screens =
+                    {
+                    },
+                },
+            },
         };
 
         public static HmiMenuRoot ReadMenuFromXml(string path)

@@ -12,6 +12,28 @@ namespace Cylavel.HMI
         /// <summary>Menu id to the screen's constructor. Each screen in the build has its entry here.</summary>
         public static readonly Dictionary<string, Func<HmiScreen>> Screens = new Dictionary<string, Func<HmiScreen>>(StringComparer.OrdinalIgnoreCase)
         {
+            // home and dashboard
+
+            // gas generation
+
+            // sequences, steps and levels
+
+            // calibration
+
+            // concentration calibration, targets and tests
+
+            // inputs and outputs, debug
+
+            // instrument configuration and tables
+
+            // network, communication and system
+
+            // USB, update and file transfer
+
+            // data log and events
+
+            // system log, status and placeholders
+
         };
 
         /// <summary>The screen for the id, or null when the id is unknown or the screen fails to build.</summary>

@@ -4,7 +4,6 @@ using Cylavel.Common;
 using Cylavel.Tags;
 using Cylavel.Tags.Concentration;
 using Cylavel.Library;
-using Cylavel.HMI.Common.Extensions;
 
 namespace Cylavel.HMI.Controls.Widgets
 {

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Cylavel.Common;
-using Cylavel.Lib.HMI;
 using Cylavel.Tags;
 
 namespace Cylavel.HMI.Controls.Widgets

@@ -8,6 +8,7 @@ namespace Cylavel.Common.Logger
         Info,
         Verbose,
         Debug,    
-        Unknown
+        Unknown,
+        TRACE_DATA
     }
 }

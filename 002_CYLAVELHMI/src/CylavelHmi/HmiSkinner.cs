@@ -589,7 +589,6 @@ namespace Cylavel.HMI
             }
         }
 
-#if HMI_WIDGETS // the display widgets come into the build with the widgets issue, which removes this #if
         /// <summary>
         /// skin a gas display widget
         /// </summary>
@@ -699,7 +698,6 @@ namespace Cylavel.HMI
             wid.NameColor = HmiSkinner.Shell.Skin.WidgetDarkText;
         }
 
-#endif
         /// <summary>
         /// skin a checkbox
         /// </summary>

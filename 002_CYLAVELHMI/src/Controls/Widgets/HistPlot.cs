@@ -86,7 +86,7 @@ namespace Cylavel.HMI.Controls.Widgets
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            g.Clear(BackColor);
+            g.Clear(m_Skin != null ? m_Skin.Background : BackColor);
             if (m_Plot == null || m_Skin == null || m_Values.Length == 0)
                 return;
 

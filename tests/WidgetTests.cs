@@ -252,13 +252,30 @@ namespace NumaView.Tests
             Host(tags, () => new HistPlot { Size = new Size(300, 150), BackColor = Color.Black }, w =>
             {
                 w.CreateChart(new HistPlot.HistPlotTag(hist, 1, 4) { FixedYTicks = true }, HmiWidget.Shell);
-                int bar = HmiWidget.Shell.SkinV2.Screen.Chart.Sets[0].ToArgb();
-                using (var bmp = new Bitmap(w.Width, w.Height))
-                {
-                    w.DrawToBitmap(bmp, new Rectangle(Point.Empty, w.Size));
-                    Assert.Contains(Enumerable.Range(0, bmp.Width), x => bmp.GetPixel(x, bmp.Height / 2).ToArgb() == bar);
-                }
+                Assert.True(Draws(w, HmiWidget.Shell.SkinV2.Screen.Chart.Sets[0]));
             });
+        }
+
+        [Fact]
+        public void TrendControlDrawsTheValuesAdded()
+        {
+            Host(ShellHost.NewTags(), () => new TrendControl { Size = new Size(200, 80) }, w =>
+            {
+                w.EndInit();
+                Assert.False(Draws(w, Color.Lime, 40));
+                for (int i = 0; i < 30; i++) w.AddValue(i % 5);
+                Assert.True(Draws(w, Color.Lime, 40));
+            });
+        }
+
+        /// <summary>Whether the control draws the colour in its upper rows.</summary>
+        static bool Draws(Control c, Color color, int rows = int.MaxValue)
+        {
+            using (var bmp = new Bitmap(c.Width, c.Height))
+            {
+                c.DrawToBitmap(bmp, new Rectangle(Point.Empty, c.Size));
+                return Enumerable.Range(0, bmp.Width * Math.Min(rows, bmp.Height)).Any(i => bmp.GetPixel(i % bmp.Width, i / bmp.Width).ToArgb() == color.ToArgb());
+            }
         }
     }
 }

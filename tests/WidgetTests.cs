@@ -118,14 +118,14 @@ namespace NumaView.Tests
         public void TagModifyWidgetShowsABoolAsACheckBoxThatWritesTheTag()
         {
             var tags = ShellHost.NewTags();
-            var pump = Add<TagBool>(tags, "PUMP_ON", "False");
+            var pump = Add<TagBool>(tags, "PUMP_ON", "True");
             Host(tags, () => new TagModifyWidget { tagName = "PUMP_ON" }, w =>
             {
                 w.OnInitialize();
                 var box = ShellHost.Find<HmiCheckbox>(w, "cb_select");
-                Assert.True(box.Visible);
-                box.Checked = true;
-                Assert.True(pump.Value);
+                Assert.True(box.Visible && box.Checked);
+                box.Checked = false;
+                Assert.False(pump.Value);
             });
         }
 

@@ -122,6 +122,7 @@ namespace Cylavel.HMI.Controls.Widgets
             } else {
                 //Show value as check box if the tag is of type TagBool
                 if (this.myTag.TagType == "TagBool") {
+                    this.cb_select.Checked = myTag.ValueStr == "True";
                     this.cb_select.Visible = true;
                     this.lbl_Value.Visible = false;
                     this.btnValue.Visible = false;

@@ -43,7 +43,8 @@ namespace Cylavel
                 {
                     shell.OnLoad();
                     shell.OnStart();
-                    Application.Run(form);
+                    using (Configuration.applicationType == Configuration.ApplicationType.REMOTE ? new CommunicationMonitor(shell) : null)   // the communication-lost dialog
+                        Application.Run(form);
                     shell.OnClose();
                 }
             }

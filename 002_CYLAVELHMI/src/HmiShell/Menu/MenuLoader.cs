@@ -90,6 +90,10 @@ namespace Cylavel.HMI.Menu
                     Label = "Service",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "statuslog", Label = "System Log" },
+                        new HmiMenuScreen { Id = "skin", Label = "Skin" },
+                        new HmiMenuScreen { Id = "dummy", Label = "Dummy" },
+                        new HmiMenuScreen { Id = "unavailable", Label = "Unavailable" },
                     },
                 },
             },

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cylavel.HMI.Controls;
+using Cylavel.HMI.Controls.Screens;
 
 namespace Cylavel.HMI
 {
@@ -33,6 +34,10 @@ namespace Cylavel.HMI
             // data log and events
 
             // system log, status and placeholders
+            { "statuslog", () => new SysLogScreen("System Log") },
+            { "skin", () => new SkinScreen() },
+            { "dummy", () => new DummyScreen("Dummy", "Dummy Screen") },
+            { "unavailable", () => new UnavailableScreen("Unavailable") },
 
         };
 

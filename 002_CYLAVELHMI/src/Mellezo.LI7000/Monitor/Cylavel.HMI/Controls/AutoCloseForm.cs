@@ -10,7 +10,7 @@ namespace Cylavel.HMI.Controls
 {
 	public class AutoCloseForm : Form
 	{
-		const string LOG_FOLDER = @"C:\Temp";
+		static readonly string LOG_FOLDER = Configuration.TempFolder;
 		const string LOG_FILENAME = @"NVR_Log.txt";
 
 		private string initialInstrumentTime;
@@ -109,6 +109,10 @@ namespace Cylavel.HMI.Controls
 					AutoCloseForm_Closing(sender, e);
 				}));
 				return;
+			}
+			if (!isRunning)
+			{
+				return; // Mono's Application.Exit raises Closing again on this form: the closing has run already
 			}
 
 			isRunning = false;

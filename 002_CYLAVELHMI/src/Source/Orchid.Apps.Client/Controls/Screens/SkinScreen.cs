@@ -19,7 +19,7 @@ namespace Cylavel.HMI.Controls.Screens
         {
             try
             {
-                HmiSkinner skinner = HmiScreen.Shell.Skinner;
+                Cylavel.HMI.Skin.HmiSkinner skinner = HmiScreen.Shell.Skinner;
                 skinner.Apply(this.screenDescription, HmiComponentType.Screen);
                 skinner.Apply(this.btClose, HmiComponentType.Screen);
                 skinner.Apply(this.panelContent, HmiComponentType.Screen);

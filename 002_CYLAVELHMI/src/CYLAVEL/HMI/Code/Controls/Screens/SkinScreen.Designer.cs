@@ -58,7 +58,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // screenDescription
             // 
-            this.screenDescription.AutoTrim = Controls.HmiLabel.TrimType.TrimOff;
+            this.screenDescription.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.screenDescription.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.screenDescription.ForeColor = System.Drawing.Color.White;
             this.screenDescription.Location = new System.Drawing.Point(12, 3);
@@ -84,7 +84,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // pnlHighlight
             // 
-            this.pnlHighlight.AutoTrim = Controls.HmiLabel.TrimType.TrimOff;
+            this.pnlHighlight.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.pnlHighlight.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular);
             this.pnlHighlight.Location = new System.Drawing.Point(23, 95);
             this.pnlHighlight.Name = "pnlHighlight";
@@ -142,7 +142,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // pnlTitle
             // 
-            this.pnlTitle.AutoTrim = Controls.HmiLabel.TrimType.TrimOff;
+            this.pnlTitle.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.pnlTitle.Font = new System.Drawing.Font("Arial", 14F, System.Drawing.FontStyle.Regular);
             this.pnlTitle.Location = new System.Drawing.Point(23, 14);
             this.pnlTitle.Name = "pnlTitle";
@@ -151,7 +151,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // pnlText
             // 
-            this.pnlText.AutoTrim = Controls.HmiLabel.TrimType.TrimOff;
+            this.pnlText.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.pnlText.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular);
             this.pnlText.Location = new System.Drawing.Point(23, 62);
             this.pnlText.Name = "pnlText";
@@ -171,7 +171,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // subHighlight
             // 
-            this.subHighlight.AutoTrim = Controls.HmiLabel.TrimType.TrimOff;
+            this.subHighlight.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.subHighlight.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular);
             this.subHighlight.Location = new System.Drawing.Point(16, 93);
             this.subHighlight.Name = "subHighlight";
@@ -210,7 +210,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // subText
             // 
-            this.subText.AutoTrim = Controls.HmiLabel.TrimType.TrimOff;
+            this.subText.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.subText.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Regular);
             this.subText.Location = new System.Drawing.Point(16, 60);
             this.subText.Name = "subText";
@@ -219,7 +219,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // subTitle
             // 
-            this.subTitle.AutoTrim = Controls.HmiLabel.TrimType.TrimOff;
+            this.subTitle.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.subTitle.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.subTitle.Location = new System.Drawing.Point(16, 14);
             this.subTitle.Name = "subTitle";

@@ -2,6 +2,7 @@ using System;
 using Cylavel.Common;
 using System.Drawing;
 using System.Windows.Forms;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {
@@ -87,8 +88,8 @@ namespace Cylavel.HMI.Controls.Screens
 		private void InitializeComponent()
         {
             this.panelCanvas = new System.Windows.Forms.Panel();
-            this.pnlContainer = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
-            this.boxInfo = new Cylavel.HMI.Controls.Screens.HmiLabel();
+            this.pnlContainer = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.boxInfo = new Cylavel.HMI.Controls.HmiLabel();
             this.pnlContainer.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -113,7 +114,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // boxInfo
             // 
-            this.boxInfo.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.boxInfo.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.boxInfo.BackColor = System.Drawing.Color.Transparent;
             this.boxInfo.Enabled = false;
             this.boxInfo.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Italic);

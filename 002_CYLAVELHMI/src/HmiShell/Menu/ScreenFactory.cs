@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cylavel.HMI.Controls;
+using Cylavel.HMI.Controls.Screens;
 
 namespace Cylavel.HMI
 {
@@ -19,6 +20,24 @@ namespace Cylavel.HMI
             // sequences, steps and levels
 
             // calibration
+            { "darkcal", () => new DarkCalibrationScreen("Dark Calibration") },
+            { "fractioncal", () => new FractionCalScreen("Fraction Calibration") },
+            { "lampcal", () => new LampCalibrationScreen("Lamp Calibration") },
+            { "manualaref", () => new ManualARefScreen("Manual ARef") },
+            { "o3gencal", () => new OzoneGenCalScreen("O3 Generator Calibration") },
+            { "backpressurecomp", () => new BackPressureCompScreen("Back Pressure Compensation") },
+            { "autoleakcheck", () => new AutoLeakCheckScreen("Auto Leak Check") },
+            { "pressurecal", () => new PressureCalScreen("Diluent Pressure Calibration", "DILUENT_", "DO_DILUENT_VALVE") },
+            { "samplepressurecal", () => new SamplePressureCalScreen("Sample Pressure Calibration") },
+            { "regpressurecal", () => new RegPressureCalScreen("Regulator Pressure Calibration", "REG_") },
+            { "flowcal", () => new FlowCalScreen("Flow Calibration") },
+            { "photoflowcal", () => new FlowCalScreen("Photometer Flow Calibration", "PHOTO_") },
+            { "ozoneflowcal", () => new FlowCalScreen("Ozone Flow Calibration", "OZONE_", true) },
+            { "outputflowcal", () => new FlowCalScreen("Output Flow Calibration", "OUTPUT_") },
+            { "oxyflowcal", () => new FlowCalScreen("Oxygen Flow Calibration", "OXY_") },
+            { "t640flowcal5", () => new T640FlowCalScreen("Sample Flow Calibration", "5") },
+            { "t640flowcal11", () => new T640FlowCalScreen("Bypass Flow Calibration", "11") },
+            { "linearityadjust", () => new LinearityAdjustScreen("Linearity Adjust") },
 
             // concentration calibration, targets and tests
 

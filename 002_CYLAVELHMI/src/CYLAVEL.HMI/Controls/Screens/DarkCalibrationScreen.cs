@@ -138,14 +138,14 @@ namespace Cylavel.HMI.Controls.Screens
 
             HmiSkinner.Apply((HmiScreen)this);
 
-            HmiSkinner.Apply(boxInfo, HmiSkinner.SkinType.Regular);
-            HmiSkinner.Apply(panelOffset, HmiSkinner.SkinType.Light);
-            HmiSkinner.Apply(lbMeasuredOffset, HmiSkinner.SkinType.Light);
-            HmiSkinner.Apply(lbMeasDarkVal, HmiSkinner.SkinType.Light);
-            HmiSkinner.Apply(panelCalibrate, HmiSkinner.SkinType.Light);
-            HmiSkinner.Apply(lbStatus, HmiSkinner.SkinType.Light);
-            HmiSkinner.Apply(lbStatusVal, HmiSkinner.SkinType.Light);
-            HmiSkinner.Apply(btCalibrate, HmiSkinner.SkinType.Light);
+            HmiSkinner.Apply(boxInfo, SkinType.Regular);
+            HmiSkinner.Apply(panelOffset, SkinType.Light);
+            HmiSkinner.Apply(lbMeasuredOffset, SkinType.Light);
+            HmiSkinner.Apply(lbMeasDarkVal, SkinType.Light);
+            HmiSkinner.Apply(panelCalibrate, SkinType.Light);
+            HmiSkinner.Apply(lbStatus, SkinType.Light);
+            HmiSkinner.Apply(lbStatusVal, SkinType.Light);
+            HmiSkinner.Apply(btCalibrate, SkinType.Light);
         }
         
         #region Updates

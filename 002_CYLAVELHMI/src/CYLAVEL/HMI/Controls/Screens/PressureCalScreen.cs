@@ -6,6 +6,7 @@ using Cylavel.Tags.Outputs;
 using Cylavel.Tags;
 using Cylavel.Common;
 using System.Drawing;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {

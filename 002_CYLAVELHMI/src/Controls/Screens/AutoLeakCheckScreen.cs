@@ -46,6 +46,7 @@ namespace Cylavel.HMI.Controls.Screens
                 calState = Shell.TagsManager.FindByName<TagEnum>("AUTO_LEAK_CHECK_STATE");
                 measuredPressure= Shell.TagsManager.FindByName<TagDouble>("AI_DILUENT_PRESSURE_UNITS");
                 progCancel = Shell.TagsManager.FindByName<TagBool>("ACTION_PROGRESS_CANCEL");
+                tagModifyWidget1.OnInitialize();
 
                 Invalidate();
             }

@@ -72,6 +72,8 @@ namespace Cylavel.HMI.Controls.Screens
             measuredFlow = Shell.TagsManager.FindByName<TagDouble>("AI_SAMPLE_" + flowId);
             actualFlow = Shell.TagsManager.FindByName<TagDouble>(flowId + "_CAL_ACTUAL_FLOW_VALUE");
             tempOverride = Shell.TagsManager.FindByName<TagBool>("OPC_AMBIENT_TEMP_OVERRIDE");
+            TMW_temp.OnInitialize();
+            tagModifyWidget1.OnInitialize();
             InitCheckAllowed();
             Invalidate();
 

@@ -193,10 +193,14 @@ namespace NumaView.Tests
             {
                 Answer("FO_O3_GEN", "True");
                 Assert.True(ShellHost.Pump(3000, () => ShellHost.Menu(shell).Contains("o3gencal")));
-                Open(shell, "o3gencal");
+                var screen = Open(shell, "o3gencal");
                 ShellHost.PressOnDialog("CLR", "4", "5", "0", "ENTER");
                 Answer("O3_GEN_CAL_STATE", "WAIT_VALUE");
                 Assert.Equal(new[] { "450", "CONTINUE" }, new[] { Value("O3_GEN_CAL_ACTUAL_VALUE"), Value("O3_GEN_CAL_CONTROL") });
+
+                Open(shell, "darkcal");
+                Answer("O3_GEN_CAL_STATE", "CANCELED");     // a screen that was left no longer follows the instrument
+                Assert.NotEqual("Canceled", Get<HmiLabel>(screen, "lbStatusVal").Text);
             });
         }
 

@@ -78,6 +78,7 @@ namespace Cylavel.HMI.Controls.Screens
                 this.calState = Shell.TagsManager.FindByName<TagEnum>("O3_GEN_CAL_STATE");
 
                 this.progCancel = Shell.TagsManager.FindByName<TagBool>("ACTION_PROGRESS_CANCEL");
+                this.calOk = true;
 
                 this.InitCheckAllowed();
 

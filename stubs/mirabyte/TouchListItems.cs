@@ -1,6 +1,6 @@
 // Stand-in for mirabyte.Mobile.TouchControls2.TouchListItem, TouchListSimpleItem and TouchListDefaultItem
 // (mirabyte Touch Controls for .NET CF): the rows of a TouchListBox. Each row paints itself into the
-// rectangle (0, 0, width, Height) that the list hands it; setters do not repaint, Update() does.
+// rectangle (0, 0, width, Height) that the list hands it; Update() repaints, as do the setters of the texts and the icon.
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -62,7 +62,8 @@ namespace mirabyte.Mobile.TouchControls2
             TextPosition = new ContentPosition(8, 0, 0, 0, StringAlignment.Center, StringAlignment.Near);
         }
 
-        public string Text { get; set; }
+        private string _text;
+        public string Text { get { return _text; } set { _text = value; Update(); } }
         public Color BackgroundColor { get; set; }
         public Color BackgroundColorSelected { get; set; }
         public Color TextFontColor { get; set; }
@@ -119,7 +120,8 @@ namespace mirabyte.Mobile.TouchControls2
             LeftIconPosition = new ContentPosition(8, 0, 0, 0, StringAlignment.Center, StringAlignment.Near);
         }
 
-        public string SubText { get; set; }
+        private string _subText;
+        public string SubText { get { return _subText; } set { _subText = value; Update(); } }
         public bool ShowSubText { get; set; }
         public bool TrimText { get; set; }
         public bool ShowLeftIcon { get; set; }
@@ -129,7 +131,8 @@ namespace mirabyte.Mobile.TouchControls2
         public Color SubTextFontColorSelected { get; set; }
         public Font SubTextFont { get; set; }
         public Font SubTextFontSelected { get; set; }
-        public AlphaImage LeftIcon { get; set; }
+        private AlphaImage _leftIcon;
+        public AlphaImage LeftIcon { get { return _leftIcon; } set { _leftIcon = value; Update(); } }
         public AlphaImage RightIcon { get; set; }
         public AlphaImage BackgroundImage { get; set; }
         public AlphaImage BackgroundImage2 { get; set; }

@@ -50,6 +50,17 @@ namespace Cylavel.HMI.Menu
                     Label = "Inputs/Outputs",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "analoginputs", Label = "Analog Inputs" },
+                        new HmiMenuScreen { Id = "digitalinputs", Label = "Digital Inputs" },
+                        new HmiMenuScreen { Id = "externalanaloginputs", Label = "External Analog Inputs" },
+                        new HmiMenuScreen { Id = "analogoutputs", Label = "Analog Outputs" },
+                        new HmiMenuScreen { Id = "analogoutput1", Label = "Analog Output 1" },
+                        new HmiMenuScreen { Id = "analogoutput2", Label = "Analog Output 2" },
+                        new HmiMenuScreen { Id = "analogoutput3", Label = "Analog Output 3" },
+                        new HmiMenuScreen { Id = "analogoutput4", Label = "Analog Output 4" },
+                        new HmiMenuScreen { Id = "analogoutputscal", Label = "Analog Output Calibration" },
+                        new HmiMenuScreen { Id = "digitaloutputs", Label = "Digital Outputs" },
+                        new HmiMenuScreen { Id = "digitaloutputsmap", Label = "Digital Output Mapping" },
                     },
                 },
                 new HmiMenuGroup
@@ -90,6 +101,8 @@ namespace Cylavel.HMI.Menu
                     Label = "Service",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "debug1", Label = "Debug Screen 1", Access = HmiSecurityAccess.Level.Two },
+                        new HmiMenuScreen { Id = "debug2", Label = "Debug Screen 2", Access = HmiSecurityAccess.Level.Two },
                     },
                 },
             },

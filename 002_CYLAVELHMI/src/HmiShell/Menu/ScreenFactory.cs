@@ -23,6 +23,19 @@ namespace Cylavel.HMI
             // concentration calibration, targets and tests
 
             // inputs and outputs, debug
+            { "analoginputs", () => new Controls.Screens.AInputScreen("Analog Inputs") },
+            { "digitalinputs", () => new Controls.Screens.DInputScreen("Digital Inputs") },
+            { "externalanaloginputs", () => new Controls.Screens.ExternalAnalogInputsScreen("External Analog Inputs") },
+            { "analogoutputs", () => new Controls.Screens.AOutputScreen("Analog Outputs") },
+            { "analogoutput1", () => new Controls.Screens.AnalogOutputsScreen("Analog Output 1", "1") },
+            { "analogoutput2", () => new Controls.Screens.AnalogOutputsScreen("Analog Output 2", "2") },
+            { "analogoutput3", () => new Controls.Screens.AnalogOutputsScreen("Analog Output 3", "3") },
+            { "analogoutput4", () => new Controls.Screens.AnalogOutputsScreen("Analog Output 4", "4") },
+            { "analogoutputscal", () => new Controls.Screens.AnalogOutputsCalScreen("Analog Output Calibration") },
+            { "digitaloutputs", () => new Controls.Screens.DOutputScreen("Digital Outputs") },
+            { "digitaloutputsmap", () => new Controls.Screens.DigitalOutputsScreen("Digital Output Mapping") },
+            { "debug1", () => new Controls.Screens.DebugScreen_1() },
+            { "debug2", () => new Controls.Screens.DebugScreen_2() },
 
             // instrument configuration and tables
 

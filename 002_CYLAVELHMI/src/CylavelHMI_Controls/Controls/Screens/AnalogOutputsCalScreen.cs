@@ -5,15 +5,12 @@ using System.Drawing;
 using System.Windows.Forms;
 using Cylavel.HMI;
 using Cylavel.Common;
-using Cylavel.Goose;
 using Cylavel.Tags;
-using Cylavel.Tags.Common;
 using Cylavel.Library;
-using Cylavel.Library.Setpoints;
-using Cylavel.Tags.Commands;
 using System.Collections;
 using Cylavel.Library.AnalogOutput;
 using Cylavel.Tags.Outputs;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {

@@ -555,15 +555,15 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void InitializeComponent()
         {
-            this.panelListOuts = new Cylavel.HMI.Controls.Screens.HmiPanel();
+            this.panelListOuts = new Cylavel.HMI.Controls.HmiPanel();
             this.listBoxOuts = new Cylavel.HMI.Controls.TouchListBoxA();
-            this.btPolarity = new Cylavel.HMI.Controls.Screens.HmiButton();
+            this.btPolarity = new Cylavel.HMI.Controls.HmiButton();
             this.listBoxSigs = new Cylavel.HMI.Controls.TouchListBoxA();
-            this.panelListSigs = new Cylavel.HMI.Controls.Screens.HmiPanel();
-            this.btMap = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.btApply = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.lbSignals = new Cylavel.HMI.Controls.Screens.HmiLabel();
-            this.lbOutputs = new Cylavel.HMI.Controls.Screens.HmiLabel();
+            this.panelListSigs = new Cylavel.HMI.Controls.HmiPanel();
+            this.btMap = new Cylavel.HMI.Controls.HmiButton();
+            this.btApply = new Cylavel.HMI.Controls.HmiButton();
+            this.lbSignals = new Cylavel.HMI.Controls.HmiLabel();
+            this.lbOutputs = new Cylavel.HMI.Controls.HmiLabel();
             this.panelListOuts.SuspendLayout();
             this.panelListSigs.SuspendLayout();
             this.SuspendLayout();
@@ -649,7 +649,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbSignals
             // 
-            this.lbSignals.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.lbSignals.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbSignals.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lbSignals.Location = new System.Drawing.Point(250, 3);
             this.lbSignals.Name = "labelSignals";
@@ -659,7 +659,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbOutputs
             // 
-            this.lbOutputs.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.lbOutputs.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbOutputs.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lbOutputs.Location = new System.Drawing.Point(5, 3);
             this.lbOutputs.Name = "labelOutputs";

@@ -4,10 +4,9 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Cylavel.Common;
-using Cylavel.Interfaces;
-using Cylavel.Messages;
 using Cylavel.Tags;
 using mirabyte.Mobile.TouchControls2;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 
 namespace Cylavel.HMI.Controls.Screens

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cylavel.HMI.Controls;
 using Cylavel.Common;
-using Cylavel.HMI.Controls.Forms;
 using Cylavel.Tags.Outputs;
-using Cylavel.HMI.Controls.MessageBoxDlg;
 using Cylavel.Tags;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 

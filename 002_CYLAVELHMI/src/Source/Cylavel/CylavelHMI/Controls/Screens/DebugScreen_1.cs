@@ -288,9 +288,9 @@ namespace Cylavel.HMI.Controls.Screens
 
 		private void InitializeComponent()
 		{
-			this.panelList = new Cylavel.HMI.HmiPanel();
+			this.panelList = new Cylavel.HMI.Controls.HmiPanel();
 			this.listBoxIO = new Cylavel.HMI.Controls.TouchListBoxA();
-			this.lbTitle = new Cylavel.HMI.HmiLabel();
+			this.lbTitle = new Cylavel.HMI.Controls.HmiLabel();
 			this.panelList.SuspendLayout();
 			this.SuspendLayout();
 			//
@@ -319,7 +319,7 @@ namespace Cylavel.HMI.Controls.Screens
 			//
 			// lbTitle
 			//
-			this.lbTitle.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbTitle.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbTitle.BackColor = System.Drawing.Color.Transparent;
 			this.lbTitle.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
 			this.lbTitle.Location = new System.Drawing.Point(10, 5);

@@ -60,15 +60,15 @@ namespace Cylavel.HMI.Controls.Screens
 
 		private void InitializeComponent()
 		{
-			this.lbTitle = new Cylavel.HMI.HmiLabel();
-			this.panelList = new Cylavel.HMI.HmiPanel();
-			this.btReset = new Cylavel.HMI.HmiButton();
+			this.lbTitle = new Cylavel.HMI.Controls.HmiLabel();
+			this.panelList = new Cylavel.HMI.Controls.HmiPanel();
+			this.btReset = new Cylavel.HMI.Controls.HmiButton();
 			this.panelList.SuspendLayout();
 			this.SuspendLayout();
 			//
 			// lbTitle
 			//
-			this.lbTitle.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbTitle.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbTitle.BackColor = System.Drawing.Color.Transparent;
 			this.lbTitle.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
 			this.lbTitle.Location = new System.Drawing.Point(10, 5);

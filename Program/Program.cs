@@ -41,6 +41,7 @@ namespace Cylavel
                 IHmiShellEngine shell = CreateShell(host.Service, host.Tags);
                 using (HmiForm form = new HmiForm(shell))
                 {
+                    form.Show();   // the screens get their window handles inside the form's (Mono: a control that draws before its parent has a handle stays off screen)
                     shell.OnLoad();
                     shell.OnStart();
                     Application.Run(form);
@@ -98,6 +99,7 @@ namespace Cylavel
                     new TagDefinitionXmlDecoder(true).DecodeTags(tags, xml);
                 }
                 tags.OnInitialize(true);
+                new LITableSync(tags).Start();   // keeps the instrument's tables (group TABLE) in step with the tag tables
                 FeatureLicense.UpdateLicensedFeatures();
 
                 Configuration.SystemLogConfiguration sl = conf.SystemLog;

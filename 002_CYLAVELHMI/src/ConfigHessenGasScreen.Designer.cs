@@ -17,16 +17,16 @@ namespace Cylavel.HMI.Controls.Screens
         /// Required designer variable.
         /// </summary>
         private HmiButton btDone;
-        private Cylavel.HMI.HmiRoundPanel pnlId;
+        private Cylavel.HMI.Controls.HmiRoundPanel pnlId;
         private HmiButton btId;
         private HmiLabel lbId;
-        private Cylavel.HMI.HmiRoundPanel pnlRange;
+        private Cylavel.HMI.Controls.HmiRoundPanel pnlRange;
         private HmiButton btRange;
         private HmiLabel lbRange;
-        private Cylavel.HMI.HmiRoundPanel pnlReported;
+        private Cylavel.HMI.Controls.HmiRoundPanel pnlReported;
         private HmiLabel lbReported;
-        private Cylavel.HMI.HmiCheckbox chkReported;
-        private Cylavel.HMI.HmiRoundPanel pnlGas;
+        private Cylavel.HMI.Controls.HmiCheckbox chkReported;
+        private Cylavel.HMI.Controls.HmiRoundPanel pnlGas;
         private HmiButton btGas;
         private HmiLabel lbGas;
 
@@ -302,16 +302,16 @@ namespace Cylavel.HMI.Controls.Screens
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ConfigHessenGasScreen));
             this.btDone = new HmiButton();
-            this.pnlId = new Cylavel.HMI.HmiRoundPanel();
+            this.pnlId = new Cylavel.HMI.Controls.HmiRoundPanel();
             this.btId = new HmiButton();
             this.lbId = new HmiLabel();
-            this.pnlRange = new Cylavel.HMI.HmiRoundPanel();
+            this.pnlRange = new Cylavel.HMI.Controls.HmiRoundPanel();
             this.lbRange = new HmiLabel();
             this.btRange = new HmiButton();
-            this.pnlReported = new Cylavel.HMI.HmiRoundPanel();
+            this.pnlReported = new Cylavel.HMI.Controls.HmiRoundPanel();
             this.lbReported = new HmiLabel();
             this.chkReported = new HmiCheckbox();
-            this.pnlGas = new Cylavel.HMI.HmiRoundPanel();
+            this.pnlGas = new Cylavel.HMI.Controls.HmiRoundPanel();
             this.btGas = new HmiButton();
             this.lbGas = new HmiLabel();
             this.pnlId.SuspendLayout();
@@ -361,7 +361,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbId
             // 
-            this.lbId.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbId.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbId.BackColor = System.Drawing.Color.Transparent;
             this.lbId.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbId.Location = new System.Drawing.Point(5, 3);
@@ -385,7 +385,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbRange
             // 
-            this.lbRange.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbRange.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbRange.BackColor = System.Drawing.Color.Transparent;
             this.lbRange.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbRange.Location = new System.Drawing.Point(5, 3);
@@ -423,7 +423,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbReported
             // 
-            this.lbReported.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbReported.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbReported.BackColor = System.Drawing.Color.Transparent;
             this.lbReported.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbReported.Location = new System.Drawing.Point(54, 8);
@@ -478,7 +478,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbGas
             // 
-            this.lbGas.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbGas.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbGas.BackColor = System.Drawing.Color.Transparent;
             this.lbGas.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbGas.Location = new System.Drawing.Point(5, 3);

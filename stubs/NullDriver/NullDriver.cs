@@ -2,9 +2,11 @@
 // Cylavel.Instruments.NullDriver that cylavel.xml names. It owns the instrument's TagsManager, into which the program
 // loads the tag set (tags.xml beside this file, installed as ConfigFolder/tags.xml, in the project's own tag XML
 // format); it reports its native tags, keeps INSTRUMENT_TIME ticking, prints each tag write it receives so that a run shows a command
-// arrived, and answers a TAGS_FLUSH_CONTROL=FLUSH request by writing the tag set back to tags.xml. It measures and
+// arrived, answers a TAGS_FLUSH_CONTROL=FLUSH request by writing the tag set back to tags.xml, and answers each
+// TABLE_EDIT_CONTROL command of the table handshake (LITableSync) with BUSY and then its done state. It measures and
 // computes nothing else.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Cylavel.Common;
@@ -28,6 +30,8 @@ namespace Cylavel.Instruments
                     Console.WriteLine("NullDriver: {0} = {1}", e.Tag.Name, e.Tag.ValueStr);
                 if (e.Tag.Name == "TAGS_FLUSH_CONTROL" && e.Tag.ValueStr == "FLUSH")
                     flushTags();
+                if (e.Tag.Name == "TABLE_EDIT_CONTROL")
+                    answerTableEdit(e.Tag.ValueStr);
             };
             _clock = new Timer(tick, null, 0, 1000);
         }
@@ -56,6 +60,20 @@ namespace Cylavel.Instruments
             File.WriteAllText(conf.GetConfigurationPath(conf.XmlTags), new TagDefinitionXmlEncoder(true).EncodeTags(_tags));
             _tags.FindByName("TAGS_FLUSH_STATE").ValueStr = "SUCCESS";
             _tags.FindByName("TAGS_FLUSH_CONTROL").ValueStr = "IDLE";
+        }
+
+        // the done state of each table-handshake command
+        private static readonly Dictionary<string, string> TableEditDone = new Dictionary<string, string>
+        {
+            { "IDLE", "IDLE" }, { "SELECT_TABLE", "SELECTED" }, { "LOAD_TABLE", "LOADED" },
+            { "CLEAR_TABLE", "CLEARED" }, { "SAVE_POINT", "SAVED" }, { "SAVE_TABLE", "SAVED" },
+        };
+
+        private void answerTableEdit(string command)
+        {
+            Tag state = (Tag)_tags.FindByName("TABLE_EDIT_STATE");
+            state.RemotingServerSetValue(true, "BUSY", DateTime.Now);
+            state.RemotingServerSetValue(true, TableEditDone[command], DateTime.Now);
         }
 
         public void Dispose()

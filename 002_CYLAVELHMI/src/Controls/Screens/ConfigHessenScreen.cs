@@ -8,7 +8,6 @@ using Cylavel.Common;
 using Cylavel.Library;
 using Cylavel.Tags;
 using Cylavel.HMI;
-using Cylavel.HMI.MsgApi;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 
@@ -447,7 +446,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // boxInfo
             // 
-            this.boxInfo.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.boxInfo.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.boxInfo.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Italic);
             this.boxInfo.Location = new System.Drawing.Point(373, 6);
             this.boxInfo.Name = "boxInfo";

@@ -58,6 +58,16 @@ namespace Cylavel.HMI.Menu
                     Label = "Configuration",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "configvars", Label = "Variables" },
+                        new HmiMenuScreen { Id = "factoryoptions", Label = "Factory Options", Access = HmiSecurityAccess.Level.Two },
+                        new HmiMenuScreen { Id = "confighessen", Label = "Hessen Protocol" },
+                        new HmiMenuScreen { Id = "confighessengaslist", Label = "Hessen Gas List" },
+                        new HmiMenuScreen { Id = "mfccal1", Label = "Cal MFC 1" },
+                        new HmiMenuScreen { Id = "mfccal2", Label = "Cal MFC 2" },
+                        new HmiMenuScreen { Id = "mfcdil", Label = "Diluent MFC" },
+                        new HmiMenuScreen { Id = "litablecal1", Label = "Cal MFC 1 Table" },
+                        new HmiMenuScreen { Id = "litabledil", Label = "Diluent MFC Table" },
+                        new HmiMenuScreen { Id = "configautocal", Label = "Auto Cal" },
                     },
                 },
                 new HmiMenuGroup

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cylavel.HMI.Controls;
+using Cylavel.HMI.Controls.Screens;
 
 namespace Cylavel.HMI
 {
@@ -25,6 +26,16 @@ namespace Cylavel.HMI
             // inputs and outputs, debug
 
             // instrument configuration and tables
+            { "configvars", () => new ConfigVarsScreen("Variables") },
+            { "factoryoptions", () => new FactoryOptionsScreen("Factory Options") },
+            { "confighessen", () => new ConfigHessenScreen("Hessen Protocol") },
+            { "confighessengaslist", () => new ConfigHessenGasListScreen("Hessen Gas List") },
+            { "mfccal1", () => new MFCConfigScreen("Cal MFC 1", "CAL1") },
+            { "mfccal2", () => new MFCConfigScreen("Cal MFC 2", "CAL2") },
+            { "mfcdil", () => new MFCConfigScreen("Diluent MFC", "DIL") },
+            { "litablecal1", () => new LITableScreen("Cal MFC 1 Table", "CAL1_TABLE") },
+            { "litabledil", () => new LITableScreen("Diluent MFC Table", "DIL_TABLE") },
+            { "configautocal", () => new ConfigAutoCalScreen("Auto Cal") },
 
             // network, communication and system
 

@@ -148,6 +148,7 @@ namespace Cylavel.Tags
             isAlive = true;
             WorkerThread = new Thread(TableSyncThread);
             WorkerThread.Name = "LI Table Sync Thread";
+            WorkerThread.IsBackground = true;
             WorkerThread.Start();
             SyncQueueEmptyEvent.WaitOne();
             StartupSync = false;

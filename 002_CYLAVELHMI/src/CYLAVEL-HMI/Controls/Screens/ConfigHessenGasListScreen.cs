@@ -588,12 +588,12 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void InitializeComponent()
         {
-            this.panelList = new Cylavel.HMI.Controls.Screens.HmiPanel();
+            this.panelList = new Cylavel.HMI.Controls.HmiPanel();
             this.listBoxGasList = new Cylavel.HMI.Controls.TouchListBoxA();
-            this.btEdit = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.btInsertBefore = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.btDelete = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.btInsertAfter = new Cylavel.HMI.Controls.Screens.HmiButton();
+            this.btEdit = new Cylavel.HMI.Controls.HmiButton();
+            this.btInsertBefore = new Cylavel.HMI.Controls.HmiButton();
+            this.btDelete = new Cylavel.HMI.Controls.HmiButton();
+            this.btInsertAfter = new Cylavel.HMI.Controls.HmiButton();
             this.panelList.SuspendLayout();
             this.SuspendLayout();
             //
@@ -685,14 +685,14 @@ namespace Cylavel.HMI.Controls.Screens
 
         private System.ComponentModel.IContainer components;
 
-        private Controls.Screens.HmiPanel panelList;
+        private Cylavel.HMI.Controls.HmiPanel panelList;
 
         private Cylavel.HMI.Controls.TouchListBoxA listBoxGasList;
 
-        private Controls.Screens.HmiButton btEdit;
-        private Controls.Screens.HmiButton btInsertBefore;
-        private Controls.Screens.HmiButton btDelete;
-        private Controls.Screens.HmiButton btInsertAfter;
+        private Cylavel.HMI.Controls.HmiButton btEdit;
+        private Cylavel.HMI.Controls.HmiButton btInsertBefore;
+        private Cylavel.HMI.Controls.HmiButton btDelete;
+        private Cylavel.HMI.Controls.HmiButton btInsertAfter;
 
         #endregion
 

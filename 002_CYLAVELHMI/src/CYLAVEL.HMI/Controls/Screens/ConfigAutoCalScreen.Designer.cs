@@ -19,42 +19,42 @@ namespace Cylavel.HMI.Controls.Screens {
 		/// </summary>
 		private void InitializeComponent() {
 			System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(ConfigAutoCalScreen));
-			this.buttonApply = new Cylavel.HMI.HmiButton();
-			this.panelConfig = new Cylavel.HMI.HmiRoundPanel();
-			this.boxSeq = new Cylavel.HMI.HmiRoundTextBox();
-			this.lbIntervalMinutes = new Cylavel.HMI.HmiLabel();
-			this.lbDurationMinutes = new Cylavel.HMI.HmiLabel();
-			this.boxDuration = new Cylavel.HMI.HmiRoundTextBox();
-			this.boxInterval = new Cylavel.HMI.HmiRoundTextBox();
-			this.boxStart = new Cylavel.HMI.HmiRoundTextBox();
-			this.lbDuration = new Cylavel.HMI.HmiLabel();
-			this.lbInterval = new Cylavel.HMI.HmiLabel();
-			this.lbStart = new Cylavel.HMI.HmiLabel();
-			this.panelCheck = new Cylavel.HMI.HmiRoundPanel();
-			this.chkHigh3 = new Cylavel.HMI.HmiCheckbox();
-			this.chkHigh2 = new Cylavel.HMI.HmiCheckbox();
-			this.chkHigh1 = new Cylavel.HMI.HmiCheckbox();
-			this.chkLow3 = new Cylavel.HMI.HmiCheckbox();
-			this.chkLow2 = new Cylavel.HMI.HmiCheckbox();
-			this.chkLow1 = new Cylavel.HMI.HmiCheckbox();
-			this.chkZero3 = new Cylavel.HMI.HmiCheckbox();
-			this.chkZero2 = new Cylavel.HMI.HmiCheckbox();
-			this.chkZero1 = new Cylavel.HMI.HmiCheckbox();
-			this.chkCal3 = new Cylavel.HMI.HmiCheckbox();
-			this.chkCal2 = new Cylavel.HMI.HmiCheckbox();
-			this.chkCal1 = new Cylavel.HMI.HmiCheckbox();
-			this.chkEnable3 = new Cylavel.HMI.HmiCheckbox();
-			this.chkEnable2 = new Cylavel.HMI.HmiCheckbox();
-			this.chkEnable1 = new Cylavel.HMI.HmiCheckbox();
-			this.lbHigh = new Cylavel.HMI.HmiLabel();
-			this.lbLow = new Cylavel.HMI.HmiLabel();
-			this.lbZero = new Cylavel.HMI.HmiLabel();
-			this.lbCalibrate = new Cylavel.HMI.HmiLabel();
-			this.lbEnable = new Cylavel.HMI.HmiLabel();
-			this.lbRow3 = new Cylavel.HMI.HmiLabel();
-			this.lbRow2 = new Cylavel.HMI.HmiLabel();
-			this.lbRow1 = new Cylavel.HMI.HmiLabel();
-			this.lbLine = new Cylavel.HMI.HmiLabel();
+			this.buttonApply = new Cylavel.HMI.Controls.HmiButton();
+			this.panelConfig = new Cylavel.HMI.Controls.HmiRoundPanel();
+			this.boxSeq = new Cylavel.HMI.Controls.HmiRoundTextBox();
+			this.lbIntervalMinutes = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbDurationMinutes = new Cylavel.HMI.Controls.HmiLabel();
+			this.boxDuration = new Cylavel.HMI.Controls.HmiRoundTextBox();
+			this.boxInterval = new Cylavel.HMI.Controls.HmiRoundTextBox();
+			this.boxStart = new Cylavel.HMI.Controls.HmiRoundTextBox();
+			this.lbDuration = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbInterval = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbStart = new Cylavel.HMI.Controls.HmiLabel();
+			this.panelCheck = new Cylavel.HMI.Controls.HmiRoundPanel();
+			this.chkHigh3 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkHigh2 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkHigh1 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkLow3 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkLow2 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkLow1 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkZero3 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkZero2 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkZero1 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkCal3 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkCal2 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkCal1 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkEnable3 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkEnable2 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.chkEnable1 = new Cylavel.HMI.Controls.HmiCheckbox();
+			this.lbHigh = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbLow = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbZero = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbCalibrate = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbEnable = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbRow3 = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbRow2 = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbRow1 = new Cylavel.HMI.Controls.HmiLabel();
+			this.lbLine = new Cylavel.HMI.Controls.HmiLabel();
 			this.panelConfig.SuspendLayout();
 			this.panelCheck.SuspendLayout();
 			this.SuspendLayout();
@@ -114,7 +114,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbIntervalMinutes
 			// 
-			this.lbIntervalMinutes.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbIntervalMinutes.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbIntervalMinutes.BackColor = System.Drawing.Color.Transparent;
 			this.lbIntervalMinutes.Font = new System.Drawing.Font("Tahoma", (float) (12), System.Drawing.FontStyle.Regular);
 			this.lbIntervalMinutes.Location = new System.Drawing.Point((int) (381), (int) (60));
@@ -125,7 +125,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbDurationMinutes
 			// 
-			this.lbDurationMinutes.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbDurationMinutes.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbDurationMinutes.BackColor = System.Drawing.Color.Transparent;
 			this.lbDurationMinutes.Font = new System.Drawing.Font("Tahoma", (float) (12), System.Drawing.FontStyle.Regular);
 			this.lbDurationMinutes.Location = new System.Drawing.Point((int) (381), (int) (102));
@@ -178,7 +178,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbDuration
 			// 
-			this.lbDuration.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbDuration.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbDuration.BackColor = System.Drawing.Color.Transparent;
 			this.lbDuration.Font = new System.Drawing.Font("Tahoma", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbDuration.Location = new System.Drawing.Point((int) (28), (int) (102));
@@ -190,7 +190,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbInterval
 			// 
-			this.lbInterval.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbInterval.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbInterval.BackColor = System.Drawing.Color.Transparent;
 			this.lbInterval.Font = new System.Drawing.Font("Tahoma", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbInterval.Location = new System.Drawing.Point((int) (28), (int) (59));
@@ -202,7 +202,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbStart
 			// 
-			this.lbStart.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbStart.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbStart.BackColor = System.Drawing.Color.Transparent;
 			this.lbStart.Font = new System.Drawing.Font("Tahoma", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbStart.Location = new System.Drawing.Point((int) (56), (int) (16));
@@ -500,7 +500,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbHigh
 			// 
-			this.lbHigh.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbHigh.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbHigh.BackColor = System.Drawing.Color.Transparent;
 			this.lbHigh.Font = new System.Drawing.Font("Arial", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbHigh.ForeColor = System.Drawing.Color.White;
@@ -513,7 +513,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbLow
 			// 
-			this.lbLow.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbLow.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbLow.BackColor = System.Drawing.Color.Transparent;
 			this.lbLow.Font = new System.Drawing.Font("Arial", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbLow.ForeColor = System.Drawing.Color.White;
@@ -526,7 +526,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbZero
 			// 
-			this.lbZero.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbZero.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbZero.BackColor = System.Drawing.Color.Transparent;
 			this.lbZero.Font = new System.Drawing.Font("Arial", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbZero.ForeColor = System.Drawing.Color.White;
@@ -539,7 +539,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbCalibrate
 			// 
-			this.lbCalibrate.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbCalibrate.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbCalibrate.BackColor = System.Drawing.Color.Transparent;
 			this.lbCalibrate.Font = new System.Drawing.Font("Arial", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbCalibrate.ForeColor = System.Drawing.Color.White;
@@ -552,7 +552,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbEnable
 			// 
-			this.lbEnable.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbEnable.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbEnable.BackColor = System.Drawing.Color.Transparent;
 			this.lbEnable.Font = new System.Drawing.Font("Arial", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbEnable.ForeColor = System.Drawing.Color.White;
@@ -565,7 +565,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbRow3
 			// 
-			this.lbRow3.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbRow3.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbRow3.BackColor = System.Drawing.Color.Transparent;
 			this.lbRow3.Font = new System.Drawing.Font("Arial", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbRow3.ForeColor = System.Drawing.Color.White;
@@ -579,7 +579,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbRow2
 			// 
-			this.lbRow2.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbRow2.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbRow2.BackColor = System.Drawing.Color.Transparent;
 			this.lbRow2.Font = new System.Drawing.Font("Arial", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbRow2.ForeColor = System.Drawing.Color.White;
@@ -593,7 +593,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbRow1
 			// 
-			this.lbRow1.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbRow1.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbRow1.BackColor = System.Drawing.Color.Transparent;
 			this.lbRow1.Font = new System.Drawing.Font("Arial", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbRow1.ForeColor = System.Drawing.Color.White;
@@ -607,7 +607,7 @@ namespace Cylavel.HMI.Controls.Screens {
 			// 
 			// lbLine
 			// 
-			this.lbLine.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+			this.lbLine.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.lbLine.BackColor = System.Drawing.Color.Transparent;
 			this.lbLine.Font = new System.Drawing.Font("Arial", (float) (14), System.Drawing.FontStyle.Regular);
 			this.lbLine.ForeColor = System.Drawing.Color.White;
@@ -641,42 +641,42 @@ namespace Cylavel.HMI.Controls.Screens {
 		private Cylavel.Tags.TagBool optZeroValve;
 
 		private System.ComponentModel.IContainer components;
-		private Cylavel.HMI.HmiButton buttonApply;
-		private Cylavel.HMI.HmiRoundPanel panelConfig;
-		private Cylavel.HMI.HmiLabel lbDuration;
-		private Cylavel.HMI.HmiLabel lbInterval;
-		private Cylavel.HMI.HmiLabel lbStart;
-		private Cylavel.HMI.HmiRoundTextBox boxDuration;
-		private Cylavel.HMI.HmiRoundTextBox boxInterval;
-		private Cylavel.HMI.HmiRoundTextBox boxStart;
-		private Cylavel.HMI.HmiLabel lbDurationMinutes;
-		private Cylavel.HMI.HmiLabel lbIntervalMinutes;
-		private Cylavel.HMI.HmiRoundTextBox boxSeq;
-		private Cylavel.HMI.HmiRoundPanel panelCheck;
-		private Cylavel.HMI.HmiLabel lbEnable;
-		private Cylavel.HMI.HmiLabel lbRow3;
-		private Cylavel.HMI.HmiLabel lbRow2;
-		private Cylavel.HMI.HmiLabel lbRow1;
-		private Cylavel.HMI.HmiLabel lbLine;
-		private Cylavel.HMI.HmiLabel lbHigh;
-		private Cylavel.HMI.HmiLabel lbLow;
-		private Cylavel.HMI.HmiLabel lbZero;
-		private Cylavel.HMI.HmiLabel lbCalibrate;
-		private Cylavel.HMI.HmiCheckbox chkEnable1;
-		private Cylavel.HMI.HmiCheckbox chkEnable3;
-		private Cylavel.HMI.HmiCheckbox chkEnable2;
-		private Cylavel.HMI.HmiCheckbox chkHigh3;
-		private Cylavel.HMI.HmiCheckbox chkHigh2;
-		private Cylavel.HMI.HmiCheckbox chkHigh1;
-		private Cylavel.HMI.HmiCheckbox chkLow3;
-		private Cylavel.HMI.HmiCheckbox chkLow2;
-		private Cylavel.HMI.HmiCheckbox chkLow1;
-		private Cylavel.HMI.HmiCheckbox chkZero3;
-		private Cylavel.HMI.HmiCheckbox chkZero2;
-		private Cylavel.HMI.HmiCheckbox chkZero1;
-		private Cylavel.HMI.HmiCheckbox chkCal3;
-		private Cylavel.HMI.HmiCheckbox chkCal2;
-		private Cylavel.HMI.HmiCheckbox chkCal1;
+		private Cylavel.HMI.Controls.HmiButton buttonApply;
+		private Cylavel.HMI.Controls.HmiRoundPanel panelConfig;
+		private Cylavel.HMI.Controls.HmiLabel lbDuration;
+		private Cylavel.HMI.Controls.HmiLabel lbInterval;
+		private Cylavel.HMI.Controls.HmiLabel lbStart;
+		private Cylavel.HMI.Controls.HmiRoundTextBox boxDuration;
+		private Cylavel.HMI.Controls.HmiRoundTextBox boxInterval;
+		private Cylavel.HMI.Controls.HmiRoundTextBox boxStart;
+		private Cylavel.HMI.Controls.HmiLabel lbDurationMinutes;
+		private Cylavel.HMI.Controls.HmiLabel lbIntervalMinutes;
+		private Cylavel.HMI.Controls.HmiRoundTextBox boxSeq;
+		private Cylavel.HMI.Controls.HmiRoundPanel panelCheck;
+		private Cylavel.HMI.Controls.HmiLabel lbEnable;
+		private Cylavel.HMI.Controls.HmiLabel lbRow3;
+		private Cylavel.HMI.Controls.HmiLabel lbRow2;
+		private Cylavel.HMI.Controls.HmiLabel lbRow1;
+		private Cylavel.HMI.Controls.HmiLabel lbLine;
+		private Cylavel.HMI.Controls.HmiLabel lbHigh;
+		private Cylavel.HMI.Controls.HmiLabel lbLow;
+		private Cylavel.HMI.Controls.HmiLabel lbZero;
+		private Cylavel.HMI.Controls.HmiLabel lbCalibrate;
+		private Cylavel.HMI.Controls.HmiCheckbox chkEnable1;
+		private Cylavel.HMI.Controls.HmiCheckbox chkEnable3;
+		private Cylavel.HMI.Controls.HmiCheckbox chkEnable2;
+		private Cylavel.HMI.Controls.HmiCheckbox chkHigh3;
+		private Cylavel.HMI.Controls.HmiCheckbox chkHigh2;
+		private Cylavel.HMI.Controls.HmiCheckbox chkHigh1;
+		private Cylavel.HMI.Controls.HmiCheckbox chkLow3;
+		private Cylavel.HMI.Controls.HmiCheckbox chkLow2;
+		private Cylavel.HMI.Controls.HmiCheckbox chkLow1;
+		private Cylavel.HMI.Controls.HmiCheckbox chkZero3;
+		private Cylavel.HMI.Controls.HmiCheckbox chkZero2;
+		private Cylavel.HMI.Controls.HmiCheckbox chkZero1;
+		private Cylavel.HMI.Controls.HmiCheckbox chkCal3;
+		private Cylavel.HMI.Controls.HmiCheckbox chkCal2;
+		private Cylavel.HMI.Controls.HmiCheckbox chkCal1;
 
 	}
 }

@@ -303,5 +303,45 @@ namespace NumaView.Tests
             }
             finally { conf.InstrumentFamily = family; }
         }
+    
+        [Fact]
+        public void CylinderPortSelectsItsPortAndAppliesTheCylinderEdits()
+        {
+            var tags = InstrumentTags();
+            Answer(tags, "PORT_CONFIG_CONTROL", "PORT_CONFIG_STATE", c => c == "APPLY" ? "APPLIED" : "NONE");
+            With(tags, shell =>
+            {
+                var screen = Open(shell, "cylinderport2");
+                Assert.Equal("PORT2", tags.FindByName("CYL_PORT").ValueStr);
+                var apply = ShellHost.Find<Control>(screen, "btApply");
+                Assert.False(apply.Enabled);
+                ShellHost.PressOnDialog("CLR", "5", "0", "ENTER");
+                Press(ShellHost.Find<Control>(screen, "cylGasDisplay2"), "btnConc");
+                Assert.Equal(50.0, tags.FindByName<TagDouble>("CYL_GAS_2_CONC").Value);
+                Assert.True(apply.Enabled);
+                Press(screen, "btApply");
+                Assert.False(apply.Enabled);            // the instrument applied it
+                Assert.Equal("IDLE", tags.FindByName("PORT_CONFIG_CONTROL").ValueStr);
+            });
+        }
+
+        [Fact]
+        public void LeavingACylinderPortWithAnUnappliedEditAsksAndNoAppliesNothing()
+        {
+            var tags = InstrumentTags();
+            var commands = new List<string>();
+            tags.FindByName("PORT_CONFIG_CONTROL").OnTagValueChange += (s, e) => commands.Add(e.Tag.ValueStr);
+            With(tags, shell =>
+            {
+                var screen = Open(shell, "cylinderport1");
+                ShellHost.PressOnDialog("CLR", "7", "ENTER");
+                Press(ShellHost.Find<Control>(screen, "cylGasDisplay1"), "btnConc");
+                ShellHost.PressOnDialog("NO");
+                screen.OnLostFocus();
+                Assert.Equal(DialogResult.No, shell.DialogResult);
+            });
+            Assert.Equal(7.0, tags.FindByName<TagDouble>("CYL_GAS_1_CONC").Value);
+            Assert.DoesNotContain("APPLY", commands);
+        }
     }
 }

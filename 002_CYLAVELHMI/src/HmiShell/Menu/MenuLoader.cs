@@ -68,6 +68,10 @@ namespace Cylavel.HMI.Menu
                         new HmiMenuScreen { Id = "litablecal1", Label = "Cal MFC 1 Table" },
                         new HmiMenuScreen { Id = "litabledil", Label = "Diluent MFC Table" },
                         new HmiMenuScreen { Id = "configautocal", Label = "Auto Cal" },
+                        new HmiMenuScreen { Id = "cylinderport1", Label = "Cylinder Port 1" },
+                        new HmiMenuScreen { Id = "cylinderport2", Label = "Cylinder Port 2" },
+                        new HmiMenuScreen { Id = "cylinderport3", Label = "Cylinder Port 3" },
+                        new HmiMenuScreen { Id = "cylinderport4", Label = "Cylinder Port 4" },
                     },
                 },
                 new HmiMenuGroup

@@ -36,6 +36,10 @@ namespace Cylavel.HMI
             { "litablecal1", () => new LITableScreen("Cal MFC 1 Table", "CAL1_TABLE") },
             { "litabledil", () => new LITableScreen("Diluent MFC Table", "DIL_TABLE") },
             { "configautocal", () => new ConfigAutoCalScreen("Auto Cal") },
+            { "cylinderport1", () => new CylinderPortScreen("Cylinder Port 1", "1") },
+            { "cylinderport2", () => new CylinderPortScreen("Cylinder Port 2", "2") },
+            { "cylinderport3", () => new CylinderPortScreen("Cylinder Port 3", "3") },
+            { "cylinderport4", () => new CylinderPortScreen("Cylinder Port 4", "4") },
 
             // network, communication and system
 

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 
 using Cylavel.Tags;
 using Cylavel.Common;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 using Cylavel.HMI.Controls.Widgets;
 

@@ -44,7 +44,8 @@ namespace Cylavel
                     form.Show();   // the screens get their window handles inside the form's (Mono: a control that draws before its parent has a handle stays off screen)
                     shell.OnLoad();
                     shell.OnStart();
-                    Application.Run(form);
+                    using (Configuration.applicationType == Configuration.ApplicationType.REMOTE ? new CommunicationMonitor(shell) : null)   // the communication-lost dialog
+                        Application.Run(form);
                     shell.OnClose();
                 }
             }

@@ -57,6 +57,20 @@ namespace Cylavel.HMI
             { "debug2", () => new Controls.Screens.DebugScreen_2() },
 
             // instrument configuration and tables
+            { "configvars", () => new ConfigVarsScreen("Variables") },
+            { "factoryoptions", () => new FactoryOptionsScreen("Factory Options") },
+            { "confighessen", () => new ConfigHessenScreen("Hessen Protocol") },
+            { "confighessengaslist", () => new ConfigHessenGasListScreen("Hessen Gas List") },
+            { "mfccal1", () => new MFCConfigScreen("Cal MFC 1", "CAL1") },
+            { "mfccal2", () => new MFCConfigScreen("Cal MFC 2", "CAL2") },
+            { "mfcdil", () => new MFCConfigScreen("Diluent MFC", "DIL") },
+            { "litablecal1", () => new LITableScreen("Cal MFC 1 Table", "CAL1_TABLE") },
+            { "litabledil", () => new LITableScreen("Diluent MFC Table", "DIL_TABLE") },
+            { "configautocal", () => new ConfigAutoCalScreen("Auto Cal") },
+            { "cylinderport1", () => new CylinderPortScreen("Cylinder Port 1", "1") },
+            { "cylinderport2", () => new CylinderPortScreen("Cylinder Port 2", "2") },
+            { "cylinderport3", () => new CylinderPortScreen("Cylinder Port 3", "3") },
+            { "cylinderport4", () => new CylinderPortScreen("Cylinder Port 4", "4") },
 
             // network, communication and system
 

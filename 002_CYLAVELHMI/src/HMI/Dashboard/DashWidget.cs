@@ -130,14 +130,14 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             var _resources = new System.ComponentModel.ComponentResourceManager(typeof(DashWidget));
-            this.lbValue = new Cylavel.HMI.Controls.Screens.HmiLabel();
-            this.lbName = new Cylavel.HMI.Controls.Screens.HmiLabel();
-            this.picGraph = new Cylavel.HMI.Controls.Screens.HmiPictureBox();
+            this.lbValue = new Cylavel.HMI.Controls.HmiLabel();
+            this.lbName = new Cylavel.HMI.Controls.HmiLabel();
+            this.picGraph = new Cylavel.HMI.Controls.HmiPictureBox();
             this.SuspendLayout();
             // 
             // lbValue
             // 
-            this.lbValue.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.lbValue.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbValue.BackColor = System.Drawing.Color.White;
             this.lbValue.BackColorOpacity = ((byte)(255));
             this.lbValue.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
@@ -151,7 +151,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbName
             // 
-            this.lbName.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.RightTrim;
+            this.lbName.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.RightTrim;
             this.lbName.BackColor = System.Drawing.Color.Black;
             this.lbName.BackColorOpacity = ((byte)(255));
             this.lbName.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);

@@ -388,8 +388,8 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             this.panelDash = new System.Windows.Forms.Panel();
-            this.buttonPrev = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.buttonNext = new Cylavel.HMI.Controls.Screens.HmiButton();
+            this.buttonPrev = new Cylavel.HMI.Controls.HmiButton();
+            this.buttonNext = new Cylavel.HMI.Controls.HmiButton();
             this.labelPage = new System.Windows.Forms.Label();
             this.SuspendLayout();
             // 

@@ -17,6 +17,7 @@ namespace Cylavel.HMI.Menu
             Label = "Home",
             Screens =
             {
+                new HmiMenuScreen { Id = "DashboardScreen", Label = "Dashboard" },
             },
             Groups =
             {
@@ -58,6 +59,8 @@ namespace Cylavel.HMI.Menu
                     Label = "Configuration",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "ConfigHomeScreen", Label = "Home Screen" },
+                        new HmiMenuScreen { Id = "ConfigDashboardScreen", Label = "Dashboard" },
                     },
                 },
                 new HmiMenuGroup

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cylavel.HMI.Controls;
+using Cylavel.HMI.Controls.Screens;
 
 namespace Cylavel.HMI
 {
@@ -13,6 +14,9 @@ namespace Cylavel.HMI
         public static readonly Dictionary<string, Func<HmiScreen>> Screens = new Dictionary<string, Func<HmiScreen>>(StringComparer.OrdinalIgnoreCase)
         {
             // home and dashboard
+            { "DashboardScreen", () => new DashboardScreen("Dashboard") },
+            { "ConfigHomeScreen", () => new ConfigHomeScreen("Home Screen Setup") },
+            { "ConfigDashboardScreen", () => new ConfigDashboardScreen("Dashboard Setup") },
 
             // gas generation
 

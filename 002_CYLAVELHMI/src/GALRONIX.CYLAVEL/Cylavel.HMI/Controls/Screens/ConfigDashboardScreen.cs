@@ -4,7 +4,6 @@ using mirabyte.Mobile.TouchControls2;
 using System.Windows.Forms;
 using System.Drawing;
 using Cylavel.Common;
-using Cylavel.Library.Utility;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens {

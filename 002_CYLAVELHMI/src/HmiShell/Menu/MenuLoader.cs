@@ -17,6 +17,7 @@ namespace Cylavel.HMI.Menu
             Label = "Home",
             Screens =
             {
+                new HmiMenuScreen { Id = "HomeScreen", Label = "Home" },
                 new HmiMenuScreen { Id = "DashboardScreen", Label = "Dashboard" },
             },
             Groups =

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Cylavel.Common;
 using Cylavel.HMI.Controls;
 using Cylavel.HMI.Controls.Screens;
 
@@ -13,7 +14,14 @@ namespace Cylavel.HMI
         /// <summary>Menu id to the screen's constructor. Each screen in the build has its entry here.</summary>
         public static readonly Dictionary<string, Func<HmiScreen>> Screens = new Dictionary<string, Func<HmiScreen>>(StringComparer.OrdinalIgnoreCase)
         {
-            // home and dashboard
+            // home and dashboard: "HomeScreen" is the home of the configured instrument family (the menu's first root
+            // entry, which GoHome shows); the family variants also stand under their own ids for a menu that names them
+            { "HomeScreen", () => HomeScreenOfFamily(Configuration.Instance.InstrumentFamily) },
+            { "HomeScreen101", () => new HomeScreen101("Home") },
+            { "HomeScreen2Col", () => new HomeScreen2Col("Home") },
+            { "HomeScreen700", () => new HomeScreen700("Home") },
+            { "HomeScreen703", () => new HomeScreen703("Home") },
+            { "HomeSingleGasScreen", () => new HomeSingleGasScreen() },
             { "DashboardScreen", () => new DashboardScreen("Dashboard") },
             { "ConfigHomeScreen", () => new ConfigHomeScreen("Home Screen Setup") },
             { "ConfigDashboardScreen", () => new ConfigDashboardScreen("Dashboard Setup") },
@@ -39,6 +47,22 @@ namespace Cylavel.HMI
             // system log, status and placeholders
 
         };
+
+        /// <summary>
+        /// The home screen of an instrument family: the CLD 101, the single-gas (O3) 400 and the calibrators 700 and 703
+        /// have their own; every other family has the gas-list home screen.
+        /// </summary>
+        private static HmiScreen HomeScreenOfFamily(string family)
+        {
+            switch (family)
+            {
+                case "101": return new HomeScreen101("Home");
+                case "400": return new HomeSingleGasScreen();
+                case "700": return new HomeScreen700("Home");
+                case "703": return new HomeScreen703("Home");
+                default: return new HomeScreen("Home");
+            }
+        }
 
         /// <summary>The screen for the id, or null when the id is unknown or the screen fails to build.</summary>
         public static HmiScreen GetScreen(string id, IHmiShellEngine shell)

@@ -29,6 +29,7 @@ namespace Cylavel.HMI.Controls.Screens
 			{
 				string concTag = "O3_CONC";
 				gasDisplay1.SetConc(concTag);
+				tag = new TagConcentration(tags, concTag).Load();
 				Invalidate();
 			}
 			catch (Exception ex)
@@ -106,23 +107,23 @@ namespace Cylavel.HMI.Controls.Screens
 		/// </summary>
 		private void InitializeComponent()
 		{
-            this.labelConcentration = new Cylavel.HMI.HmiLabel();
-            this.labelGas = new Cylavel.HMI.HmiLabel();
-            this.panelCenter = new Cylavel.HMI.HmiRoundPanel();
-            this.labelTrend = new Cylavel.HMI.HmiLabel();
+            this.labelConcentration = new Cylavel.HMI.Controls.HmiLabel();
+            this.labelGas = new Cylavel.HMI.Controls.HmiLabel();
+            this.panelCenter = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.labelTrend = new Cylavel.HMI.Controls.HmiLabel();
             this.gasDisplay1 = new Cylavel.HMI.Controls.Widgets.GasDisplayWidget();
-            this.panelWidget = new Cylavel.HMI.HmiRoundPanel();
+            this.panelWidget = new Cylavel.HMI.Controls.HmiRoundPanel();
             this.userControlMeter3 = new Cylavel.HMI.Controls.Widgets.TagValueWidget();
             this.userControlMeter2 = new Cylavel.HMI.Controls.Widgets.TagValueWidget();
             this.userControlMeter1 = new Cylavel.HMI.Controls.Widgets.TagValueWidget();
-            this.labelTitle = new Cylavel.HMI.HmiLabel();
+            this.labelTitle = new Cylavel.HMI.Controls.HmiLabel();
             this.panelCenter.SuspendLayout();
             this.panelWidget.SuspendLayout();
             this.SuspendLayout();
             // 
             // labelConcentration
             // 
-            this.labelConcentration.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.labelConcentration.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.labelConcentration.BackColor = System.Drawing.Color.Transparent;
             this.labelConcentration.Font = new System.Drawing.Font("Arial", 20F, System.Drawing.FontStyle.Bold);
             this.labelConcentration.ForeColor = System.Drawing.Color.White;
@@ -133,7 +134,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // labelGas
             // 
-            this.labelGas.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.labelGas.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.labelGas.BackColor = System.Drawing.Color.Transparent;
             this.labelGas.Font = new System.Drawing.Font("Arial", 20F, System.Drawing.FontStyle.Bold);
             this.labelGas.ForeColor = System.Drawing.Color.White;
@@ -156,7 +157,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // labelTrend
             // 
-            this.labelTrend.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.labelTrend.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.labelTrend.BackColor = System.Drawing.Color.Transparent;
             this.labelTrend.Font = new System.Drawing.Font("Arial", 20F, System.Drawing.FontStyle.Bold);
             this.labelTrend.ForeColor = System.Drawing.Color.White;
@@ -213,7 +214,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // labelTitle
             // 
-            this.labelTitle.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.labelTitle.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.labelTitle.BackColor = System.Drawing.Color.Transparent;
             this.labelTitle.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold);
             this.labelTitle.ForeColor = System.Drawing.Color.FromArgb(((int)(((byte)(1)))), ((int)(((byte)(64)))), ((int)(((byte)(131)))));
@@ -242,12 +243,12 @@ namespace Cylavel.HMI.Controls.Screens
 		private ITagsManager tags;
 		private Cylavel.Tags.Concentration.TagConcentration tag;
 		private System.ComponentModel.IContainer components;
-		private Cylavel.HMI.HmiLabel labelConcentration;
-		private Cylavel.HMI.HmiLabel labelGas;
-		private Cylavel.HMI.HmiLabel labelTitle;
-		private Cylavel.HMI.HmiLabel labelTrend;
-		private Cylavel.HMI.HmiRoundPanel panelWidget;
-		private Cylavel.HMI.HmiRoundPanel panelCenter;
+		private Cylavel.HMI.Controls.HmiLabel labelConcentration;
+		private Cylavel.HMI.Controls.HmiLabel labelGas;
+		private Cylavel.HMI.Controls.HmiLabel labelTitle;
+		private Cylavel.HMI.Controls.HmiLabel labelTrend;
+		private Cylavel.HMI.Controls.HmiRoundPanel panelWidget;
+		private Cylavel.HMI.Controls.HmiRoundPanel panelCenter;
 		private Cylavel.HMI.Controls.Widgets.GasDisplayWidget gasDisplay1;
 		private Cylavel.HMI.Controls.Widgets.TagValueWidget userControlMeter3;
 		private Cylavel.HMI.Controls.Widgets.TagValueWidget userControlMeter2;

@@ -45,6 +45,10 @@ namespace Cylavel.HMI
             // data log and events
 
             // system log, status and placeholders
+            { "statuslog", () => new SysLogScreen("System Log") },
+            { "skin", () => new SkinScreen() },
+            { "dummy", () => new DummyScreen("Dummy", "Dummy Screen") },
+            { "unavailable", () => new UnavailableScreen("Unavailable") },
 
         };
 

@@ -17,6 +17,8 @@ namespace Cylavel.HMI.Menu
             Label = "Home",
             Screens =
             {
+                new HmiMenuScreen { Id = "HomeScreen", Label = "Home" },
+                new HmiMenuScreen { Id = "DashboardScreen", Label = "Dashboard" },
             },
             Groups =
             {
@@ -101,6 +103,8 @@ namespace Cylavel.HMI.Menu
                         new HmiMenuScreen { Id = "cylinderport2", Label = "Cylinder Port 2" },
                         new HmiMenuScreen { Id = "cylinderport3", Label = "Cylinder Port 3" },
                         new HmiMenuScreen { Id = "cylinderport4", Label = "Cylinder Port 4" },
+                        new HmiMenuScreen { Id = "ConfigHomeScreen", Label = "Home Screen" },
+                        new HmiMenuScreen { Id = "ConfigDashboardScreen", Label = "Dashboard" },
                     },
                 },
                 new HmiMenuGroup

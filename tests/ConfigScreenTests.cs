@@ -184,16 +184,15 @@ namespace NumaView.Tests
         [Fact]
         public void HessenGasNamesOfferOnlyTheInstrumentsGases()
         {
-            var tags = InstrumentTags();
-            tags.CreateTag<TagDouble>("NO_CONC", new TagDouble.Properties { Group = "PRIGAS", HmiLabel = "NO CONC" });
+            var tags = InstrumentTags();   // the NullDriver's primary gases: NO, NO2, NOX
             With(tags, shell =>
             {
                 Open(shell, "confighessengaslist");
                 var names = tags.FindByName<TagEnum>("HESSEN_GAS_NAME");
                 Func<string[]> offered = () => names.Enums.Where(i => i.Param != "INVALID").Select(i => i.Name).ToArray();
-                Assert.Equal(new[] { "NO", "O2" }, offered());
+                Assert.Equal(new[] { "NO", "NO2", "NOX", "O2" }, offered());
                 tags.FindByName<TagBool>("FO_CO2_SENSOR_INSTALLED").Value = true;
-                Assert.Equal(new[] { "NO", "O2", "CO2" }, offered());
+                Assert.Equal(new[] { "NO", "NO2", "NOX", "O2", "CO2" }, offered());
             });
         }
     

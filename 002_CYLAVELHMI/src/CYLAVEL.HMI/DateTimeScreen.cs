@@ -9,6 +9,7 @@ using Cylavel.Tags;
 
 
 using System.Runtime.CompilerServices;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {
@@ -266,7 +267,7 @@ namespace Cylavel.HMI.Controls.Screens
             {
                 DateTime currInstrDateTime = Utility.GetLocalDateTimeFromString(this.instrumentTimeTag.ValueStr);
 
-                DateTime newInstrDateTime = this.Shell.ShowEditor(currInstrDateTime);
+                DateTime newInstrDateTime = Shell.ShowEditor(currInstrDateTime);
 
                 if (currInstrDateTime != newInstrDateTime)
                 {
@@ -371,13 +372,13 @@ namespace Cylavel.HMI.Controls.Screens
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(DateTimeScreen));
             this.panelCanvas = new System.Windows.Forms.Panel();
-            this.pnlDateTime = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
-            this.btDateTime = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.lbDateTime = new Cylavel.HMI.Controls.Screens.HmiLabel();
-            this.cbDST = new Cylavel.HMI.Controls.Screens.HmiCheckbox();
-            this.pnlTimeZone = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
+            this.pnlDateTime = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.btDateTime = new Cylavel.HMI.Controls.HmiButton();
+            this.lbDateTime = new Cylavel.HMI.Controls.HmiLabel();
+            this.cbDST = new Cylavel.HMI.Controls.HmiCheckbox();
+            this.pnlTimeZone = new Cylavel.HMI.Controls.HmiRoundPanel();
             this.tlTimeZone = new Cylavel.HMI.Controls.TouchListBoxA();
-            this.panelZones = new Cylavel.HMI.Controls.Screens.HmiPanel();
+            this.panelZones = new Cylavel.HMI.Controls.HmiPanel();
             this.pnlDateTime.SuspendLayout();
             this.pnlTimeZone.SuspendLayout();
             this.panelZones.SuspendLayout();
@@ -418,7 +419,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbDateTime
             // 
-            this.lbDateTime.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.lbDateTime.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbDateTime.BackColor = System.Drawing.Color.Transparent;
             this.lbDateTime.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbDateTime.Location = new System.Drawing.Point(56, 24);

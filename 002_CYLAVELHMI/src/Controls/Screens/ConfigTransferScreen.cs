@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
 using System.IO;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {
@@ -10,8 +11,8 @@ namespace Cylavel.HMI.Controls.Screens
     {
         #region Constants
 
-        private const string NUMAVIEW_CONFIG_FILE = "\\Hard Disk\\configNV.bin";
-        private const string TSERIES_CONFIG_FILE = "\\Hard Disk\\config.bin";
+        private static readonly string NUMAVIEW_CONFIG_FILE = Path.Combine(Configuration.RootFolder, "configNV.bin");
+        private static readonly string TSERIES_CONFIG_FILE = Path.Combine(Configuration.RootFolder, "config.bin");
 
         #endregion
 
@@ -305,13 +306,13 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             this.panelCanvas = new System.Windows.Forms.Panel();
-            this.panelConfigSettings = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
-            this.btnTransferSettings = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.btnReadSettings = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.panelStatus = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
-            this.boxInfo = new Cylavel.HMI.Controls.Screens.HmiLabel();
-            this.lbStatusVal = new Cylavel.HMI.Controls.Screens.HmiLabel();
-            this.lbStatus = new Cylavel.HMI.Controls.Screens.HmiLabel();
+            this.panelConfigSettings = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.btnTransferSettings = new Cylavel.HMI.Controls.HmiButton();
+            this.btnReadSettings = new Cylavel.HMI.Controls.HmiButton();
+            this.panelStatus = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.boxInfo = new Cylavel.HMI.Controls.HmiLabel();
+            this.lbStatusVal = new Cylavel.HMI.Controls.HmiLabel();
+            this.lbStatus = new Cylavel.HMI.Controls.HmiLabel();
             this.panelConfigSettings.SuspendLayout();
             this.panelStatus.SuspendLayout();
             this.SuspendLayout();
@@ -374,7 +375,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // boxInfo
             // 
-            this.boxInfo.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.boxInfo.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.boxInfo.Enabled = false;
             this.boxInfo.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Italic);
             this.boxInfo.Location = new System.Drawing.Point(23, 3);
@@ -387,7 +388,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbStatusVal
             // 
-            this.lbStatusVal.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.lbStatusVal.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbStatusVal.BackColor = System.Drawing.Color.Transparent;
             this.lbStatusVal.BackColorOpacity = ((byte)(200));
             this.lbStatusVal.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
@@ -399,7 +400,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbStatus
             // 
-            this.lbStatus.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.lbStatus.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbStatus.BackColor = System.Drawing.Color.Transparent;
             this.lbStatus.BackColorOpacity = ((byte)(200));
             this.lbStatus.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);

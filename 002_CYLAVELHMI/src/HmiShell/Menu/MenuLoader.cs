@@ -66,6 +66,15 @@ namespace Cylavel.HMI.Menu
                     Label = "System",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "comm1", Label = "COM1" },
+                        new HmiMenuScreen { Id = "comm2", Label = "COM2" },
+                        new HmiMenuScreen { Id = "datetime", Label = "Date/Time" },
+                        new HmiMenuScreen { Id = "display", Label = "Display" },
+                        new HmiMenuScreen { Id = "productinfo", Label = "Product Information" },
+                        new HmiMenuScreen { Id = "systeminfo", Label = "System Information" },
+                        new HmiMenuScreen { Id = "networkinfo", Label = "Network Information" },
+                        new HmiMenuScreen { Id = "configtransfer", Label = "Configuration Transfer" },
+                        new HmiMenuScreen { Id = "instrumentreset", Label = "Factory Reset" },
                     },
                 },
                 new HmiMenuGroup

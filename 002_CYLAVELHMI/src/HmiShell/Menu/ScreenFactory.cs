@@ -27,6 +27,15 @@ namespace Cylavel.HMI
             // instrument configuration and tables
 
             // network, communication and system
+            { "comm1", () => new Controls.Screens.ConfigCommScreen("COM1", "COM1") },
+            { "comm2", () => new Controls.Screens.ConfigCommScreen("COM2", "COM2") },
+            { "datetime", () => new Controls.Screens.DateTimeScreen("Date/Time") },
+            { "display", () => new Controls.Screens.DisplayScreen("Display") },
+            { "productinfo", () => new Controls.Screens.ProductInfoScreen("Product Information", "Product") },
+            { "systeminfo", () => new Controls.Screens.ProductInfoScreen("System Information", "System") },
+            { "networkinfo", () => new Controls.Screens.ProductInfoScreen("Network Information", "Network") },
+            { "configtransfer", () => new Controls.Screens.ConfigTransferScreen("Configuration Transfer") },
+            { "instrumentreset", () => new Controls.Screens.InstrumentReset("Factory Reset") },
 
             // USB, update and file transfer
 

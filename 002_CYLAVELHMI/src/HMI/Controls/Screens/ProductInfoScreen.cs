@@ -7,9 +7,8 @@ using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
 using Cylavel.Library;
-using Cylavel.HmiShell;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
-using Cylavel.TaskMonitor;
 
 namespace Cylavel.HMI.Controls.Screens
 {

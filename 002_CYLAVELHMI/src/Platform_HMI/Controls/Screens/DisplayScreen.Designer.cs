@@ -27,18 +27,18 @@ namespace Cylavel.HMI.Controls.Screens
         #region Component Designer generated code
         private void InitializeComponent()
         {
-            this.lbPlatform = new Cylavel.HMI.HmiLabel();
-            this.pnlContainer = new Cylavel.HMI.HmiRoundPanel();
-            this.panelConfig = new Cylavel.HMI.HmiRoundPanel();
-            this.textSkin = new Cylavel.HMI.HmiRoundTextBox();
-            this.lblSkin = new Cylavel.HMI.HmiLabel();
-            this.textLanguage = new Cylavel.HMI.HmiRoundTextBox();
-            this.btCalibrate = new Cylavel.HMI.HmiButton();
+            this.lbPlatform = new Cylavel.HMI.Controls.HmiLabel();
+            this.pnlContainer = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.panelConfig = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.textSkin = new Cylavel.HMI.Controls.HmiRoundTextBox();
+            this.lblSkin = new Cylavel.HMI.Controls.HmiLabel();
+            this.textLanguage = new Cylavel.HMI.Controls.HmiRoundTextBox();
+            this.btCalibrate = new Cylavel.HMI.Controls.HmiButton();
             this.pnlContainer.SuspendLayout();
             this.panelConfig.SuspendLayout();
             this.SuspendLayout();
 
-            this.lbPlatform.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbPlatform.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbPlatform.BackColor = System.Drawing.Color.Transparent;
             this.lbPlatform.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Bold);
             this.lbPlatform.ForeColor = System.Drawing.Color.White;
@@ -81,7 +81,7 @@ namespace Cylavel.HMI.Controls.Screens
             this.textSkin.Size = new System.Drawing.Size(242, 40);
             this.textSkin.TabIndex = 33;
 
-            this.lblSkin.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lblSkin.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lblSkin.BackColor = System.Drawing.Color.Transparent;
             this.lblSkin.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Bold);
             this.lblSkin.ForeColor = System.Drawing.Color.White;

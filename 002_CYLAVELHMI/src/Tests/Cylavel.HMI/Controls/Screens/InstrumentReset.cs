@@ -251,9 +251,9 @@ namespace Cylavel.HMI.Controls.Screens
 
                 string[] filesToReset =
                 {
-                    @"\Hard Disk\Configuration\tags.xml",
-                    @"\Hard Disk\configNV.bin",
-                    @"\Hard Disk\dataNV.bin"
+                    Path.Combine(Configuration.ConfigFolder, "tags.xml"),
+                    Path.Combine(Configuration.RootFolder, "configNV.bin"),
+                    Path.Combine(Configuration.RootFolder, "dataNV.bin")
                 };
 
                 string filePath = Path.Combine(Configuration.ConfigFolder, INSTRUMENT_RESET_FILE);

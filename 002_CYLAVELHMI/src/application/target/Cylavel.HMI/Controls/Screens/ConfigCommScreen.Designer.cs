@@ -29,12 +29,12 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             this.panelCanvas = new System.Windows.Forms.Panel();
-            this.boxDescription = new Cylavel.HMI.HmiTextViewer();
-            this.boxInfo = new Cylavel.HMI.HmiLabel();
+            this.boxDescription = new Cylavel.HMI.Controls.HmiTextViewer();
+            this.boxInfo = new Cylavel.HMI.Controls.HmiLabel();
             this.listBoxVars = new TouchListBoxA();
             this.panelList = new System.Windows.Forms.Panel();
-            this.btApply = new Cylavel.HMI.HmiButton();
-            this.btEdit = new Cylavel.HMI.HmiButton();
+            this.btApply = new Cylavel.HMI.Controls.HmiButton();
+            this.btEdit = new Cylavel.HMI.Controls.HmiButton();
 
             this.panelList.SuspendLayout();
             this.SuspendLayout();
@@ -64,7 +64,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // boxInfo
             // 
-            this.boxInfo.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.boxInfo.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.boxInfo.Font = new System.Drawing.Font("Tahoma", 12F, System.Drawing.FontStyle.Italic);
             this.boxInfo.Location = new System.Drawing.Point(373, 3);
             this.boxInfo.Name = "boxInfo";

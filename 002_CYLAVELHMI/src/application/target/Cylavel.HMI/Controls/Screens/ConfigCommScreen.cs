@@ -7,6 +7,7 @@ using Cylavel.Common;
 using Cylavel.HMI;
 using System.Drawing;
 using Cylavel.Tags;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {
@@ -146,7 +147,7 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void applySkin()
         {
-            if (this.Shell == null) return;
+            if (Shell == null) return;
             if (this.InvokeRequired)
             {
                 this.Invoke(new MethodInvoker(applySkin));
@@ -166,7 +167,7 @@ namespace Cylavel.HMI.Controls.Screens
         }
         private void applySkinToListItem(TouchListDefaultItemA item)
         {
-            if (this.Shell == null) return;
+            if (Shell == null) return;
             if (this.InvokeRequired)
             {
                 this.Invoke(new MethodInvoker<TouchListDefaultItemA>(applySkinToListItem), item);

@@ -1,0 +1,219 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Cylavel;
+using Cylavel.Common;
+using Cylavel.HMI;
+using Cylavel.HMI.Controls;
+using Cylavel.Tags;
+using Cylavel.Tags.Serializer;
+using mirabyte.Mobile.TouchControls2;
+using Xunit;
+
+namespace NumaView.Tests
+{
+    /// <summary>The network, communication and system screens, in the shell on the NullDriver's tag set and the desktop platform.</summary>
+    [Collection("HMI")]
+    public class SystemScreenTests
+    {
+        /// <summary>Runs test on the screen of the menu id, opened in the shell as a menu selection opens it.</summary>
+        static void With(string id, Action<HmiShellv2, HmiScreen, TagsManager> test)
+        {
+            var tags = new TagsManager();
+            using (var xml = new StreamReader(Path.Combine("NullDriver", "tags.xml")))
+                new TagDefinitionXmlDecoder(true).DecodeTags(tags, xml);
+            tags.CreateTag<TagBool>("FO_GATED");   // the test menu's gated screen
+            var shell = ShellHost.Start(tags);
+            ((ShellHost.Service)shell.Service).Platform = new DesktopPlatform();
+            try
+            {
+                HmiScreen screen = ScreenFactory.GetScreen(id, shell);
+                shell.AddScreen(screen);
+                screen.OnInitialize();
+                object navigation = typeof(HmiShellv2).GetField("_navigation", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(shell);
+                navigation.GetType().GetMethod("GoToScreen").Invoke(navigation, new object[] { screen.Name });
+                test(shell, screen, tags);
+            }
+            finally { ShellHost.Stop(shell); }
+        }
+
+        static T Get<T>(Control screen, string field)
+        {
+            return (T)screen.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+        }
+
+        /// <summary>When the next dialog opens, keeps its texts and runs act on it.</summary>
+        static Func<string> OnDialog(Action<Form> act)
+        {
+            string texts = null;
+            var timer = new Timer { Interval = 100 };
+            timer.Tick += delegate
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is HmiForm) && f.Visible);
+                if (dialog == null) return;
+                timer.Dispose();
+                texts = string.Join("|", All(dialog).Where(c => c.Visible).Select(c => c.Text));
+                act(dialog);
+            };
+            timer.Start();
+            return () => texts;
+        }
+
+        static void Press(Control root, string text)
+        {
+            ShellHost.Click(All(root).First(c => c.Visible && (c is Button || c is HmiButton) && c.Text == text));
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
+
+        [Fact]
+        public void CommScreenAppliesTheEditedPortSettingAndAsksThePortToInitialize()
+        {
+            With("comm1", (shell, screen, tags) =>
+            {
+                var list = Get<TouchListBoxA>(screen, "listBoxVars");
+                Assert.Equal(new[] { "COM1 Baud Rate", "COM1 Parity" }, list.Items.Select(i => ((ITag)i.Tag).HmiLabel));
+                var accept = Get<HmiButton>(screen, "btApply");
+                list.SelectedIndex = 0;
+                OnDialog(d => Press(d, "OK"));   // the value it already has
+                Press(screen, "Edit");
+                Assert.False(accept.Enabled);
+
+                OnDialog(d => { All(d).OfType<TouchListBox>().First(l => l.Visible).SelectedIndex = 3; Press(d, "OK"); });
+                Press(screen, "Edit");
+                Assert.True(accept.Enabled);
+                Assert.Equal("9600", tags.FindByName("COM1_BAUD_RATE").ValueStr);   // not before Accept
+
+                Press(screen, "Accept");
+                Assert.Equal("57600", tags.FindByName("COM1_BAUD_RATE").ValueStr);
+                Assert.True(tags.FindByName<TagBool>("SV_COM1_INITIALIZE").Value);
+                Assert.True(ShellHost.Pump(3000, () => tags.FindByName("ACTION_PROGRESS_TITLE").ValueStr == "Applying COM Port Settings..."));
+            });
+        }
+
+        [Fact]
+        public void DateTimeScreenReportsThatThePlatformRefusesToSetTheClock()
+        {
+            With("datetime", (shell, screen, tags) =>
+            {
+                tags.FindByName("INSTRUMENT_TIME").ValueStr = "03/04/2026 10:15:00";
+                Assert.True(ShellHost.Pump(2000, () => Get<HmiButton>(screen, "btDateTime").Text == "03/04/2026 10:15:00"));
+
+                Func<string> refusal = null;
+                OnDialog(d =>
+                {
+                    All(d).OfType<TouchListBox>().First(l => l.Name == "listLeft").SelectedIndex = 5;
+                    refusal = OnDialog(m => Press(m, "OK"));
+                    Press(d, "DONE");
+                });
+                Press(screen, "03/04/2026 10:15:00");
+                Assert.Contains("Set Date/Time feature is not supported.", refusal());
+            });
+        }
+
+        [Fact]
+        public void ChoosingAnotherTimeZoneOrDaylightSavingIsReportedAsNotSupported()
+        {
+            With("datetime", (shell, screen, tags) =>
+            {
+                var zones = Get<TouchListBoxA>(screen, "tlTimeZone");
+                Assert.True(zones.Items.Count > 1);
+                Func<string> tz = OnDialog(m => Press(m, "OK"));
+                zones.SelectedIndex = zones.SelectedIndex == 0 ? 1 : 0;
+                Assert.Contains("Set time zone not supported", tz());
+
+                Func<string> dst = OnDialog(m => Press(m, "OK"));
+                ShellHost.Click(Get<HmiCheckbox>(screen, "cbDST"));
+                Assert.Contains("Set DST not supported", dst());
+            });
+        }
+
+        [Fact]
+        public void ProductInfoShowsTheInstrumentsSerialNumberDriverAndFactoryOptions()
+        {
+            With("productinfo", (shell, screen, tags) =>
+            {
+                Assert.Equal("NullDriver", Get<HmiLabel>(screen, "lbValue1").Text);   // the model cylavel.xml names
+                Assert.Equal("1.0.0", Get<HmiLabel>(screen, "lbValue5").Text);
+                Assert.True(tags.FindByName<TagBool>("REFRESH_INSTRUMENT_SETTINGS").Value);
+                var options = Get<TouchListBoxA>(screen, "tlb_factoryoptions").Items;
+                Assert.Equal("No added FO", ((TouchListDefaultItemA)options.Single()).Text);
+                var option = tags.FindByName<TagBool>("FO_GATED");
+                option.Groups.Add("FO");
+                option.Value = true;
+                screen.OnLostFocus();
+                screen.OnGotFocus();
+                Assert.Equal("FO_GATED", ((TouchListDefaultItemA)options.Single()).Text);
+
+                tags.FindByName("SV_SERIAL_NUMBER").ValueStr = "1234";
+                Assert.True(ShellHost.Pump(2000, () => Get<HmiLabel>(screen, "lbValue4").Text == "1234"));
+            });
+        }
+
+        [Fact]
+        public void CalibrateTouchAsksThePlatformWhichSaysItHasNone()
+        {
+            var log = new StringWriter();
+            var listener = new System.Diagnostics.TextWriterTraceListener(log);
+            System.Diagnostics.Trace.Listeners.Add(listener);
+            try
+            {
+                With("display", (shell, screen, tags) => Press(screen, "Cal touch"));
+                listener.Flush();
+                Assert.Contains("Touch input calibration is not available on this computer.", log.ToString());
+            }
+            finally { System.Diagnostics.Trace.Listeners.Remove(listener); }
+        }
+
+        [Fact]
+        public void ConfigTransferImportIsOfferedOnlyWithATSeriesFileAndRequestsTheRead()
+        {
+            string tseries = Path.Combine(Configuration.RootFolder, "config.bin");
+            File.Delete(tseries);
+            With("configtransfer", (shell, screen, tags) =>
+            {
+                Assert.False(Get<HmiButton>(screen, "btnReadSettings").Enabled);
+            });
+            File.WriteAllText(tseries, "");
+            try
+            {
+                With("configtransfer", (shell, screen, tags) =>
+                {
+                    OnDialog(d => Press(d, "YES"));
+                    Press(screen, "Import cfg");
+                    Assert.Equal("READ_CONFIG", tags.FindByName("PERSIST_CONFIG_CONTROL").ValueStr);
+                    Assert.True(tags.FindByName<TagBool>("DISABLE_TAG_UPDATES_FROM_MANAGED_TO_NATIVE").Value);
+
+                    tags.FindByName("PERSIST_CONFIG_STATE").ValueStr = "READING_SUCCESS";
+                    Assert.True(ShellHost.Pump(2000, () => Get<HmiLabel>(screen, "lbStatusVal").Text == "Cfg xfer success"));
+                    Assert.Equal("NONE", tags.FindByName("PERSIST_CONFIG_CONTROL").ValueStr);
+                });
+            }
+            finally { File.Delete(tseries); }
+        }
+
+        [Fact]
+        public void FactoryResetIsScheduledInTheResetFileAndCancelled()
+        {
+            string file = Path.Combine(Configuration.ConfigFolder, "InstrumentReset.txt");
+            Directory.CreateDirectory(Configuration.ConfigFolder);
+            With("instrumentreset", (shell, screen, tags) =>
+            {
+                OnDialog(d => Press(d, "YES"));
+                Press(screen, "Perform instrument reset");
+                Assert.Equal(Path.Combine(Configuration.ConfigFolder, "tags.xml"), File.ReadAllLines(file)[0]);
+                Assert.False(Get<HmiButton>(screen, "btPerformInstrumentReset").Enabled);
+                Assert.Equal("Instrument reset pending status", Get<HmiLabel>(screen, "lbStatusVal").Text);
+
+                Press(screen, "Cancel instrument reset");
+                Assert.False(File.Exists(file));
+                Assert.True(Get<HmiButton>(screen, "btPerformInstrumentReset").Enabled);
+            });
+        }
+    }
+}

@@ -143,12 +143,13 @@ namespace NumaView.Tests
                 Assert.True(tags.FindByName<TagBool>("REFRESH_INSTRUMENT_SETTINGS").Value);
                 var options = Get<TouchListBoxA>(screen, "tlb_factoryoptions").Items;
                 Assert.Equal("No added FO", ((TouchListDefaultItemA)options.Single()).Text);
-                var option = tags.FindByName<TagBool>("FO_GATED");
+                var option = tags.CreateTag<TagBool>("FO_O3_GEN");
+                option.HmiLabel = "O3 generator";
                 option.Groups.Add("FO");
                 option.Value = true;
                 screen.OnLostFocus();
                 screen.OnGotFocus();
-                Assert.Equal("FO_GATED", ((TouchListDefaultItemA)options.Single()).Text);
+                Assert.Equal("O3 generator", ((TouchListDefaultItemA)options.Single()).Text);
 
                 tags.FindByName("SV_SERIAL_NUMBER").ValueStr = "1234";
                 Assert.True(ShellHost.Pump(2000, () => Get<HmiLabel>(screen, "lbValue4").Text == "1234"));
@@ -214,6 +215,95 @@ namespace NumaView.Tests
                 Assert.False(File.Exists(file));
                 Assert.True(Get<HmiButton>(screen, "btPerformInstrumentReset").Enabled);
             });
+        }
+
+        [Fact]
+        public void NetworkScreenWithoutANetworkCardSaysSoAndOpensTheDnsSettings()
+        {
+            // the tests run where loopback is the only interface: the platform finds no network card
+            With("network", (shell, screen, tags) =>
+            {
+                Assert.Equal("No network interface", Get<HmiLabel>(screen, "lbType").Text);
+                Assert.False(Get<HmiRadio>(screen, "rdStatic").Enabled);
+                Assert.False(Get<HmiButton>(screen, "btApply").Enabled);
+
+                Press(screen, "DNS Settings...");
+                var dns = Get<HmiSubScreen>(screen, "_dnsSettingsScreen");
+                Assert.True(dns.Visible);
+                Assert.Equal("0", Get<Control>(Get<Control>(dns, "dns1"), "btAddr1").Text);
+                Press(dns, "Done");
+                Assert.False(dns.Visible);
+                Assert.Equal("0.0.0.0", ((Cylavel.HMI.Controls.Screens.ConfigDNSScreen)dns).DNSAddress1);
+            });
+        }
+
+        [Fact]
+        public void UdpBroadcastIsTurnedOnWithTheEditedAddress()
+        {
+            With("udpbroadcast", (shell, screen, tags) =>
+            {
+                var apply = Get<HmiButton>(screen, "btApply");
+                Assert.False(apply.Enabled);
+                Press(screen, "Off");
+                Assert.True(apply.Enabled);
+                OnDialog(d => { Press(d, "CLR"); Press(d, "9"); Press(d, "ENTER"); });
+                ShellHost.Click(Get<Control>(Get<Control>(screen, "ipAddr"), "btAddr4"));
+                Press(screen, "Apply");
+                Assert.True(tags.FindByName<TagBool>("UDP_BROADCAST_ENABLE").Value);
+                Assert.Equal("127.0.0.9", tags.FindByName("UDP_BROADCAST_IP").ValueStr);
+            });
+        }
+
+        [Fact]
+        public void SyncNeedsAServerNameWhenTheManualServerIsUsed()
+        {
+            With("networktime", (shell, screen, tags) =>
+            {
+                var sync = Get<HmiButton>(screen, "btn_sync");
+                Assert.True(sync.Enabled);
+                Assert.False(Get<Control>(screen, "tmw_interval").Visible);
+                ShellHost.Click(Get<Control>(Get<Control>(screen, "tagModifyWidget1"), "cb_select"));
+                Assert.True(tags.FindByName<TagBool>("TIME_SYNC_USE_MANUAL").Value);
+                Assert.True(ShellHost.Pump(2000, () => !sync.Enabled));
+                tags.FindByName("MANUAL_TIME_SERVER").ValueStr = "127.0.0.1";
+                Assert.True(ShellHost.Pump(2000, () => sync.Enabled));
+            });
+        }
+
+        [Fact]
+        public void SyncAsksTheTimeServerAndReportsThatThePlatformRefusesToSetTheClock()
+        {
+            using (var server = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 123)))
+            {
+                byte[] request = null;
+                server.BeginReceive(r =>
+                {
+                    var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
+                    request = server.EndReceive(r, ref from);
+                    var reply = new byte[48];
+                    reply[0] = 0x1C;   // server mode
+                    BitConverter.GetBytes((uint)(DateTime.UtcNow - new DateTime(1900, 1, 1)).TotalSeconds).Reverse().ToArray().CopyTo(reply, 40);
+                    server.Send(reply, 48, from);
+                }, null);
+                With("networktime", (shell, screen, tags) =>
+                {
+                    Cylavel.Library.Service.CylavelServiceLocator.Instance.Tags = tags;
+                    Cylavel.Library.Service.CylavelServiceLocator.Instance.Platform = shell.Service.Platform;
+                    Cylavel.Library.Utility.TimeSyncer.initalizeTimeTags();
+                    tags.FindByName<TagBool>("TIME_SYNC_USE_MANUAL").Value = true;
+                    tags.FindByName("MANUAL_TIME_SERVER").ValueStr = "127.0.0.1";
+                    Func<string> message = OnDialog(m => Press(m, "OK"));
+                    Press(screen, "Sync");
+                    Assert.True(ShellHost.Pump(5000, () => message() != null));
+                    Cylavel.Library.Utility.TimeSyncer.timestateTag = null;   // the next user looks its tags up again
+                    Cylavel.Library.Utility.TimeSyncer.manualTag = null;
+                    Assert.Contains("Network time error", message());
+                    Assert.Equal(0x1B, request[0]);
+                    Assert.Equal("ERROR", tags.FindByName("TIME_SYNC_STATE").ValueStr);
+                    Assert.Equal("ERROR", tags.FindByName("LAST_INSTRUMENT_TIME_SYNCED").ValueStr);
+                    Assert.NotEqual("", tags.FindByName("NEXT_INSTRUMENT_TIME_SYNC").ValueStr);
+                });
+            }
         }
     }
 }

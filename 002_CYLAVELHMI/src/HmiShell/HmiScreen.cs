@@ -120,8 +120,23 @@ namespace Cylavel.HMI.Controls
         /// <summary>Called when the shell adds the screen.</summary>
         public virtual void OnLoadScreen() { }
 
-        /// <summary>Called on every screen when the shell starts.</summary>
-        public virtual void OnInitialize() { }
+        /// <summary>Called on every screen when the shell starts: binds the tag widgets the screen's designer placed to their tags.</summary>
+        public virtual void OnInitialize()
+        {
+            initializeWidgets(Controls);
+        }
+
+        private static void initializeWidgets(Control.ControlCollection controls)
+        {
+            foreach (Control c in controls)
+            {
+                if (c is Widgets.TagModifyWidget)
+                {
+                    ((Widgets.TagModifyWidget)c).OnInitialize();
+                }
+                initializeWidgets(c.Controls);
+            }
+        }
 
         public virtual void OnGotFocus() { }
 

@@ -66,9 +66,12 @@ namespace Cylavel.HMI.Menu
                     Label = "System",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "network", Label = "Network" },
                         new HmiMenuScreen { Id = "comm1", Label = "COM1" },
                         new HmiMenuScreen { Id = "comm2", Label = "COM2" },
                         new HmiMenuScreen { Id = "datetime", Label = "Date/Time" },
+                        new HmiMenuScreen { Id = "networktime", Label = "Network Time" },
+                        new HmiMenuScreen { Id = "udpbroadcast", Label = "UDP Broadcast" },
                         new HmiMenuScreen { Id = "display", Label = "Display" },
                         new HmiMenuScreen { Id = "productinfo", Label = "Product Information" },
                         new HmiMenuScreen { Id = "systeminfo", Label = "System Information" },

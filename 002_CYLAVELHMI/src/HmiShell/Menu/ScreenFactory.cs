@@ -27,9 +27,12 @@ namespace Cylavel.HMI
             // instrument configuration and tables
 
             // network, communication and system
+            { "network", () => new Controls.Screens.ConfigNetworkScreen("Network") },
             { "comm1", () => new Controls.Screens.ConfigCommScreen("COM1", "COM1") },
             { "comm2", () => new Controls.Screens.ConfigCommScreen("COM2", "COM2") },
             { "datetime", () => new Controls.Screens.DateTimeScreen("Date/Time") },
+            { "networktime", () => new Controls.Screens.NetworkTimeScreen("Network Time") },
+            { "udpbroadcast", () => new Controls.Screens.T640UDPBroadcast("UDP Broadcast") },
             { "display", () => new Controls.Screens.DisplayScreen("Display") },
             { "productinfo", () => new Controls.Screens.ProductInfoScreen("Product Information", "Product") },
             { "systeminfo", () => new Controls.Screens.ProductInfoScreen("System Information", "System") },

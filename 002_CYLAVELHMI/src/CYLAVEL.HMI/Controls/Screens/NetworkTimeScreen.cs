@@ -3,11 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Cylavel.Tags;
-using Cylavel.Common.Logging;
 using Cylavel.Library;
 using Cylavel.HMI.Controls.Widgets;
 using System.Threading;
 using Cylavel.Common;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 
 namespace Cylavel.HMI.Controls.Screens

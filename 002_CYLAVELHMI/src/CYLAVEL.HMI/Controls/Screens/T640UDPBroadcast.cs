@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Cylavel.Tags;
 using Cylavel.Common;
 using Cylavel.HMI.Controls.Widgets;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {

@@ -10,11 +10,11 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void InitializeComponent()
         {
-            this.panelControl = new Cylavel.HMI.HmiRoundPanel();
+            this.panelControl = new Cylavel.HMI.Controls.HmiRoundPanel();
             this.dns2 = new Cylavel.HMI.Controls.Widgets.IpAddrDisplayWidget();
             this.dns1 = new Cylavel.HMI.Controls.Widgets.IpAddrDisplayWidget();
-            this.lbTitle = new Cylavel.HMI.HmiLabel();
-            this.btDone = new Cylavel.HMI.HmiButton();
+            this.lbTitle = new Cylavel.HMI.Controls.HmiLabel();
+            this.btDone = new Cylavel.HMI.Controls.HmiButton();
             this.panelControl.SuspendLayout();
             this.SuspendLayout();
 
@@ -48,7 +48,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbTitle
             // 
-            this.lbTitle.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbTitle.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbTitle.BackColor = System.Drawing.Color.Transparent;
             this.lbTitle.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbTitle.Location = new System.Drawing.Point(25, 4);

@@ -2,9 +2,9 @@ using System;
 using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
-using Cylavel.Library.Utils;
 using Microsoft.Win32;
 using Cylavel.HMI.Controls.Widgets;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {

@@ -1,12 +1,19 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using Cylavel;
 using Cylavel.Common;
 using Cylavel.HMI;
 using Cylavel.HMI.Controls;
+using Cylavel.HMI.Controls.Screens;
+using Cylavel.Library;
+using Cylavel.Library.Service;
 using Cylavel.Tags;
 using Cylavel.Tags.Serializer;
 using mirabyte.Mobile.TouchControls2;
@@ -66,7 +73,7 @@ namespace NumaView.Tests
             ShellHost.Click(All(root).First(c => c.Visible && (c is Button || c is HmiButton) && c.Text == text));
         }
 
-        static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        static IEnumerable<Control> All(Control c)
         {
             return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
         }
@@ -160,15 +167,15 @@ namespace NumaView.Tests
         public void CalibrateTouchAsksThePlatformWhichSaysItHasNone()
         {
             var log = new StringWriter();
-            var listener = new System.Diagnostics.TextWriterTraceListener(log);
-            System.Diagnostics.Trace.Listeners.Add(listener);
+            var listener = new TextWriterTraceListener(log);
+            Trace.Listeners.Add(listener);
             try
             {
                 With("display", (shell, screen, tags) => Press(screen, "Cal touch"));
                 listener.Flush();
                 Assert.Contains("Touch input calibration is not available on this computer.", log.ToString());
             }
-            finally { System.Diagnostics.Trace.Listeners.Remove(listener); }
+            finally { Trace.Listeners.Remove(listener); }
         }
 
         [Fact]
@@ -218,7 +225,7 @@ namespace NumaView.Tests
         }
 
         [Fact]
-        public void NetworkScreenWithoutANetworkCardSaysSoAndOpensTheDnsSettings()
+        public void NetworkScreenWithoutANetworkCardSaysSoAndItsDnsSubScreenReturnsToIt()
         {
             // the tests run where loopback is the only interface: the platform finds no network card
             With("network", (shell, screen, tags) =>
@@ -226,14 +233,16 @@ namespace NumaView.Tests
                 Assert.Equal("No network interface", Get<HmiLabel>(screen, "lbType").Text);
                 Assert.False(Get<HmiRadio>(screen, "rdStatic").Enabled);
                 Assert.False(Get<HmiButton>(screen, "btApply").Enabled);
+                var dnsButton = Get<HmiButton>(screen, "btDNSSettings");
+                Assert.False(dnsButton.Enabled);
 
-                Press(screen, "DNS Settings...");
+                ShellHost.Click(dnsButton);   // as with a card: the DNS sub-screen opens over its parent and returns
                 var dns = Get<HmiSubScreen>(screen, "_dnsSettingsScreen");
                 Assert.True(dns.Visible);
                 Assert.Equal("0", Get<Control>(Get<Control>(dns, "dns1"), "btAddr1").Text);
                 Press(dns, "Done");
                 Assert.False(dns.Visible);
-                Assert.Equal("0.0.0.0", ((Cylavel.HMI.Controls.Screens.ConfigDNSScreen)dns).DNSAddress1);
+                Assert.Equal("0.0.0.0", ((ConfigDNSScreen)dns).DNSAddress1);
             });
         }
 
@@ -273,12 +282,12 @@ namespace NumaView.Tests
         [Fact]
         public void SyncAsksTheTimeServerAndReportsThatThePlatformRefusesToSetTheClock()
         {
-            using (var server = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 123)))
+            using (var server = new UdpClient(new IPEndPoint(IPAddress.Loopback, 123)))
             {
                 byte[] request = null;
                 server.BeginReceive(r =>
                 {
-                    var from = new System.Net.IPEndPoint(System.Net.IPAddress.Any, 0);
+                    var from = new IPEndPoint(IPAddress.Any, 0);
                     request = server.EndReceive(r, ref from);
                     var reply = new byte[48];
                     reply[0] = 0x1C;   // server mode
@@ -287,21 +296,21 @@ namespace NumaView.Tests
                 }, null);
                 With("networktime", (shell, screen, tags) =>
                 {
-                    Cylavel.Library.Service.CylavelServiceLocator.Instance.Tags = tags;
-                    Cylavel.Library.Service.CylavelServiceLocator.Instance.Platform = shell.Service.Platform;
-                    Cylavel.Library.Utility.TimeSyncer.initalizeTimeTags();
+                    CylavelServiceLocator.Instance.Tags = tags;
+                    CylavelServiceLocator.Instance.Platform = shell.Service.Platform;
+                    Utility.TimeSyncer.initalizeTimeTags();
                     tags.FindByName<TagBool>("TIME_SYNC_USE_MANUAL").Value = true;
                     tags.FindByName("MANUAL_TIME_SERVER").ValueStr = "127.0.0.1";
                     Func<string> message = OnDialog(m => Press(m, "OK"));
                     Press(screen, "Sync");
                     Assert.True(ShellHost.Pump(5000, () => message() != null));
-                    Cylavel.Library.Utility.TimeSyncer.timestateTag = null;   // the next user looks its tags up again
-                    Cylavel.Library.Utility.TimeSyncer.manualTag = null;
+                    Utility.TimeSyncer.timestateTag = null;   // the next user looks its tags up again
+                    Utility.TimeSyncer.manualTag = null;
                     Assert.Contains("Network time error", message());
                     Assert.Equal(0x1B, request[0]);
                     Assert.Equal("ERROR", tags.FindByName("TIME_SYNC_STATE").ValueStr);
                     Assert.Equal("ERROR", tags.FindByName("LAST_INSTRUMENT_TIME_SYNCED").ValueStr);
-                    Assert.NotEqual("", tags.FindByName("NEXT_INSTRUMENT_TIME_SYNC").ValueStr);
+                    Assert.True(ShellHost.Pump(2000, () => tags.FindByName("NEXT_INSTRUMENT_TIME_SYNC").ValueStr != ""));
                 });
             }
         }

@@ -197,6 +197,7 @@ namespace Cylavel.HMI.Controls.Screens
                     ipAddr.Enabled = false;
                     subnetMask.Enabled = false;
                     defaultGateway.Enabled = false;
+                    btDNSSettings.Enabled = false;
                     return;
                 }
 

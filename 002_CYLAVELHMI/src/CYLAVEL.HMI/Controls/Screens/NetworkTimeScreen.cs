@@ -3,11 +3,11 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Cylavel.Tags;
-using Cylavel.Common.Logging;
 using Cylavel.Library;
 using Cylavel.HMI.Controls.Widgets;
 using System.Threading;
 using Cylavel.Common;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 
 namespace Cylavel.HMI.Controls.Screens
@@ -56,6 +56,12 @@ namespace Cylavel.HMI.Controls.Screens
                 enabledTag = Shell.TagsManager.FindByName<TagBool>("TIME_SYNC");
                 ManualServerTag = Shell.TagsManager.FindByName<TagBool>("TIME_SYNC_USE_MANUAL");
                 serverTag = Shell.TagsManager.FindByName<TagString>("MANUAL_TIME_SERVER");
+                tmw_lasttime.OnInitialize();
+                tmw_nexttime.OnInitialize();
+                tagModifyWidget1.OnInitialize();
+                tmw_manualserver.OnInitialize();
+                tagModifyWidget6.OnInitialize();
+                tmw_interval.OnInitialize();
 
                 Invalidate();
             }

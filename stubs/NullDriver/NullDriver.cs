@@ -3,8 +3,9 @@
 // loads the tag set (tags.xml beside this file, installed as ConfigFolder/tags.xml, in the project's own tag XML
 // format); it reports its native tags, keeps INSTRUMENT_TIME ticking, prints each tag write it receives so that a run shows a command
 // arrived, answers a TAGS_FLUSH_CONTROL=FLUSH request by writing the tag set back to tags.xml, and answers each
-// TABLE_EDIT_CONTROL command of the table handshake (LITableSync) with BUSY and then its done state. It measures and
-// computes nothing else.
+// TABLE_EDIT_CONTROL command of the table handshake (LITableSync) with BUSY and then its done state, and each select or
+// config command on its sequences, steps and levels (SEQUENCE_/STEP_/LEVEL_ SELECT_/CONFIG_ CONTROL) with its done state in
+// the matching _STATE tag. It keeps the one sequence, step and level its tag set holds; it measures and computes nothing else.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -32,6 +33,8 @@ namespace Cylavel.Instruments
                     flushTags();
                 if (e.Tag.Name == "TABLE_EDIT_CONTROL")
                     answerTableEdit(e.Tag.ValueStr);
+                if (Array.IndexOf(ConfigControls, e.Tag.Name) >= 0)
+                    answerConfig(e.Tag.Name, e.Tag.ValueStr);
             };
             _clock = new Timer(tick, null, 0, 1000);
         }
@@ -74,6 +77,24 @@ namespace Cylavel.Instruments
             Tag state = (Tag)_tags.FindByName("TABLE_EDIT_STATE");
             state.RemotingServerSetValue(true, "BUSY", DateTime.Now);
             state.RemotingServerSetValue(true, TableEditDone[command], DateTime.Now);
+        }
+
+        // the select and config commands on sequences, steps and levels, and the done state of each
+        private static readonly string[] ConfigControls =
+        {
+            "SEQUENCE_SELECT_CONTROL", "SEQUENCE_CONFIG_CONTROL", "STEP_SELECT_CONTROL", "STEP_CONFIG_CONTROL",
+            "LEVEL_SELECT_CONTROL", "LEVEL_CONFIG_CONTROL",
+        };
+
+        private static readonly Dictionary<string, string> ConfigDone = new Dictionary<string, string>
+        {
+            { "IDLE", "NONE" }, { "APPLY", "APPLIED" }, { "INSERT", "INSERTED" }, { "DELETE", "DELETED" },
+        };
+
+        private void answerConfig(string control, string command)
+        {
+            Tag state = (Tag)_tags.FindByName(control.Replace("_CONTROL", "_STATE"));
+            state.RemotingServerSetValue(true, ConfigDone[command], DateTime.Now);
         }
 
         public void Dispose()

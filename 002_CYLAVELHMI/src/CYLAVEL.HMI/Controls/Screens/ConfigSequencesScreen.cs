@@ -855,13 +855,13 @@ namespace Cylavel.HMI.Controls.Screens
         /// </summary>
         private void InitializeComponent()
         {
-            this.panelList = new Cylavel.HMI.HmiPanel();
+            this.panelList = new Cylavel.HMI.Controls.HmiPanel();
             this.listBoxSeqs = new Cylavel.HMI.Controls.TouchListBoxA();
-            this.btEdit = new Cylavel.HMI.HmiButton();
-            this.btInsert = new Cylavel.HMI.HmiButton();
-            this.btDelete = new Cylavel.HMI.HmiButton();
-            this.btEditSteps = new Cylavel.HMI.HmiButton();
-            this.btEditDefaultCCOut = new Cylavel.HMI.HmiButton();
+            this.btEdit = new Cylavel.HMI.Controls.HmiButton();
+            this.btInsert = new Cylavel.HMI.Controls.HmiButton();
+            this.btDelete = new Cylavel.HMI.Controls.HmiButton();
+            this.btEditSteps = new Cylavel.HMI.Controls.HmiButton();
+            this.btEditDefaultCCOut = new Cylavel.HMI.Controls.HmiButton();
             this.panelList.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -4,8 +4,6 @@ using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
 
-using PT = Cylavel.HMI.Controls.Panels;
-
 namespace Cylavel.HMI.Controls.Screens
 {
     public partial class LevelScreen : HmiSubScreen

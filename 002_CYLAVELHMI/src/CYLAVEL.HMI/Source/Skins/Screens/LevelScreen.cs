@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Tags;
 
-using PT = Cylavel.HMI.Controls.Panels;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {
@@ -36,13 +36,13 @@ namespace Cylavel.HMI.Controls.Screens
         {
             InitializeComponent();
 
-            statusBlock1BitScreen = new LevelIOBitScreen(screen,"SEQUENCE_CCINPUT_VALUE");
+            statusBlock1BitScreen = new LevelIOBitScreen(screen,"LEVEL_STATUS_BLOCK1_VALUE");
             screen.Controls.Add(statusBlock1BitScreen);
             statusBlock1BitScreen.Location = Location;
             statusBlock1BitScreen.Hide();
 
 
-            statusBlock2BitScreen = new LevelIOBitScreen(screen,"SEQUENCE_CCOUTPUT_VALUE");
+            statusBlock2BitScreen = new LevelIOBitScreen(screen,"LEVEL_STATUS_BLOCK2_VALUE");
             screen.Controls.Add(statusBlock2BitScreen);
             statusBlock2BitScreen.Location = Location;
             statusBlock2BitScreen.Hide();

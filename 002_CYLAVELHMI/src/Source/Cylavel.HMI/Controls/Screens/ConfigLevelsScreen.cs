@@ -3,7 +3,7 @@ using System.Windows.Forms;
 
 using System.Drawing;
 
-using CommonUtil;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 using Cylavel.Common;
 using Cylavel.Tags;
 
@@ -540,11 +540,11 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void InitializeComponent()
         {
-            this.panelList = new Cylavel.HMI.Controls.Screens.HmiPanel();
+            this.panelList = new Cylavel.HMI.Controls.HmiPanel();
             this.listBoxLevels = new Cylavel.HMI.Controls.TouchListBoxA();
-            this.btEdit = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.btInsert = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.btDelete = new Cylavel.HMI.Controls.Screens.HmiButton();
+            this.btEdit = new Cylavel.HMI.Controls.HmiButton();
+            this.btInsert = new Cylavel.HMI.Controls.HmiButton();
+            this.btDelete = new Cylavel.HMI.Controls.HmiButton();
             this.panelList.SuspendLayout();
             this.SuspendLayout();
             // 

@@ -23,7 +23,9 @@ namespace Cylavel.Library
             StoMo,
             CONFIG_SEQUENCE,
             GEN,
-            PROC
+            PROC,
+            Manual,
+            LevelOnly
         }
     }
 }

@@ -26,6 +26,8 @@ namespace Cylavel.HMI.Menu
                     Label = "Generate",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "GenerateScreen", Label = "Generate" },
+                        new HmiMenuScreen { Id = "GenerateScreenT703", Label = "Generate T703" },
                     },
                 },
                 new HmiMenuGroup

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Cylavel.HMI.Controls;
+using Cylavel.HMI.Controls.Screens;
 
 namespace Cylavel.HMI
 {
@@ -15,6 +16,8 @@ namespace Cylavel.HMI
             // home and dashboard
 
             // gas generation
+            { "GenerateScreen", () => new GenerateScreen("Generate") },
+            { "GenerateScreenT703", () => new GenerateScreenT703("Generate") },
 
             // sequences, steps and levels
 

@@ -1,7 +1,6 @@
 using System;
 using Cylavel.Common;
 using Cylavel.Library;
-using Cylavel.Library.Generation;
 using Cylavel.Tags;
 using System.Drawing;
 using System.ComponentModel;
@@ -167,11 +166,11 @@ namespace Cylavel.HMI.Controls.Screens
         #region Windows Form Designer generated code
         private void InitializeComponent()
         {
-            this.pnlStep = new Cylavel.HMI.HmiRoundPanel();
-            this.lbStepName = new Cylavel.HMI.HmiLabel();
-            this.lbDurationUnits = new Cylavel.HMI.HmiLabel();
-            this.btDuration = new Cylavel.HMI.HmiButton();
-            this.lbDuration = new Cylavel.HMI.HmiLabel();
+            this.pnlStep = new HmiRoundPanel();
+            this.lbStepName = new HmiLabel();
+            this.lbDurationUnits = new HmiLabel();
+            this.btDuration = new HmiButton();
+            this.lbDuration = new HmiLabel();
             this.pnlStep.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -191,7 +190,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbStepName
             // 
-            this.lbStepName.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbStepName.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbStepName.BackColor = System.Drawing.Color.Transparent;
             this.lbStepName.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lbStepName.Location = new System.Drawing.Point(6, 3);
@@ -203,7 +202,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbDurationUnits
             // 
-            this.lbDurationUnits.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbDurationUnits.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbDurationUnits.BackColor = System.Drawing.Color.Transparent;
             this.lbDurationUnits.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbDurationUnits.Location = new System.Drawing.Point(355, 39);
@@ -229,7 +228,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbDuration
             // 
-            this.lbDuration.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbDuration.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbDuration.BackColor = System.Drawing.Color.Transparent;
             this.lbDuration.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbDuration.Location = new System.Drawing.Point(58, 39);

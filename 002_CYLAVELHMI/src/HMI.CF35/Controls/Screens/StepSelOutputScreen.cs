@@ -1,7 +1,6 @@
 using System;
 using Cylavel.Common;
 using Cylavel.Library;
-using Cylavel.Library.Generation;
 using Cylavel.Tags;
 using System.Drawing;
 using System.ComponentModel;
@@ -203,13 +202,13 @@ namespace Cylavel.HMI.Controls.Screens
         private void InitializeComponent()
         {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(StepSelOutputScreen));
-            this.pnlStep = new Cylavel.HMI.HmiRoundPanel();
-            this.cbOutput = new Cylavel.HMI.HmiCheckbox();
-            this.lbStepName = new Cylavel.HMI.HmiLabel();
-            this.lbOutput = new Cylavel.HMI.HmiLabel();
-            this.btDuration = new Cylavel.HMI.HmiButton();
-            this.lbDuration = new Cylavel.HMI.HmiLabel();
-            this.lbDurationUnits = new Cylavel.HMI.HmiLabel();
+            this.pnlStep = new HmiRoundPanel();
+            this.cbOutput = new HmiCheckbox();
+            this.lbStepName = new HmiLabel();
+            this.lbOutput = new HmiLabel();
+            this.btDuration = new HmiButton();
+            this.lbDuration = new HmiLabel();
+            this.lbDurationUnits = new HmiLabel();
             this.pnlStep.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -247,7 +246,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbStepName
             // 
-            this.lbStepName.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbStepName.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbStepName.BackColor = System.Drawing.Color.Transparent;
             this.lbStepName.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lbStepName.Location = new System.Drawing.Point(6, 3);
@@ -259,7 +258,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbOutput
             // 
-            this.lbOutput.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbOutput.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbOutput.BackColor = System.Drawing.Color.Transparent;
             this.lbOutput.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbOutput.Location = new System.Drawing.Point(57, 39);
@@ -286,7 +285,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbDuration
             // 
-            this.lbDuration.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbDuration.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbDuration.BackColor = System.Drawing.Color.Transparent;
             this.lbDuration.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbDuration.Location = new System.Drawing.Point(57, 111);
@@ -299,7 +298,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbDurationUnits
             // 
-            this.lbDurationUnits.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbDurationUnits.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbDurationUnits.BackColor = System.Drawing.Color.Transparent;
             this.lbDurationUnits.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbDurationUnits.Location = new System.Drawing.Point(355, 111);

@@ -618,28 +618,28 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void InitializeComponent()
         {
-            this.pnlStep = new Cylavel.HMI.HmiRoundPanel();
-            this.lbStepName = new Cylavel.HMI.HmiLabel();
-            this.pnlGenMode = new Cylavel.HMI.HmiRoundPanel();
-            this.lbO3Gen = new Cylavel.HMI.HmiLabel();
-            this.lbGenMode = new Cylavel.HMI.HmiLabel();
-            this.btGenMode = new Cylavel.HMI.HmiButton();
-            this.lbGenModeMV = new Cylavel.HMI.HmiLabel();
-            this.btGenModePPB = new Cylavel.HMI.HmiButton();
-            this.btGenModeMV = new Cylavel.HMI.HmiButton();
-            this.lbGenModePPB = new Cylavel.HMI.HmiLabel();
-            this.pnlFlow = new Cylavel.HMI.HmiRoundPanel();
-            this.lbFlow = new Cylavel.HMI.HmiLabel();
-            this.lbDilFlow = new Cylavel.HMI.HmiLabel();
-            this.btDilFlow = new Cylavel.HMI.HmiButton();
-            this.lbCalFlow = new Cylavel.HMI.HmiLabel();
-            this.lbFlowUnits = new Cylavel.HMI.HmiLabel();
-            this.btCalFlow = new Cylavel.HMI.HmiButton();
-            this.lbDurationUnits = new Cylavel.HMI.HmiLabel();
-            this.btDuration = new Cylavel.HMI.HmiButton();
-            this.lbDuration = new Cylavel.HMI.HmiLabel();
-            this.lbCalGas = new Cylavel.HMI.HmiLabel();
-            this.btCalGas = new Cylavel.HMI.HmiButton();
+            this.pnlStep = new HmiRoundPanel();
+            this.lbStepName = new HmiLabel();
+            this.pnlGenMode = new HmiRoundPanel();
+            this.lbO3Gen = new HmiLabel();
+            this.lbGenMode = new HmiLabel();
+            this.btGenMode = new HmiButton();
+            this.lbGenModeMV = new HmiLabel();
+            this.btGenModePPB = new HmiButton();
+            this.btGenModeMV = new HmiButton();
+            this.lbGenModePPB = new HmiLabel();
+            this.pnlFlow = new HmiRoundPanel();
+            this.lbFlow = new HmiLabel();
+            this.lbDilFlow = new HmiLabel();
+            this.btDilFlow = new HmiButton();
+            this.lbCalFlow = new HmiLabel();
+            this.lbFlowUnits = new HmiLabel();
+            this.btCalFlow = new HmiButton();
+            this.lbDurationUnits = new HmiLabel();
+            this.btDuration = new HmiButton();
+            this.lbDuration = new HmiLabel();
+            this.lbCalGas = new HmiLabel();
+            this.btCalGas = new HmiButton();
 
             this.pnlStep.SuspendLayout();
             this.pnlGenMode.SuspendLayout();
@@ -666,7 +666,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbStepName
             // 
-            this.lbStepName.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbStepName.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbStepName.BackColor = System.Drawing.Color.Transparent;
             this.lbStepName.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Regular);
             this.lbStepName.Location = new System.Drawing.Point(6, 3);
@@ -695,7 +695,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbO3Gen
             // 
-            this.lbO3Gen.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbO3Gen.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbO3Gen.BackColor = System.Drawing.Color.Transparent;
             this.lbO3Gen.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbO3Gen.Location = new System.Drawing.Point(3, 6);
@@ -708,7 +708,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbGenMode
             // 
-            this.lbGenMode.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbGenMode.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbGenMode.BackColor = System.Drawing.Color.Transparent;
             this.lbGenMode.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbGenMode.Location = new System.Drawing.Point(107, 6);
@@ -735,7 +735,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbGenModeMV
             // 
-            this.lbGenModeMV.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbGenModeMV.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbGenModeMV.BackColor = System.Drawing.Color.Transparent;
             this.lbGenModeMV.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbGenModeMV.Location = new System.Drawing.Point(486, 6);
@@ -775,7 +775,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbGenModePPB
             // 
-            this.lbGenModePPB.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbGenModePPB.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbGenModePPB.BackColor = System.Drawing.Color.Transparent;
             this.lbGenModePPB.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbGenModePPB.Location = new System.Drawing.Point(486, 6);
@@ -803,7 +803,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbFlow
             // 
-            this.lbFlow.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbFlow.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbFlow.BackColor = System.Drawing.Color.Transparent;
             this.lbFlow.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbFlow.Location = new System.Drawing.Point(3, 6);
@@ -816,7 +816,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbDilFlow
             // 
-            this.lbDilFlow.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbDilFlow.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbDilFlow.BackColor = System.Drawing.Color.Transparent;
             this.lbDilFlow.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbDilFlow.Location = new System.Drawing.Point(303, 6);
@@ -843,7 +843,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbCalFlow
             // 
-            this.lbCalFlow.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbCalFlow.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbCalFlow.BackColor = System.Drawing.Color.Transparent;
             this.lbCalFlow.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbCalFlow.Location = new System.Drawing.Point(117, 6);
@@ -856,7 +856,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbFlowUnits
             // 
-            this.lbFlowUnits.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbFlowUnits.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbFlowUnits.BackColor = System.Drawing.Color.Transparent;
             this.lbFlowUnits.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbFlowUnits.Location = new System.Drawing.Point(486, 6);
@@ -882,7 +882,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbDurationUnits
             // 
-            this.lbDurationUnits.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbDurationUnits.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbDurationUnits.BackColor = System.Drawing.Color.Transparent;
             this.lbDurationUnits.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbDurationUnits.Location = new System.Drawing.Point(315, 191);
@@ -908,7 +908,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbDuration
             // 
-            this.lbDuration.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbDuration.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbDuration.BackColor = System.Drawing.Color.Transparent;
             this.lbDuration.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbDuration.Location = new System.Drawing.Point(6, 191);
@@ -921,7 +921,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbCalGas
             // 
-            this.lbCalGas.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbCalGas.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbCalGas.BackColor = System.Drawing.Color.Transparent;
             this.lbCalGas.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbCalGas.Location = new System.Drawing.Point(110, 4);

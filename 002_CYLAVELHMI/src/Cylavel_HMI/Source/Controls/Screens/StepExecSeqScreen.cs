@@ -7,8 +7,8 @@ using System.Windows.Forms;
 
 using Cylavel.Common;
 using Cylavel.HMI.Controls;
-using Cylavel.HMI.Controls.Commands;
-using Cylavel.Library.Generation;
+using Type = Cylavel.Library.Generation.Type;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 using Cylavel.Tags;
 
 #endregion Using Directives
@@ -232,7 +232,7 @@ namespace Cylavel.HMI.Controls.Screens
                 {
                     if (name != null)
                     {
-                        if ((ctlType == Type.Sequence) || ((seqName != null) && (name != seqName.ValueStr)))
+                        if ((ctlType != Type.CONFIG_SEQUENCE) || ((seqName != null) && (name != seqName.ValueStr)))
                         {
                             TouchListDefaultItemA item = InitItem(name);
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Cylavel.Common;
-using Cylavel.Library.Generation;
 using Cylavel.Tags;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 using Type = Cylavel.Library.Generation.Type;

@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing;
 using Cylavel.Common;
-using Cylavel.Library.Generation;
+using Cylavel.Library;
 using Cylavel.Tags;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 
@@ -691,18 +691,18 @@ namespace Cylavel.HMI.Controls.Screens
         #region Component Designer
         private void InitializeComponent()
         {
-            this.btGenerate = new Cylavel.HMI.HmiButton();
-            this.pnlGenInfo = new Cylavel.HMI.HmiRoundPanel();
-            this.pnlSelect = new Cylavel.HMI.HmiRoundPanel();
-            this.btSeq = new Cylavel.HMI.HmiButton();
-            this.btAuto = new Cylavel.HMI.HmiButton();
-            this.pnlGenStatus = new Cylavel.HMI.HmiRoundPanel();
-            this.lbGenStatusDetails = new Cylavel.HMI.HmiLabel();
-            this.lbMode = new Cylavel.HMI.HmiLabel();
-            this.lbGenStatus = new Cylavel.HMI.HmiLabel();
-            this.btStandby = new Cylavel.HMI.HmiButton();
-            this.btCancel = new Cylavel.HMI.HmiButton();
-            this.btLev = new Cylavel.HMI.HmiButton();
+            this.btGenerate = new HmiButton();
+            this.pnlGenInfo = new HmiRoundPanel();
+            this.pnlSelect = new HmiRoundPanel();
+            this.btSeq = new HmiButton();
+            this.btAuto = new HmiButton();
+            this.pnlGenStatus = new HmiRoundPanel();
+            this.lbGenStatusDetails = new HmiLabel();
+            this.lbMode = new HmiLabel();
+            this.lbGenStatus = new HmiLabel();
+            this.btStandby = new HmiButton();
+            this.btCancel = new HmiButton();
+            this.btLev = new HmiButton();
             this.pnlSelect.SuspendLayout();
             this.pnlGenStatus.SuspendLayout();
             this.SuspendLayout();
@@ -784,7 +784,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbGenStatusDetails
             // 
-            this.lbGenStatusDetails.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbGenStatusDetails.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbGenStatusDetails.BackColor = System.Drawing.Color.Transparent;
             this.lbGenStatusDetails.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbGenStatusDetails.Location = new System.Drawing.Point(251, 3);
@@ -797,7 +797,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbMode
             // 
-            this.lbMode.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbMode.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbMode.BackColor = System.Drawing.Color.Transparent;
             this.lbMode.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbMode.Location = new System.Drawing.Point(3, 3);
@@ -810,7 +810,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbGenStatus
             // 
-            this.lbGenStatus.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbGenStatus.AutoTrim = HmiLabel.TrimType.TrimOff;
             this.lbGenStatus.BackColor = System.Drawing.Color.Transparent;
             this.lbGenStatus.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbGenStatus.Location = new System.Drawing.Point(137, 3);
@@ -919,19 +919,19 @@ namespace Cylavel.HMI.Controls.Screens
         #endregion
 
         #region Private Controls members
-        private Cylavel.HMI.HmiButton btGenerate;
-        private Cylavel.HMI.HmiRoundPanel pnlGenInfo;
-        private Cylavel.HMI.HmiRoundPanel pnlGenStatus;
-        private Cylavel.HMI.HmiLabel lbGenStatus;
+        private HmiButton btGenerate;
+        private HmiRoundPanel pnlGenInfo;
+        private HmiRoundPanel pnlGenStatus;
+        private HmiLabel lbGenStatus;
         private System.ComponentModel.IContainer components;
-        private Cylavel.HMI.HmiRoundPanel pnlSelect;
-        private Cylavel.HMI.HmiButton btStandby;
-        private Cylavel.HMI.HmiButton btAuto;
-        private Cylavel.HMI.HmiLabel lbMode;
-        private Cylavel.HMI.HmiButton btCancel;
-        private Cylavel.HMI.HmiLabel lbGenStatusDetails;
-        private Cylavel.HMI.HmiButton btSeq;
-        private Cylavel.HMI.HmiButton btLev;
+        private HmiRoundPanel pnlSelect;
+        private HmiButton btStandby;
+        private HmiButton btAuto;
+        private HmiLabel lbMode;
+        private HmiButton btCancel;
+        private HmiLabel lbGenStatusDetails;
+        private HmiButton btSeq;
+        private HmiButton btLev;
         #endregion
     }
 }

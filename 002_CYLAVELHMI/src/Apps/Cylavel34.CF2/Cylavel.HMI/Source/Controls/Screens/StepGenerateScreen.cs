@@ -3,7 +3,6 @@ namespace Cylavel.HMI.Controls.Screens
     using System;
     using System.Collections.Generic;
     using Common;
-    using Library.Generation;
     using Tags;
     using Type = Cylavel.Library.Generation.Type;
 

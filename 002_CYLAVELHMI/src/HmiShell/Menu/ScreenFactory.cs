@@ -27,6 +27,8 @@ namespace Cylavel.HMI
             { "ConfigDashboardScreen", () => new ConfigDashboardScreen("Dashboard Setup") },
 
             // gas generation
+            { "GenerateScreen", () => new GenerateScreen("Generate") },
+            { "GenerateScreenT703", () => new GenerateScreenT703("Generate") },
 
             // sequences, steps and levels
 

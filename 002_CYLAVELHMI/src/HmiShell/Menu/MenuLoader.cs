@@ -38,6 +38,8 @@ namespace Cylavel.HMI.Menu
                     Label = "Sequences",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "configsequences", Label = "Sequences" },
+                        new HmiMenuScreen { Id = "configlevels", Label = "Levels" },
                     },
                 },
                 new HmiMenuGroup

@@ -31,6 +31,8 @@ namespace Cylavel.HMI
             { "GenerateScreenT703", () => new GenerateScreenT703("Generate") },
 
             // sequences, steps and levels
+            { "configsequences", () => new ConfigSequencesScreen("Sequences") },
+            { "configlevels", () => new ConfigLevelsScreen("Levels") },
 
             // calibration
             { "darkcal", () => new DarkCalibrationScreen("Dark Calibration") },

@@ -3,7 +3,6 @@ using Cylavel.Common;
 using Cylavel.Tags;
 using Cylavel.HMI.Controls;
 using System.Windows.Forms;
-using Cylavel.Library.Generation;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
@@ -31,14 +30,14 @@ namespace Cylavel.HMI.Controls.Screens
             if (Configuration.Instance.InstrumentFamily != "703")
             {
                 // Create manual screen
-                manualScreen = new StepManualScreen(screen, Cylavel.Library.Generation.Type.LIMA);
+                manualScreen = new StepManualScreen(screen, Cylavel.Library.Generation.Type.DynamicCal);
                 screen.Controls.Add(manualScreen);
                 manualScreen.Location = pnlStepInfo.Location;
                 manualScreen.Hide();
             }
 
             // Create generate screen
-            generateScreen = new StepGenerateScreen(screen, Cylavel.Library.Generation.Type.LIMA);
+            generateScreen = new StepGenerateScreen(screen, Cylavel.Library.Generation.Type.LevelOnly);
             screen.Controls.Add(generateScreen);
             generateScreen.Location = pnlStepInfo.Location;
             generateScreen.Hide();
@@ -46,7 +45,7 @@ namespace Cylavel.HMI.Controls.Screens
             if (Configuration.Instance.InstrumentFamily != "703")
             {
                 // Create GPT screen
-                gptScreen = new StepGPTScreen(screen, Cylavel.Library.Generation.Type.LIMA);
+                gptScreen = new StepGPTScreen(screen, Cylavel.Library.Generation.Type.LevelStudy);
                 screen.Controls.Add(gptScreen);
                 gptScreen.Location = pnlStepInfo.Location;
                 gptScreen.Hide();

@@ -65,7 +65,7 @@ namespace Cylavel.HMI.Controls.Screens
 
         public TagDatalog.CategoryType TriggerType
         {
-            get { return TagDatalog.CategoryType.Period; }
+            get { return TagDatalog.CategoryType.PeriodicInterval; }
         }
 
         public int IntervalMinutes

@@ -50,7 +50,7 @@ namespace Cylavel.HMI.Controls.Screens
 
         public TagDatalog.CategoryType TriggerType
         {
-            get { return TagDatalog.CategoryType.Time; }
+            get { return TagDatalog.CategoryType.SpecificTimes; }
         }
 
         public DateTime[] SpecificTimes

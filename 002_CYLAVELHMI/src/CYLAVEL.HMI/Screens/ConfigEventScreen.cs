@@ -7,6 +7,7 @@ using mirabyte.Mobile.TouchControls2;
 
 using Cylavel.Tags;
 using Cylavel.Common;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {

@@ -11,10 +11,10 @@ namespace Cylavel.HMI.Controls.Screens
 
 		private void InitializeComponent()
 		{
-			this.panelContent = new Cylavel.HMI.Controls.Screens.HmiPanel();
-			this.panelLog = new Cylavel.HMI.Controls.Screens.HmiPanel();
+			this.panelContent = new Cylavel.HMI.Controls.HmiPanel();
+			this.panelLog = new Cylavel.HMI.Controls.HmiPanel();
 			this.listBoxDatalogs = new Cylavel.HMI.Controls.TouchListBoxA();
-			this.labelTitle = new Cylavel.HMI.Controls.Screens.HmiLabel();
+			this.labelTitle = new Cylavel.HMI.Controls.HmiLabel();
 			this.panelContent.SuspendLayout();
 			this.panelLog.SuspendLayout();
 			this.SuspendLayout();
@@ -46,7 +46,7 @@ namespace Cylavel.HMI.Controls.Screens
 			this.listBoxDatalogs.Size = new System.Drawing.Size(585, 345);
 			this.listBoxDatalogs.TabIndex = 4;
 			this.listBoxDatalogs.Text = "touchListBox1";
-			this.labelTitle.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+			this.labelTitle.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
 			this.labelTitle.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Bold);
 			this.labelTitle.ForeColor = System.Drawing.Color.White;
 			this.labelTitle.Location = new System.Drawing.Point(12, 3);

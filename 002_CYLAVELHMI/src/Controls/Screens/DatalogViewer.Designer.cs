@@ -1,4 +1,3 @@
-using Cylavel.HMI.Controls.Screens.Configurations;
 using Cylavel.Common;
 using Cylavel.Library;
 using Cylavel.Tags;
@@ -17,12 +16,12 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void InitializeComponent()
         {
-            this.panelContent = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
-            this.labelTitle = new Cylavel.HMI.Controls.Screens.HmiLabel();
-            this.labelSubtitle = new Cylavel.HMI.Controls.Screens.HmiLabel();
+            this.panelContent = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.labelTitle = new Cylavel.HMI.Controls.HmiLabel();
+            this.labelSubtitle = new Cylavel.HMI.Controls.HmiLabel();
             this.listDatasets = new Cylavel.HMI.Controls.TouchListBoxA();
-            this.btClose = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.btnView = new Cylavel.HMI.Controls.Screens.HmiButton();
+            this.btClose = new Cylavel.HMI.Controls.HmiButton();
+            this.btnView = new Cylavel.HMI.Controls.HmiButton();
             this.panelScreen = new System.Windows.Forms.Panel();
             this.panelContent.SuspendLayout();
             this.panelScreen.SuspendLayout();
@@ -36,7 +35,7 @@ namespace Cylavel.HMI.Controls.Screens
             this.panelContent.Name = "panelContent";
             this.panelContent.Radius = 15;
             this.panelContent.Size = new System.Drawing.Size(582, 339);
-            this.labelTitle.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.labelTitle.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.labelTitle.BackColor = System.Drawing.Color.Transparent;
             this.labelTitle.BackColorOpacity = ((byte)(200));
             this.labelTitle.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Bold);
@@ -47,7 +46,7 @@ namespace Cylavel.HMI.Controls.Screens
             this.labelTitle.Text = string.Empty;
             this.labelTitle.TextAlignHorizontal = System.Drawing.StringAlignment.Center;
             this.labelTitle.TextAlignVertical = System.Drawing.StringAlignment.Center;
-            this.labelSubtitle.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.TrimOff;
+            this.labelSubtitle.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.labelSubtitle.BackColor = System.Drawing.Color.Transparent;
             this.labelSubtitle.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Bold);
             this.labelSubtitle.ForeColor = System.Drawing.Color.White;

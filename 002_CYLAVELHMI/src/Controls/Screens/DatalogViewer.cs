@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using mirabyte.Mobile.TouchControls2;
 using Cylavel.Common;
-using Cylavel.HMI.Events;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;

@@ -23,19 +23,19 @@ namespace Cylavel.HMI.Controls.Screens {
         static readonly List<StringPicker.Tuple> numericOperations = new List<StringPicker.Tuple>();
 
         static TriggerConditionEditor() {
-            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("IsOff"), TagTriggerCondition.Is_Off));
-            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("IsOn"), TagTriggerCondition.Is_On));
-            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("OnToggle"), TagTriggerCondition.On_Toggle));
-            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("TransitionOffToOn"), TagTriggerCondition.Transition_OffToOn));
-            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("TransitionOnToOff"), TagTriggerCondition.Transition_OnToOff));
+            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("IsOff"), TagTriggerCondition.IsOff));
+            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("IsOn"), TagTriggerCondition.IsOn));
+            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("OnToggle"), TagTriggerCondition.OnToggle));
+            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("TransitionOffToOn"), TagTriggerCondition.TransitionOffToOn));
+            boolOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("TransitionOnToOff"), TagTriggerCondition.TransitionOnToOff));
             supportedOperations.AddRange(boolOperations);
 
             numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("Equal"), TagTriggerCondition.Equal));
             numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("NotEqual"), TagTriggerCondition.NotEqual));
             numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("GreaterThan"), TagTriggerCondition.GreaterThan));
             numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("LessThan"), TagTriggerCondition.LessThan));
-            numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("GreaterThanOrEqual"), TagTriggerCondition.GreaterThan_OrEqual));
-            numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("LessThanOrEqual"), TagTriggerCondition.LessThan_OrEqual));
+            numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("GreaterThanOrEqual"), TagTriggerCondition.GreaterThanOrEqual));
+            numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("LessThanOrEqual"), TagTriggerCondition.LessThanOrEqual));
             numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("OnChange"), TagTriggerCondition.OnChange));
             numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("InRange"), TagTriggerCondition.InRange));
             numericOperations.Add(StringPicker.CreateTuple(Localizer.GetRequiredString("OutOfRange"), TagTriggerCondition.OutOfRange));
@@ -83,7 +83,7 @@ namespace Cylavel.HMI.Controls.Screens {
         }
 
         public CategoryType TriggerType {
-            get { return CategoryType.TriggerCondition; }
+            get { return CategoryType.TagTrigger; }
         }
 
         private string triggerThresholdLow = string.Empty;
@@ -112,11 +112,11 @@ namespace Cylavel.HMI.Controls.Screens {
 
                 triggerCondition = value;
 
-                if (triggerTag == null || triggerCondition == TagDatalog.TagTriggerCondition.Unknown) {
+                if (triggerTag == null || triggerCondition == TagDatalog.TagTriggerCondition.Undef) {
                     textCondition.Text = "";
                     textCondition.Enabled = true;
                 }
-                else if (triggerTag.TagType == TagBool.TypeString || triggerTag.TagType == TagEvent.TypeString) {
+                else if (triggerTag.TagType == TagBool.Label || triggerTag.TagType == TagEvent.Label) {
                     foreach (var t in boolOperations) {
                         if (t.Tag.ToString().CompareTo(triggerCondition.ToString())==0) {
                             textCondition.Enabled = true;
@@ -125,7 +125,7 @@ namespace Cylavel.HMI.Controls.Screens {
                         }
                     }
                 }
-                else if (triggerTag.TagType == TagInt.TypeString || triggerTag.TagType == TagDouble.TypeString) {
+                else if (triggerTag.TagType == TagInt.Label || triggerTag.TagType == TagDouble.Label) {
                     foreach (var t in numericOperations) {
                         if (t.Tag.ToString().CompareTo(triggerCondition.ToString()) == 0) {
                             textCondition.Enabled = true;
@@ -187,7 +187,7 @@ namespace Cylavel.HMI.Controls.Screens {
                 }
                 else {
                     TriggerTag = null;
-                    Condition = TagTriggerCondition.Unknown;
+                    Condition = TagTriggerCondition.Undef;
                     textCondition.Enabled = false;
                     UpdateThresholdLowControls();
                     UpdateThresholdHighControls();
@@ -195,7 +195,7 @@ namespace Cylavel.HMI.Controls.Screens {
             }
             else {
                 TriggerTag = null;
-                Condition = TagTriggerCondition.Unknown;
+                Condition = TagTriggerCondition.Undef;
                 ThresholdLow = string.Empty;
                 lbThresholdLow.Visible = false;
                 textThresholdLow.Enabled = false;
@@ -212,16 +212,16 @@ namespace Cylavel.HMI.Controls.Screens {
             if (TriggerTag==null || string.IsNullOrEmpty(textTrigger.Text)) {
                 invalidParameters.Add(lbTriggerTag.Text);
             }
-            if (Condition==TagTriggerCondition.Unknown) {
+            if (Condition==TagTriggerCondition.Undef) {
                 invalidParameters.Add(lbCondition.Text);
             }
             switch (Condition) {
                 case TagTriggerCondition.Equal:
                 case TagTriggerCondition.NotEqual:
                 case TagTriggerCondition.LessThan:
-                case TagTriggerCondition.LessThan_OrEqual:
+                case TagTriggerCondition.LessThanOrEqual:
                 case TagTriggerCondition.GreaterThan:
-                case TagTriggerCondition.GreaterThan_OrEqual:
+                case TagTriggerCondition.GreaterThanOrEqual:
                     if (string.IsNullOrEmpty(textThresholdLow.Text)) {
                         invalidParameters.Add(lbThresholdLow.Text);
                     }
@@ -238,19 +238,19 @@ namespace Cylavel.HMI.Controls.Screens {
                 case TagTriggerCondition.OnChange:
                     // Don't need threshold values.
                     break;
-                case TagTriggerCondition.Is_Off:
+                case TagTriggerCondition.IsOff:
                     // Don't need threshold values.
                     break;
-                case TagTriggerCondition.Is_On:
+                case TagTriggerCondition.IsOn:
                     // Don't need threshold values.
                     break;
-                case TagTriggerCondition.Transition_OffToOn:
+                case TagTriggerCondition.TransitionOffToOn:
                     // Don't need threshold values.
                     break;
-                case TagTriggerCondition.Transition_OnToOff:
+                case TagTriggerCondition.TransitionOnToOff:
                     // Don't need threshold values.
                     break;
-                case TagTriggerCondition.On_Toggle:
+                case TagTriggerCondition.OnToggle:
                     // Don't need threshold values.
                     break;
             }
@@ -272,7 +272,7 @@ namespace Cylavel.HMI.Controls.Screens {
                     return (TagDatalog.TagTriggerCondition) t.Tag; 
                 }
             }
-            return TagDatalog.TagTriggerCondition.Unknown;
+            return TagDatalog.TagTriggerCondition.Undef;
         }
 
         /// <summary>
@@ -305,12 +305,12 @@ namespace Cylavel.HMI.Controls.Screens {
                 TriggerTag = newTag;
                 if (tagOld != tagNew) {
                     switch (tagNew) {
-                        case TagBool.TypeString:
-                        case TagEvent.TypeString:
-                            Condition = TagDatalog.TagTriggerCondition.Is_On;
+                        case TagBool.Label:
+                        case TagEvent.Label:
+                            Condition = TagDatalog.TagTriggerCondition.IsOn;
                             break;
-                        case TagInt.TypeString:
-                        case TagDouble.TypeString:
+                        case TagInt.Label:
+                        case TagDouble.Label:
                             Condition = TagTriggerCondition.GreaterThan;
                             break;
                     }
@@ -326,8 +326,8 @@ namespace Cylavel.HMI.Controls.Screens {
 
             try {
                 switch (TriggerTag.TagType) {
-                    case TagBool.TypeString:
-                    case TagEvent.TypeString:
+                    case TagBool.Label:
+                    case TagEvent.Label:
                         var valBool = true;
                         try {
                             valBool = bool.Parse(ThresholdLow);
@@ -336,7 +336,7 @@ namespace Cylavel.HMI.Controls.Screens {
 
                         this.ThresholdLow = Shell.ShowEditor(valBool).ToString();
                         break;
-                    case TagDouble.TypeString:
+                    case TagDouble.Label:
                         var valDouble = 0.0;
                         try {
                             valDouble = double.Parse(ThresholdLow);
@@ -344,7 +344,7 @@ namespace Cylavel.HMI.Controls.Screens {
                         catch { }
                         this.ThresholdLow = Shell.ShowEditor(valDouble).ToString();
                         break;
-                    case TagInt.TypeString:
+                    case TagInt.Label:
                         var valInt = 0;
                         try {
                             valInt = int.Parse(ThresholdLow);
@@ -368,8 +368,8 @@ namespace Cylavel.HMI.Controls.Screens {
 
             try {
                 switch (TriggerTag.TagType) {
-                    case TagBool.TypeString:
-                    case TagEvent.TypeString:
+                    case TagBool.Label:
+                    case TagEvent.Label:
                         var valBool = true;
                         try {
                             valBool = bool.Parse(ThresholdHigh);
@@ -377,7 +377,7 @@ namespace Cylavel.HMI.Controls.Screens {
                         catch { }
                         this.ThresholdHigh = Shell.ShowEditor(valBool).ToString();
                         break;
-                    case TagDouble.TypeString:
+                    case TagDouble.Label:
                         var valDouble = 0.0;
                         try {
                             valDouble = double.Parse(ThresholdHigh);
@@ -385,7 +385,7 @@ namespace Cylavel.HMI.Controls.Screens {
                         catch { }
                         this.ThresholdHigh = Shell.ShowEditor(valDouble).ToString();
                         break;
-                    case TagInt.TypeString:
+                    case TagInt.Label:
                         var valInt = 0;
                         try {
                             valInt = int.Parse(ThresholdHigh);
@@ -454,8 +454,8 @@ namespace Cylavel.HMI.Controls.Screens {
                     case TagTriggerCondition.NotEqual:
                     case TagTriggerCondition.GreaterThan:
                     case TagTriggerCondition.LessThan:
-                    case TagTriggerCondition.GreaterThan_OrEqual:
-                    case TagTriggerCondition.LessThan_OrEqual:
+                    case TagTriggerCondition.GreaterThanOrEqual:
+                    case TagTriggerCondition.LessThanOrEqual:
                         lbThresholdLow.Text = Localizer.GetRequiredString("Threshold");
                         lbThresholdLow.Visible = true;
                         textThresholdLow.Enabled = true;
@@ -501,8 +501,8 @@ namespace Cylavel.HMI.Controls.Screens {
                     case TagTriggerCondition.NotEqual:
                     case TagTriggerCondition.GreaterThan:
                     case TagTriggerCondition.LessThan:
-                    case TagTriggerCondition.GreaterThan_OrEqual:
-                    case TagTriggerCondition.LessThan_OrEqual:
+                    case TagTriggerCondition.GreaterThanOrEqual:
+                    case TagTriggerCondition.LessThanOrEqual:
                         lbThresholdHigh.Text = Localizer.GetRequiredString("Threshold");
                         lbThresholdHigh.Visible = false;
                         textThresholdHigh.Enabled = false;

@@ -141,6 +141,9 @@ namespace Cylavel.HMI.Menu
                     Label = "Data Log",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "datalogs", Label = "Data Logs" },
+                        new HmiMenuScreen { Id = "configdatalog", Label = "Data Log Setup" },
+                        new HmiMenuScreen { Id = "configevent", Label = "Events" },
                     },
                 },
                 new HmiMenuGroup

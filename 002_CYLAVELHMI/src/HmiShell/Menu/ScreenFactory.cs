@@ -100,6 +100,9 @@ namespace Cylavel.HMI
             // USB, update and file transfer
 
             // data log and events
+            { "datalogs", () => new DatalogScreen("Data Logs") },
+            { "configdatalog", () => new ConfigDatalogScreen("Data Log Setup") },
+            { "configevent", () => new ConfigEventScreen("Events") },
 
             // system log, status and placeholders
             { "statuslog", () => new SysLogScreen("System Log") },

@@ -72,7 +72,7 @@ namespace Cylavel.HMI.Controls.Screens {
         {
             if( InvokeRequired )
             {
-                Invoke(new MethodInvoker<ITag[]>(OpenScreen), selectedDatasets);
+                Invoke(new MethodInvoker<ITag[]>(OpenScreen), new object[] { selectedDatasets });
                 return;
             }
 
@@ -682,7 +682,7 @@ namespace Cylavel.HMI.Controls.Screens {
                     if( timestamp < oldestDataDate )
                         break;
 
-                    if( timestamp >= newestDataDate )
+                    if( timestamp > newestDataDate )
                         continue;
 
                     double SetA = double.Parse(columns[SelectedSets[0].Index]);
@@ -711,7 +711,7 @@ namespace Cylavel.HMI.Controls.Screens {
                     if( timestamp < oldestDataDate )
                         break;
 
-                    if( timestamp >= newestDataDate )
+                    if( timestamp > newestDataDate )
                         continue;
 
                     double SetA = double.Parse(columns[SelectedSets[0].Index]);
@@ -742,7 +742,7 @@ namespace Cylavel.HMI.Controls.Screens {
                     if( timestamp < oldestDataDate )
                         break;
 
-                    if( timestamp >= newestDataDate )
+                    if( timestamp > newestDataDate )
                         continue;
 
                     double SetA = double.Parse(columns[SelectedSets[0].Index]);
@@ -775,7 +775,7 @@ namespace Cylavel.HMI.Controls.Screens {
                     if( timestamp < oldestDataDate )
                         break;
 
-                    if( timestamp >= newestDataDate )
+                    if( timestamp > newestDataDate )
                         continue;
 
                     double SetA = double.Parse(columns[SelectedSets[0].Index]);

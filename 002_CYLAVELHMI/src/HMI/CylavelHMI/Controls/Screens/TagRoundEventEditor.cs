@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.HMI.Controls.Editors;
-using Cylavel.Library.Utility;
+using Cylavel.Library;
 using Cylavel.Tags;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
 
@@ -291,7 +291,7 @@ namespace Cylavel.HMI.Controls.Screens
             if (invalidData.Count > 0)
             {
                 var badTags = String.Join("\r\n", invalidData.ToArray()).Trim(new[] { ' ', ',' });
-                Shell.ShowMessageBox(Localizer.GetRequiredString("InvalidEVent"), String.Format("{0}:\r\n\r\n{1}", Localizer.GetRequiredString("MissingFields"), badTags));
+                Shell.ShowMessageBox(Localizer.GetRequiredString("InvalidEVent"), String.Format("{0}:\r\n\r\n{1}", Localizer.GetRequiredString("MissingFields"), badTags), MessageBoxButtons.OK);
                 return;
             }
 
@@ -382,7 +382,7 @@ namespace Cylavel.HMI.Controls.Screens
                 formDataValues.isVisible = true;
                 formDataValues.isLatching = true;
                 formDataValues.triggerTag = null;
-                formDataValues.condition = TagEvent.TagTriggerCondition.Disabled;
+                formDataValues.condition = TagEvent.TagTriggerCondition.Undef;
                 formDataValues.thresholdLow = String.Empty;
                 formDataValues.thresholdHigh = String.Empty;
                 this.textName.Enabled = true;
@@ -520,7 +520,7 @@ namespace Cylavel.HMI.Controls.Screens
 
             switch (this.formDataValues.condition)
             {
-                case TagEvent.TagTriggerCondition.Disabled:
+                case TagEvent.TagTriggerCondition.Undef:
                     this.lbThresholdLow.Visible = false;
                     this.lbLowUnits.Visible = false;
                     this.textThresholdLow.Visible = false;
@@ -616,7 +616,7 @@ namespace Cylavel.HMI.Controls.Screens
             }
 
             HmiSkinner.Apply(this);
-            SkinProperties skin = Shell.Skin;
+            IHmiSkin skin = Shell.Skin;
 
             HmiSkinner.Apply(panelInfo, SkinType.Light);
             HmiSkinner.Apply(this.lbName, SkinType.Light);
@@ -685,7 +685,7 @@ namespace Cylavel.HMI.Controls.Screens
 
             switch (tc)
             {
-                case TagEvent.TagTriggerCondition.Disabled:
+                case TagEvent.TagTriggerCondition.Undef:
                     retVal = String.Empty;
                     break;
                 case TagEvent.TagTriggerCondition.Equal:

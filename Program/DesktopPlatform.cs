@@ -128,7 +128,7 @@ namespace Cylavel
 
         private static TimeZoneCommon toCommon(TimeZoneInfo tz)
         {
-            return new TimeZoneCommon(tz.DisplayName, tz.StandardName, -(int)tz.BaseUtcOffset.TotalMinutes, tz);
+            return new TimeZoneCommon(tz.Id, tz.StandardName, -(int)tz.BaseUtcOffset.TotalMinutes, tz);   // Mono gives only an abbreviation as DisplayName
         }
 
         private static bool refused(string what)

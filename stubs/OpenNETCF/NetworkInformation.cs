@@ -1,6 +1,6 @@
 // Stand-in for OpenNETCF.Net.NetworkInformation (Smart Device Framework, Windows CE only): the network card of this
 // desktop read through System.Net.NetworkInformation. Settings that the desktop does not let a program change are
-// refused with NotSupportedException.
+// refused: an address with NotSupportedException, a Rebind with a line in the trace.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,7 +25,7 @@ namespace OpenNETCF.Net.NetworkInformation
         public IPAddress Address { get; private set; }
     }
 
-    /// <summary>Gateway list; Add and Clear change only this copy, Rebind refuses to apply it.</summary>
+    /// <summary>Gateway list; Add and Clear change only this copy, Rebind does not apply it.</summary>
     public class GatewayIPAddressInformationCollection : List<GatewayIPAddressInformation>
     {
         public void Add(IPAddress address) { Add(new GatewayIPAddressInformation(address)); }
@@ -79,7 +79,8 @@ namespace OpenNETCF.Net.NetworkInformation
         public IPAddress CurrentSubnetMask { get { return _addr.IPv4Mask ?? IPAddress.Any; } set { throw Refused(); } }
         public IPInterfaceProperties GetIPProperties() { return new IPInterfaceProperties(_nic.GetIPProperties()); }
         public Sys.PhysicalAddress GetPhysicalAddress() { return _nic.GetPhysicalAddress(); }
-        public void Rebind() { throw Refused(); }
+        /// <summary>Applies nothing: the refusal goes to the trace (the system log), and the card keeps its settings.</summary>
+        public void Rebind() { System.Diagnostics.Trace.WriteLine(Refused().Message); }
 
         private static Exception Refused() { return new NotSupportedException("The network settings of this computer are set by its operating system."); }
     }

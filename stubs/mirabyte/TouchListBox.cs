@@ -27,6 +27,7 @@ namespace mirabyte.Mobile.TouchControls2
 
         private const int DragThreshold = 6;
         private int _selectedIndex = -1;
+        private TouchListItem _selectedItem;
         private int _offset;
         private int _downY, _downOffset;
         private bool _down, _dragging;
@@ -61,6 +62,7 @@ namespace mirabyte.Mobile.TouchControls2
                 if (value == _selectedIndex) return;
                 int old = _selectedIndex;
                 _selectedIndex = value;
+                _selectedItem = value < 0 ? null : Items[value];
                 Redraw();
                 if (OnSelectedIndexChanged != null) OnSelectedIndexChanged(this, old, value);
             }
@@ -75,10 +77,11 @@ namespace mirabyte.Mobile.TouchControls2
 
         public void UpdateList() { UpdateList(true); }
 
-        /// <summary>Lays the list out again after its items changed; false scrolls back to the top.</summary>
+        /// <summary>Lays the list out again after its items changed (a selected item that is gone is no longer
+        /// selected); false scrolls back to the top.</summary>
         public void UpdateList(bool keepPosition)
         {
-            if (_selectedIndex >= Items.Count) _selectedIndex = -1;
+            if (_selectedIndex >= Items.Count || (_selectedIndex >= 0 && Items[_selectedIndex] != _selectedItem)) _selectedIndex = -1;
             _offset = keepPosition ? Clamp(_offset) : 0;
             Redraw();
         }

@@ -42,7 +42,7 @@ namespace Cylavel.HMI.Controls.Screens
             triggerEditors = new ILogTriggerEditor[] { periodEditor, timeEditor, conditionEditor };
             foreach (Control c in triggerEditors)
             {
-                c.Location = new Point(30, 125);
+                c.Location = new Point(30, 135);
                 panelInfo.Controls.Add(c);
             }
 

@@ -623,6 +623,7 @@ namespace Cylavel.HMI.Controls
             }
 
             //clear screen navigation
+            _menuRefreshDelayTimer.Enabled = false;   // its tick walks the navigation
             try
             {
                 _navigation.Dispose();

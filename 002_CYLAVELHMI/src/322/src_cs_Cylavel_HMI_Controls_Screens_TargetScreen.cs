@@ -41,7 +41,7 @@ namespace Cylavel.HMI.Controls.Screens {
             : this(screen, doSpan, false) { }
 
         public TargetScreen(HmiScreen screen, bool doSpan, bool range2)
-            : this(screen, doSpan, range2, Conc.GasOption.PRI) { }
+            : this(screen, doSpan, range2, Conc.GasOption.PRIGAS) { }
 
         public TargetScreen(HmiScreen screen, bool doSpan, bool range2, Conc.GasOption gas)
             : base(screen)
@@ -156,7 +156,7 @@ namespace Cylavel.HMI.Controls.Screens {
 
                 switch (gasref)
                 {
-                    case Conc.GasOption.PRI: init_prigas(); break;
+                    case Conc.GasOption.PRIGAS: init_prigas(); break;
                     case Conc.GasOption.O3:
                     case Conc.GasOption.SO2:
                     case Conc.GasOption.HNO3: init_optgas(); break;

@@ -51,6 +51,15 @@ namespace Cylavel.HMI
             { "linearityadjust", () => new LinearityAdjustScreen("Linearity Adjust") },
 
             // concentration calibration, targets and tests
+            { "benchcal", () => new BenchCalScreen("Bench Calibration") },
+            { "pmtcal", () => new PMTCalScreen("PMT Calibration") },
+            { "cecal", () => new CESingleCalibrationScreen("CE Calibration", "NH3") },
+            { "cecal2", () => new CESingleCalibrationScreen("CE Calibration Range 2", "NH3", true) },
+            { "multizerocal", () => new MultiConcCalScreen("Zero Calibration", false) },
+            { "multispancal", () => new MultiConcCalScreen("Span Calibration", true) },
+            { "oetest", () => new OETestScreen("O/E Test") },
+            { "sensordustcal", () => new SensorDustCalScreen("Sensor Dust Calibration") },
+            { "t640leakcheck", () => new T640LeakCheckScreen("Leak Check") },
 
             // inputs and outputs, debug
             { "analoginputs", () => new Controls.Screens.AInputScreen("Analog Inputs") },

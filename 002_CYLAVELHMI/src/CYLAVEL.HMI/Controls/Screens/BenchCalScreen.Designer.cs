@@ -33,26 +33,26 @@ namespace Cylavel.HMI.Controls.Screens {
         private void InitializeComponent()
         {
             this.panelCanvas = new System.Windows.Forms.Panel();
-            this.pnlConc = new Cylavel.HMI.HmiRoundPanel();
-            this.btGenTargetConc = new Cylavel.HMI.HmiButton();
-            this.lbGenTarget = new Cylavel.HMI.HmiLabel();
-            this.lbMeasuredConc = new Cylavel.HMI.HmiLabel();
-            this.lbMeasO3Conc = new Cylavel.HMI.HmiLabel();
-            this.btActualConc = new Cylavel.HMI.HmiButton();
-            this.lbActualConc = new Cylavel.HMI.HmiLabel();
-            this.lbO3Conc = new Cylavel.HMI.HmiLabel();
-            this.pnlCalibrate = new Cylavel.HMI.HmiRoundPanel();
-            this.lbResult = new Cylavel.HMI.HmiLabel();
-            this.lbStatusVal = new Cylavel.HMI.HmiLabel();
-            this.lbStatus = new Cylavel.HMI.HmiLabel();
-            this.btCalibrate = new Cylavel.HMI.HmiButton();
-            this.boxInfo = new Cylavel.HMI.HmiLabel();
-            this.pnlType = new Cylavel.HMI.HmiRoundPanel();
-            this.btXSpan = new Cylavel.HMI.HmiButton();
-            this.btXZero = new Cylavel.HMI.HmiButton();
-            this.btSpan = new Cylavel.HMI.HmiButton();
-            this.lbType = new Cylavel.HMI.HmiLabel();
-            this.btZero = new Cylavel.HMI.HmiButton();
+            this.pnlConc = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.btGenTargetConc = new Cylavel.HMI.Controls.HmiButton();
+            this.lbGenTarget = new Cylavel.HMI.Controls.HmiLabel();
+            this.lbMeasuredConc = new Cylavel.HMI.Controls.HmiLabel();
+            this.lbMeasO3Conc = new Cylavel.HMI.Controls.HmiLabel();
+            this.btActualConc = new Cylavel.HMI.Controls.HmiButton();
+            this.lbActualConc = new Cylavel.HMI.Controls.HmiLabel();
+            this.lbO3Conc = new Cylavel.HMI.Controls.HmiLabel();
+            this.pnlCalibrate = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.lbResult = new Cylavel.HMI.Controls.HmiLabel();
+            this.lbStatusVal = new Cylavel.HMI.Controls.HmiLabel();
+            this.lbStatus = new Cylavel.HMI.Controls.HmiLabel();
+            this.btCalibrate = new Cylavel.HMI.Controls.HmiButton();
+            this.boxInfo = new Cylavel.HMI.Controls.HmiLabel();
+            this.pnlType = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.btXSpan = new Cylavel.HMI.Controls.HmiButton();
+            this.btXZero = new Cylavel.HMI.Controls.HmiButton();
+            this.btSpan = new Cylavel.HMI.Controls.HmiButton();
+            this.lbType = new Cylavel.HMI.Controls.HmiLabel();
+            this.btZero = new Cylavel.HMI.Controls.HmiButton();
             this.pnlConc.SuspendLayout();
             this.pnlCalibrate.SuspendLayout();
             this.pnlType.SuspendLayout();
@@ -98,7 +98,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // lbGenTarget
             // 
-            this.lbGenTarget.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbGenTarget.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbGenTarget.BackColor = System.Drawing.Color.Transparent;
             this.lbGenTarget.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbGenTarget.Location = new System.Drawing.Point(6, 48);
@@ -110,7 +110,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // lbMeasuredConc
             // 
-            this.lbMeasuredConc.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbMeasuredConc.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbMeasuredConc.BackColor = System.Drawing.Color.Transparent;
             this.lbMeasuredConc.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbMeasuredConc.Location = new System.Drawing.Point(273, 3);
@@ -122,7 +122,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // lbMeasO3Conc
             // 
-            this.lbMeasO3Conc.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.RightTrim;
+            this.lbMeasO3Conc.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.RightTrim;
             this.lbMeasO3Conc.BackColor = System.Drawing.Color.Transparent;
             this.lbMeasO3Conc.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbMeasO3Conc.Location = new System.Drawing.Point(415, 3);
@@ -147,7 +147,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // lbActualConc
             // 
-            this.lbActualConc.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbActualConc.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbActualConc.BackColor = System.Drawing.Color.Transparent;
             this.lbActualConc.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
             this.lbActualConc.Location = new System.Drawing.Point(273, 49);
@@ -159,7 +159,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // lbO3Conc
             // 
-            this.lbO3Conc.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbO3Conc.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbO3Conc.BackColor = System.Drawing.Color.Transparent;
             this.lbO3Conc.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Bold);
             this.lbO3Conc.Location = new System.Drawing.Point(3, 3);
@@ -183,7 +183,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // lbResult
             // 
-            this.lbResult.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.RightTrim;
+            this.lbResult.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.RightTrim;
             this.lbResult.BackColor = System.Drawing.Color.Transparent;
             this.lbResult.BackColorOpacity = ((byte)(200));
             this.lbResult.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
@@ -195,7 +195,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // lbStatusVal
             // 
-            this.lbStatusVal.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.RightTrim;
+            this.lbStatusVal.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.RightTrim;
             this.lbStatusVal.BackColor = System.Drawing.Color.Transparent;
             this.lbStatusVal.BackColorOpacity = ((byte)(200));
             this.lbStatusVal.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
@@ -207,7 +207,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // lbStatus
             // 
-            this.lbStatus.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbStatus.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbStatus.BackColor = System.Drawing.Color.Transparent;
             this.lbStatus.BackColorOpacity = ((byte)(200));
             this.lbStatus.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Regular);
@@ -233,7 +233,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // boxInfo
             // 
-            this.boxInfo.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.boxInfo.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.boxInfo.Enabled = false;
             this.boxInfo.Font = new System.Drawing.Font("Tahoma", 14F, System.Drawing.FontStyle.Italic);
             this.boxInfo.Location = new System.Drawing.Point(9, 3);
@@ -297,7 +297,7 @@ namespace Cylavel.HMI.Controls.Screens {
             // 
             // lbType
             // 
-            this.lbType.AutoTrim = Cylavel.HMI.HmiLabel.TrimType.TrimOff;
+            this.lbType.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.TrimOff;
             this.lbType.BackColor = System.Drawing.Color.Transparent;
             this.lbType.BackColorOpacity = ((byte)(200));
             this.lbType.Font = new System.Drawing.Font("Tahoma", 16F, System.Drawing.FontStyle.Bold);

@@ -14,7 +14,7 @@ namespace Cylavel.HMI.Controls.Screens
         private bool doSpan = false;
         private bool useRange2 = false;
 
-        private Conc.GasOption gasref = null;
+        private Conc.GasOption gasref = 0;
         private TagDouble target1 = null;
         private TagDouble target2 = null;
         private TagDouble target3 = null;

@@ -191,6 +191,9 @@ namespace Cylavel.HMI.Controls.Screens
             {
                 // find tags
                 RangeMode = Shell.TagsManager.FindByName<TagEnum>("SV_RANGE_MODE");
+                tmw_gas.OnInitialize();
+                tmw_range.OnInitialize();
+                tmw_source.OnInitialize();
 
                 PotentialGases.AddRange(Shell.TagsManager.Where(t =>
                 {

@@ -31,7 +31,9 @@ namespace Cylavel.Tags.Concentration
             PRIGAS = 0,
             O2,
             CO2,
-            O3
+            O3,
+            SO2,
+            HNO3
         };
 
         public static string GasNameFromTagName(string fullName)

@@ -4,6 +4,7 @@ using Cylavel.Tags;
 using System.Drawing;
 using System.Windows.Forms;
 using Cylavel.HMI.Controls.Widgets;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {
@@ -148,7 +149,7 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void applySkin()
         {
-            if (this.Shell == null) return;
+            if (Shell == null) return;
 
             HmiSkinner.Apply(this);
             HmiSkinner.Apply(panelCenter, SkinType.Light);
@@ -260,14 +261,14 @@ namespace Cylavel.HMI.Controls.Screens
 
 		private void InitializeComponent()
         {
-            this.panelCenter = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
-            this.panelGas = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
-            this.panelGasScroll = new Cylavel.HMI.Controls.Screens.HmiRoundPanel();
-            this.btStop = new Cylavel.HMI.Controls.Screens.HmiButton();
-            this.btStart = new Cylavel.HMI.Controls.Screens.HmiButton();
+            this.panelCenter = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.panelGas = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.panelGasScroll = new Cylavel.HMI.Controls.HmiRoundPanel();
+            this.btStop = new Cylavel.HMI.Controls.HmiButton();
+            this.btStart = new Cylavel.HMI.Controls.HmiButton();
             this.gasDisplay2 = new Cylavel.HMI.Controls.Widgets.GasDisplayWidget();
             this.gasDisplay1 = new Cylavel.HMI.Controls.Widgets.GasDisplayWidget();
-            this.lbInfo = new Cylavel.HMI.Controls.Screens.HmiLabel();
+            this.lbInfo = new Cylavel.HMI.Controls.HmiLabel();
             this.gasDisplay3 = new Cylavel.HMI.Controls.Widgets.GasDisplayWidget();
             this.panelCenter.SuspendLayout();
             this.panelGas.SuspendLayout();
@@ -357,7 +358,7 @@ namespace Cylavel.HMI.Controls.Screens
             // 
             // lbInfo
             // 
-            this.lbInfo.AutoTrim = Cylavel.HMI.Controls.Screens.HmiLabel.TrimType.RightTrim;
+            this.lbInfo.AutoTrim = Cylavel.HMI.Controls.HmiLabel.TrimType.RightTrim;
             this.lbInfo.BackColor = System.Drawing.Color.Transparent;
             this.lbInfo.Font = new System.Drawing.Font("Arial", 12F, System.Drawing.FontStyle.Bold);
             this.lbInfo.ForeColor = System.Drawing.Color.Black;

@@ -312,9 +312,9 @@ namespace Cylavel.HMI.Controls.Screens
             this.rtPlot.DrawEnable = true;
             this.rtPlot.Location = new System.Drawing.Point(6, 53);
             this.rtPlot.Name = "rtPlot";
-            this.rtPlot.PreRenderingMode = 2;
+            this.rtPlot.PreRenderingMode = AmcLib.Graph.RTDataGraph.PreRenderingModes.All;
             this.rtPlot.RenderingMode = 0;
-            this.rtPlot.ResizeMode = 2;
+            this.rtPlot.ResizeMode = AmcLib.Graph.RTDataGraph.ResizeModes.OptimizeQuality;
             this.rtPlot.ShowYAxisLabels = true;
             this.rtPlot.Size = new System.Drawing.Size(569, 199);
             this.rtPlot.TabIndex = 0;

@@ -7,7 +7,8 @@ using Cylavel.Tags;
 using Cylavel.Tags.Concentration;
 using Cylavel.Tags.EU;
 using Cylavel.HMI.Controls.Widgets;
-using Cylavel.HMI.Controls.Widgets.RealTimePlot;
+using static Cylavel.HMI.Controls.Widgets.RealTimePlot;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens
 {
@@ -232,7 +233,7 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void applySkin()
         {
-            if (this.Shell == null)
+            if (Shell == null)
             {
                 return;
             }
@@ -243,26 +244,26 @@ namespace Cylavel.HMI.Controls.Screens
             this.panelSingle.BorderWidth = 0f;
             this.panelSingle.BorderColor = Color.Transparent;
 
-            this.lbGas.ForeColor = this.lbConc.ForeColor = this.Shell.SkinV2.Screen.Chart.Sets[0];
-            this.lbStab.ForeColor = this.Shell.SkinV2.Screen.Chart.RightSets[0];
+            this.lbGas.ForeColor = this.lbConc.ForeColor = Shell.SkinV2.Screen.Chart.Sets[0];
+            this.lbStab.ForeColor = Shell.SkinV2.Screen.Chart.RightSets[0];
             this.lbGas.BackColor = this.lbConc.BackColor = this.lbStab.BackColor = Color.Transparent;
 
 			HmiSkinner.Apply(this.panelMulti, SkinType.Light);
 			this.panelMulti.BorderWidth = 0f;
 			this.panelMulti.BorderColor = Color.Transparent;
 
-			this.lbMultiConc.ForeColor = this.Shell.SkinV2.Screen.Chart.Sets[0];
-			this.lbMultiStab.ForeColor = this.Shell.SkinV2.Screen.Chart.RightSets[0];
+			this.lbMultiConc.ForeColor = Shell.SkinV2.Screen.Chart.Sets[0];
+			this.lbMultiStab.ForeColor = Shell.SkinV2.Screen.Chart.RightSets[0];
 			this.lbMultiConc.BackColor = this.lbMultiStab.BackColor = Color.Transparent;
-			this.lbMultiGas1.ForeColor = this.lbMultiConc1.ForeColor = this.Shell.SkinV2.Screen.Chart.Sets[0];
-			this.lbMultiStab1.ForeColor = this.Shell.SkinV2.Screen.Chart.RightSets[0];
+			this.lbMultiGas1.ForeColor = this.lbMultiConc1.ForeColor = Shell.SkinV2.Screen.Chart.Sets[0];
+			this.lbMultiStab1.ForeColor = Shell.SkinV2.Screen.Chart.RightSets[0];
 			this.lbMultiGas1.BackColor = this.lbMultiConc1.BackColor = this.lbMultiStab1.BackColor = Color.Transparent;
 
-			this.lbMultiGas2.ForeColor = this.lbMultiConc2.ForeColor = this.Shell.SkinV2.Screen.Chart.Sets[1];
-			this.lbMultiStab2.ForeColor = this.Shell.SkinV2.Screen.Chart.RightSets[1];
+			this.lbMultiGas2.ForeColor = this.lbMultiConc2.ForeColor = Shell.SkinV2.Screen.Chart.Sets[1];
+			this.lbMultiStab2.ForeColor = Shell.SkinV2.Screen.Chart.RightSets[1];
 			this.lbMultiGas2.BackColor = this.lbMultiConc2.BackColor = this.lbMultiStab2.BackColor = Color.Transparent;
-			this.lbMultiGas3.ForeColor = this.lbMultiConc3.ForeColor = this.Shell.SkinV2.Screen.Chart.Sets[2];
-			this.lbMultiStab3.ForeColor = this.Shell.SkinV2.Screen.Chart.RightSets[2];
+			this.lbMultiGas3.ForeColor = this.lbMultiConc3.ForeColor = Shell.SkinV2.Screen.Chart.Sets[2];
+			this.lbMultiStab3.ForeColor = Shell.SkinV2.Screen.Chart.RightSets[2];
 			this.lbMultiGas3.BackColor = this.lbMultiConc3.BackColor = this.lbMultiStab3.BackColor = Color.Transparent;
 
 

@@ -41,9 +41,11 @@ namespace Cylavel
                 IHmiShellEngine shell = CreateShell(host.Service, host.Tags);
                 using (HmiForm form = new HmiForm(shell))
                 {
+                    form.Show();   // the screens get their window handles inside the form's (Mono: a control that draws before its parent has a handle stays off screen)
                     shell.OnLoad();
                     shell.OnStart();
-                    Application.Run(form);
+                    using (Configuration.applicationType == Configuration.ApplicationType.REMOTE ? new CommunicationMonitor(shell) : null)   // the communication-lost dialog
+                        Application.Run(form);
                     shell.OnClose();
                 }
             }
@@ -98,6 +100,7 @@ namespace Cylavel
                     new TagDefinitionXmlDecoder(true).DecodeTags(tags, xml);
                 }
                 tags.OnInitialize(true);
+                new LITableSync(tags).Start();   // keeps the instrument's tables (group TABLE) in step with the tag tables
                 FeatureLicense.UpdateLicensedFeatures();
 
                 Configuration.SystemLogConfiguration sl = conf.SystemLog;

@@ -17,6 +17,8 @@ namespace Cylavel.HMI.Menu
             Label = "Home",
             Screens =
             {
+                new HmiMenuScreen { Id = "HomeScreen", Label = "Home" },
+                new HmiMenuScreen { Id = "DashboardScreen", Label = "Dashboard" },
             },
             Groups =
             {
@@ -44,6 +46,24 @@ namespace Cylavel.HMI.Menu
                     Label = "Calibration",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "darkcal", Label = "Dark Calibration" },
+                        new HmiMenuScreen { Id = "fractioncal", Label = "Fraction Calibration" },
+                        new HmiMenuScreen { Id = "lampcal", Label = "Lamp Calibration" },
+                        new HmiMenuScreen { Id = "manualaref", Label = "Manual ARef" },
+                        new HmiMenuScreen { Id = "o3gencal", Label = "O3 Generator Calibration" },
+                        new HmiMenuScreen { Id = "backpressurecomp", Label = "Back Pressure Compensation" },
+                        new HmiMenuScreen { Id = "autoleakcheck", Label = "Auto Leak Check" },
+                        new HmiMenuScreen { Id = "pressurecal", Label = "Diluent Pressure Calibration" },
+                        new HmiMenuScreen { Id = "samplepressurecal", Label = "Sample Pressure Calibration" },
+                        new HmiMenuScreen { Id = "regpressurecal", Label = "Regulator Pressure Calibration" },
+                        new HmiMenuScreen { Id = "flowcal", Label = "Flow Calibration" },
+                        new HmiMenuScreen { Id = "photoflowcal", Label = "Photometer Flow Calibration" },
+                        new HmiMenuScreen { Id = "ozoneflowcal", Label = "Ozone Flow Calibration" },
+                        new HmiMenuScreen { Id = "outputflowcal", Label = "Output Flow Calibration" },
+                        new HmiMenuScreen { Id = "oxyflowcal", Label = "Oxygen Flow Calibration" },
+                        new HmiMenuScreen { Id = "t640flowcal5", Label = "Sample Flow Calibration" },
+                        new HmiMenuScreen { Id = "t640flowcal11", Label = "Bypass Flow Calibration" },
+                        new HmiMenuScreen { Id = "linearityadjust", Label = "Linearity Adjust" },
                     },
                 },
                 new HmiMenuGroup
@@ -52,6 +72,17 @@ namespace Cylavel.HMI.Menu
                     Label = "Inputs/Outputs",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "analoginputs", Label = "Analog Inputs" },
+                        new HmiMenuScreen { Id = "digitalinputs", Label = "Digital Inputs" },
+                        new HmiMenuScreen { Id = "externalanaloginputs", Label = "External Analog Inputs" },
+                        new HmiMenuScreen { Id = "analogoutputs", Label = "Analog Outputs" },
+                        new HmiMenuScreen { Id = "analogoutput1", Label = "Analog Output 1" },
+                        new HmiMenuScreen { Id = "analogoutput2", Label = "Analog Output 2" },
+                        new HmiMenuScreen { Id = "analogoutput3", Label = "Analog Output 3" },
+                        new HmiMenuScreen { Id = "analogoutput4", Label = "Analog Output 4" },
+                        new HmiMenuScreen { Id = "analogoutputscal", Label = "Analog Output Calibration" },
+                        new HmiMenuScreen { Id = "digitaloutputs", Label = "Digital Outputs" },
+                        new HmiMenuScreen { Id = "digitaloutputsmap", Label = "Digital Output Mapping" },
                     },
                 },
                 new HmiMenuGroup
@@ -60,6 +91,22 @@ namespace Cylavel.HMI.Menu
                     Label = "Configuration",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "configvars", Label = "Variables" },
+                        new HmiMenuScreen { Id = "factoryoptions", Label = "Factory Options", Access = HmiSecurityAccess.Level.Two },
+                        new HmiMenuScreen { Id = "confighessen", Label = "Hessen Protocol" },
+                        new HmiMenuScreen { Id = "confighessengaslist", Label = "Hessen Gas List" },
+                        new HmiMenuScreen { Id = "mfccal1", Label = "Cal MFC 1" },
+                        new HmiMenuScreen { Id = "mfccal2", Label = "Cal MFC 2" },
+                        new HmiMenuScreen { Id = "mfcdil", Label = "Diluent MFC" },
+                        new HmiMenuScreen { Id = "litablecal1", Label = "Cal MFC 1 Table" },
+                        new HmiMenuScreen { Id = "litabledil", Label = "Diluent MFC Table" },
+                        new HmiMenuScreen { Id = "configautocal", Label = "Auto Cal" },
+                        new HmiMenuScreen { Id = "cylinderport1", Label = "Cylinder Port 1" },
+                        new HmiMenuScreen { Id = "cylinderport2", Label = "Cylinder Port 2" },
+                        new HmiMenuScreen { Id = "cylinderport3", Label = "Cylinder Port 3" },
+                        new HmiMenuScreen { Id = "cylinderport4", Label = "Cylinder Port 4" },
+                        new HmiMenuScreen { Id = "ConfigHomeScreen", Label = "Home Screen" },
+                        new HmiMenuScreen { Id = "ConfigDashboardScreen", Label = "Dashboard" },
                     },
                 },
                 new HmiMenuGroup
@@ -68,6 +115,18 @@ namespace Cylavel.HMI.Menu
                     Label = "System",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "network", Label = "Network" },
+                        new HmiMenuScreen { Id = "comm1", Label = "COM1" },
+                        new HmiMenuScreen { Id = "comm2", Label = "COM2" },
+                        new HmiMenuScreen { Id = "datetime", Label = "Date/Time" },
+                        new HmiMenuScreen { Id = "networktime", Label = "Network Time" },
+                        new HmiMenuScreen { Id = "udpbroadcast", Label = "UDP Broadcast" },
+                        new HmiMenuScreen { Id = "display", Label = "Display" },
+                        new HmiMenuScreen { Id = "productinfo", Label = "Product Information" },
+                        new HmiMenuScreen { Id = "systeminfo", Label = "System Information" },
+                        new HmiMenuScreen { Id = "networkinfo", Label = "Network Information" },
+                        new HmiMenuScreen { Id = "configtransfer", Label = "Configuration Transfer" },
+                        new HmiMenuScreen { Id = "instrumentreset", Label = "Factory Reset" },
                     },
                 },
                 new HmiMenuGroup
@@ -92,6 +151,12 @@ namespace Cylavel.HMI.Menu
                     Label = "Service",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "statuslog", Label = "System Log" },
+                        new HmiMenuScreen { Id = "skin", Label = "Skin" },
+                        new HmiMenuScreen { Id = "dummy", Label = "Dummy" },
+                        new HmiMenuScreen { Id = "unavailable", Label = "Unavailable" },
+                        new HmiMenuScreen { Id = "debug1", Label = "Debug Screen 1", Access = HmiSecurityAccess.Level.Two },
+                        new HmiMenuScreen { Id = "debug2", Label = "Debug Screen 2", Access = HmiSecurityAccess.Level.Two },
                     },
                 },
             },

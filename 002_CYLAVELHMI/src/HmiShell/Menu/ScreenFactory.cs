@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Cylavel.Common;
 using Cylavel.HMI.Controls;
 using Cylavel.HMI.Controls.Screens;
 
@@ -13,7 +14,17 @@ namespace Cylavel.HMI
         /// <summary>Menu id to the screen's constructor. Each screen in the build has its entry here.</summary>
         public static readonly Dictionary<string, Func<HmiScreen>> Screens = new Dictionary<string, Func<HmiScreen>>(StringComparer.OrdinalIgnoreCase)
         {
-            // home and dashboard
+            // home and dashboard: "HomeScreen" is the home of the configured instrument family (the menu's first root
+            // entry, which GoHome shows); the family variants also stand under their own ids for a menu that names them
+            { "HomeScreen", () => HomeScreenOfFamily(Configuration.Instance.InstrumentFamily) },
+            { "HomeScreen101", () => new HomeScreen101("Home") },
+            { "HomeScreen2Col", () => new HomeScreen2Col("Home") },
+            { "HomeScreen700", () => new HomeScreen700("Home") },
+            { "HomeScreen703", () => new HomeScreen703("Home") },
+            { "HomeSingleGasScreen", () => new HomeSingleGasScreen() },
+            { "DashboardScreen", () => new DashboardScreen("Dashboard") },
+            { "ConfigHomeScreen", () => new ConfigHomeScreen("Home Screen Setup") },
+            { "ConfigDashboardScreen", () => new ConfigDashboardScreen("Dashboard Setup") },
 
             // gas generation
             { "GenerateScreen", () => new GenerateScreen("Generate") },
@@ -22,22 +33,99 @@ namespace Cylavel.HMI
             // sequences, steps and levels
 
             // calibration
+            { "darkcal", () => new DarkCalibrationScreen("Dark Calibration") },
+            { "fractioncal", () => new FractionCalScreen("Fraction Calibration") },
+            { "lampcal", () => new LampCalibrationScreen("Lamp Calibration") },
+            { "manualaref", () => new ManualARefScreen("Manual ARef") },
+            { "o3gencal", () => new OzoneGenCalScreen("O3 Generator Calibration") },
+            { "backpressurecomp", () => new BackPressureCompScreen("Back Pressure Compensation") },
+            { "autoleakcheck", () => new AutoLeakCheckScreen("Auto Leak Check") },
+            { "pressurecal", () => new PressureCalScreen("Diluent Pressure Calibration", "DILUENT_", "DO_DILUENT_VALVE") },
+            { "samplepressurecal", () => new SamplePressureCalScreen("Sample Pressure Calibration") },
+            { "regpressurecal", () => new RegPressureCalScreen("Regulator Pressure Calibration", "REG_") },
+            { "flowcal", () => new FlowCalScreen("Flow Calibration") },
+            { "photoflowcal", () => new FlowCalScreen("Photometer Flow Calibration", "PHOTO_") },
+            { "ozoneflowcal", () => new FlowCalScreen("Ozone Flow Calibration", "OZONE_", true) },
+            { "outputflowcal", () => new FlowCalScreen("Output Flow Calibration", "OUTPUT_") },
+            { "oxyflowcal", () => new FlowCalScreen("Oxygen Flow Calibration", "OXY_") },
+            { "t640flowcal5", () => new T640FlowCalScreen("Sample Flow Calibration", "5") },
+            { "t640flowcal11", () => new T640FlowCalScreen("Bypass Flow Calibration", "11") },
+            { "linearityadjust", () => new LinearityAdjustScreen("Linearity Adjust") },
 
             // concentration calibration, targets and tests
 
             // inputs and outputs, debug
+            { "analoginputs", () => new Controls.Screens.AInputScreen("Analog Inputs") },
+            { "digitalinputs", () => new Controls.Screens.DInputScreen("Digital Inputs") },
+            { "externalanaloginputs", () => new Controls.Screens.ExternalAnalogInputsScreen("External Analog Inputs") },
+            { "analogoutputs", () => new Controls.Screens.AOutputScreen("Analog Outputs") },
+            { "analogoutput1", () => new Controls.Screens.AnalogOutputsScreen("Analog Output 1", "1") },
+            { "analogoutput2", () => new Controls.Screens.AnalogOutputsScreen("Analog Output 2", "2") },
+            { "analogoutput3", () => new Controls.Screens.AnalogOutputsScreen("Analog Output 3", "3") },
+            { "analogoutput4", () => new Controls.Screens.AnalogOutputsScreen("Analog Output 4", "4") },
+            { "analogoutputscal", () => new Controls.Screens.AnalogOutputsCalScreen("Analog Output Calibration") },
+            { "digitaloutputs", () => new Controls.Screens.DOutputScreen("Digital Outputs") },
+            { "digitaloutputsmap", () => new Controls.Screens.DigitalOutputsScreen("Digital Output Mapping") },
+            { "debug1", () => new Controls.Screens.DebugScreen_1() },
+            { "debug2", () => new Controls.Screens.DebugScreen_2() },
 
             // instrument configuration and tables
+            { "configvars", () => new ConfigVarsScreen("Variables") },
+            { "factoryoptions", () => new FactoryOptionsScreen("Factory Options") },
+            { "confighessen", () => new ConfigHessenScreen("Hessen Protocol") },
+            { "confighessengaslist", () => new ConfigHessenGasListScreen("Hessen Gas List") },
+            { "mfccal1", () => new MFCConfigScreen("Cal MFC 1", "CAL1") },
+            { "mfccal2", () => new MFCConfigScreen("Cal MFC 2", "CAL2") },
+            { "mfcdil", () => new MFCConfigScreen("Diluent MFC", "DIL") },
+            { "litablecal1", () => new LITableScreen("Cal MFC 1 Table", "CAL1_TABLE") },
+            { "litabledil", () => new LITableScreen("Diluent MFC Table", "DIL_TABLE") },
+            { "configautocal", () => new ConfigAutoCalScreen("Auto Cal") },
+            { "cylinderport1", () => new CylinderPortScreen("Cylinder Port 1", "1") },
+            { "cylinderport2", () => new CylinderPortScreen("Cylinder Port 2", "2") },
+            { "cylinderport3", () => new CylinderPortScreen("Cylinder Port 3", "3") },
+            { "cylinderport4", () => new CylinderPortScreen("Cylinder Port 4", "4") },
 
             // network, communication and system
+            { "network", () => new Controls.Screens.ConfigNetworkScreen("Network") },
+            { "comm1", () => new Controls.Screens.ConfigCommScreen("COM1", "COM1") },
+            { "comm2", () => new Controls.Screens.ConfigCommScreen("COM2", "COM2") },
+            { "datetime", () => new Controls.Screens.DateTimeScreen("Date/Time") },
+            { "networktime", () => new Controls.Screens.NetworkTimeScreen("Network Time") },
+            { "udpbroadcast", () => new Controls.Screens.T640UDPBroadcast("UDP Broadcast") },
+            { "display", () => new Controls.Screens.DisplayScreen("Display") },
+            { "productinfo", () => new Controls.Screens.ProductInfoScreen("Product Information", "Product") },
+            { "systeminfo", () => new Controls.Screens.ProductInfoScreen("System Information", "System") },
+            { "networkinfo", () => new Controls.Screens.ProductInfoScreen("Network Information", "Network") },
+            { "configtransfer", () => new Controls.Screens.ConfigTransferScreen("Configuration Transfer") },
+            { "instrumentreset", () => new Controls.Screens.InstrumentReset("Factory Reset") },
 
             // USB, update and file transfer
 
             // data log and events
 
             // system log, status and placeholders
+            { "statuslog", () => new SysLogScreen("System Log") },
+            { "skin", () => new SkinScreen() },
+            { "dummy", () => new DummyScreen("Dummy", "Dummy Screen") },
+            { "unavailable", () => new UnavailableScreen("Unavailable") },
 
         };
+
+        /// <summary>
+        /// The home screen of an instrument family: the CLD 101, the single-gas (O3) 400 and the calibrators 700 and 703
+        /// have their own; every other family has the gas-list home screen.
+        /// </summary>
+        private static HmiScreen HomeScreenOfFamily(string family)
+        {
+            switch (family)
+            {
+                case "101": return new HomeScreen101("Home");
+                case "400": return new HomeSingleGasScreen();
+                case "700": return new HomeScreen700("Home");
+                case "703": return new HomeScreen703("Home");
+                default: return new HomeScreen("Home");
+            }
+        }
 
         /// <summary>The screen for the id, or null when the id is unknown or the screen fails to build.</summary>
         public static HmiScreen GetScreen(string id, IHmiShellEngine shell)

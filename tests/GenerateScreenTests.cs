@@ -140,6 +140,7 @@ namespace NumaView.Tests
                 Assert.Equal("IDLE", Value("GAS_GENERATE_CONTROL"));
                 Assert.Equal("AUTO", Find<HmiLabel>(screen, "lbGenStatus").Text);
                 Assert.StartsWith("40.000 PPB CO", Find<HmiLabel>(screen, "lbGenStatusDetails").Text);
+                ShellHost.Pump(1200, () => false);   // the shell refreshes its menu on the mode change a second later
             });
         }
 

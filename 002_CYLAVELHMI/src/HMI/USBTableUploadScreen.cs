@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Cylavel.Library;
-using Cylavel.Library.Base;
 using Cylavel.HMI.Controls.Widgets;
 using Cylavel.Common;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
@@ -149,9 +148,9 @@ namespace Cylavel.HMI.Controls.Screens
 
 			// Extract the file name without its path, extension and "_enc" suffix
 			string strTableFile = "";
-			if (tableFile != null && tableFile.Contains("\\"))
+			if (tableFile != null && tableFile.Contains(System.IO.Path.DirectorySeparatorChar.ToString()))
 			{
-				strTableFile = tableFile.Substring(tableFile.LastIndexOf('\\') + 1);
+				strTableFile = tableFile.Substring(tableFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
 			}
 			strTableFile = strTableFile.Replace(".tapitbl", "");
 			strTableFile = strTableFile.Replace("_enc", "");

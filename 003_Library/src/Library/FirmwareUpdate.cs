@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Threading;
 using Cylavel.Common;
 using Cylavel.Library.Service;
 
@@ -166,6 +167,175 @@ namespace Cylavel.Library
             {
                 tagPercent.ValueStr = percentComplete.ToString();
             }
+        }
+        #endregion
+
+        #region Find / Perform Firmware Update From USB
+        public enum Result
+        {
+            Success,
+            Cancelled,
+            DirectoryNotFound,
+            FileInvalid,
+            Failed
+        }
+
+        public class FirmwareUpdateEventArgs : EventArgs
+        {
+            public Result Result { get; private set; }
+            public string FileName { get; private set; }
+            public string Version { get; private set; }
+
+            public FirmwareUpdateEventArgs(Result result, string fileName, string version)
+            {
+                Result = result;
+                FileName = fileName;
+                Version = version;
+            }
+        }
+
+        public event EventHandler<FirmwareUpdateEventArgs> OnLatestFirmwareFindComplete;
+        public event EventHandler<FirmwareUpdateEventArgs> OnFirmwareUpdateComplete;
+
+        /// <summary>
+        /// True when the folder holds an update file for this family and model of the running version or a newer one.
+        /// </summary>
+        public static bool IsFirmwareUpdateAvailable(DirectoryInfo di, string instrumentFamily, string instrumentModel, string version)
+        {
+            string latestVersion;
+            try
+            {
+                return FindLatestFirmwareFile(di, instrumentFamily, instrumentModel, version, out latestVersion) != null;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Looks for the newest update file in the background; raises OnLatestFirmwareFindComplete.
+        /// </summary>
+        public void GetMostRecentFirmwareVersion(DirectoryInfo di, string instrumentFamily, string instrumentModel, string version)
+        {
+            findingLatestFirmware = true;
+            cancelFindLatestFirmware = false;
+            new Thread(delegate() { FindLatestFirmware(di, instrumentFamily, instrumentModel, version); }).Start();
+        }
+
+        public void CancelFindLatestFirmware()
+        {
+            cancelFindLatestFirmware = true;
+        }
+
+        /// <summary>
+        /// Copies the update file to the upgrade folder and decrypts its image there, for the instrument to install at
+        /// its next power-up; raises OnFirmwareUpdateComplete.
+        /// </summary>
+        public void PerformFirmwareUpdateFromUSB(string instrumentFamily, string instrumentModel, string firmwareFile, ITagsManager tags)
+        {
+            performingFirmwareUpdate = true;
+            cancelFirmwareUpdate = false;
+            new Thread(delegate() { UpdateFirmware(instrumentFamily, instrumentModel, firmwareFile); }).Start();
+        }
+
+        public void CancelFirmwareUpdate()
+        {
+            cancelFirmwareUpdate = true;
+        }
+
+        private static string FindLatestFirmwareFile(DirectoryInfo di, string desiredInstrumentFamily, string desiredInstrumentModel, string currentVersion, out string latestVersion)
+        {
+            string latestFile = null;
+            latestVersion = currentVersion;
+            foreach (FileInfo fi in di.GetFiles("*" + FIRMWARE_UPDATE_FILE_EXTENSION))
+            {
+                string companyName, applicationName, partNumber, instrumentFamily, instrumentModel, version;
+                if (ReadHeader(fi.FullName, out companyName, out applicationName, out partNumber, out instrumentFamily, out instrumentModel, out version)
+                    && ValidateHeader(desiredInstrumentFamily, desiredInstrumentModel, companyName, applicationName, partNumber, instrumentFamily, instrumentModel, true, true)
+                    && CompareApplicationVersion(version, latestVersion) >= 0)
+                {
+                    latestFile = fi.FullName;
+                    latestVersion = version;
+                }
+            }
+            return latestFile;
+        }
+
+        private void FindLatestFirmware(DirectoryInfo di, string instrumentFamily, string instrumentModel, string currentVersion)
+        {
+            Result result;
+            string file = null;
+            string version = "";
+            try
+            {
+                file = FindLatestFirmwareFile(di, instrumentFamily, instrumentModel, currentVersion, out version);
+                if (file == null)
+                    result = Result.DirectoryNotFound;
+                else
+                    result = ValidateFirmwareUpdateFile(file, instrumentFamily, instrumentModel, true, true) ? Result.Success : Result.FileInvalid;
+            }
+            catch (Exception)
+            {
+                result = Result.Failed;
+            }
+            if (cancelFindLatestFirmware)
+                result = Result.Cancelled;
+
+            findingLatestFirmware = false;
+            cancelFindLatestFirmware = false;
+            if (OnLatestFirmwareFindComplete != null)
+                OnLatestFirmwareFindComplete(this, new FirmwareUpdateEventArgs(result, file, version));
+        }
+
+        private void UpdateFirmware(string desiredInstrumentFamily, string desiredInstrumentModel, string firmwareFile)
+        {
+            Result result;
+            string companyName, applicationName, partNumber, instrumentFamily, instrumentModel, version = "";
+            string encryptedFile = Path.Combine(FIRMWARE_UPGRADE_PATH, ENCRYPTED_FIRMWARE_UPGRADE_FILENAME);
+            string imageFile = Path.Combine(FIRMWARE_UPGRADE_PATH, "fw_image.cylavel");
+            try
+            {
+                Directory.CreateDirectory(FIRMWARE_UPGRADE_PATH);
+                File.Copy(firmwareFile, encryptedFile, true);
+                if (ValidateFirmwareUpdateFile(encryptedFile, desiredInstrumentFamily, desiredInstrumentModel, true, true)
+                    && ReadHeader(encryptedFile, out companyName, out applicationName, out partNumber, out instrumentFamily, out instrumentModel, out version))
+                {
+                    // the header's strings (2 bytes a character, 2 to end each) come before the encrypted image, the checksum after it
+                    int headerBytes = 2 * (companyName.Length + applicationName.Length + partNumber.Length + instrumentFamily.Length + instrumentModel.Length + version.Length + 6);
+                    using (FileStream fsIn = new FileStream(encryptedFile, FileMode.Open))
+                    using (FileStream fsOut = new FileStream(imageFile, FileMode.Create))
+                    {
+                        byte[] buffer = new byte[MAX_BYTES_TO_READ];
+                        long bytesLeft = fsIn.Length - headerBytes - NUM_CHECKSUM_BYTES;
+                        int bytesRead;
+                        fsIn.Seek(headerBytes, SeekOrigin.Begin);
+                        while (bytesLeft > 0 && (bytesRead = fsIn.Read(buffer, 0, (int)Math.Min(bytesLeft, MAX_BYTES_TO_READ))) > 0)
+                        {
+                            fsOut.Write(buffer, 0, bytesRead);
+                            bytesLeft -= bytesRead;
+                        }
+                    }
+                    bool decrypted = FileEncryption.DecryptFile(imageFile, Path.Combine(FIRMWARE_UPGRADE_PATH, DECRYPTED_FIRMWARE_UPGRADE_FILENAME), FileEncryption.ENCRYPTION_KEY, ref cancelFirmwareUpdate, 0, 100);
+                    File.Delete(imageFile);
+                    result = decrypted ? Result.Success : Result.Failed;
+                }
+                else
+                {
+                    result = Result.FileInvalid;
+                }
+            }
+            catch (Exception)
+            {
+                result = Result.Failed;
+            }
+            if (cancelFirmwareUpdate)
+                result = Result.Cancelled;
+
+            performingFirmwareUpdate = false;
+            cancelFirmwareUpdate = false;
+            if (OnFirmwareUpdateComplete != null)
+                OnFirmwareUpdateComplete(this, new FirmwareUpdateEventArgs(result, firmwareFile, version));
         }
         #endregion
 

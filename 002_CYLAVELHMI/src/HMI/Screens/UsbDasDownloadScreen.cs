@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using OpenNETCF.WindowsCE;
-using Cylavel.Common.Configuration;
+using Locale = MelsaRa.Constants;
 using Cylavel.HMI.Controls;
 using Cylavel.Tags;
 using Cylavel.Common;
@@ -429,7 +429,7 @@ namespace Cylavel.HMI.Controls.Screens
         private bool isUsbDrivePresent()
         {
             // Check USB Storage
-            DirectoryInfo rootDi = new DirectoryInfo(@"\");
+            DirectoryInfo rootDi = new DirectoryInfo(Path.GetDirectoryName(Configuration.UsbFolder));
 
             foreach (DirectoryInfo di in rootDi.GetDirectories())
             {
@@ -546,7 +546,7 @@ namespace Cylavel.HMI.Controls.Screens
                 // device is attached
                 try
                 {
-                    usbDi = new DirectoryInfo(@"\USB Storage");
+                    usbDi = new DirectoryInfo(Configuration.UsbFolder);
                     usbPresent = true;
                 }
                 catch

@@ -133,6 +133,13 @@ namespace Cylavel.HMI.Menu
                     Label = "USB",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "usbutility", Label = "USB Utility" },
+                        new HmiMenuScreen { Id = "usbdasdownload", Label = "DAS Download" },
+                        new HmiMenuScreen { Id = "usbtableupload", Label = "Table Upload" },
+                        new HmiMenuScreen { Id = "reportgeneration", Label = "Report Generation" },
+                        new HmiMenuScreen { Id = "languageselect", Label = "Language" },
+                        new HmiMenuScreen { Id = "remoteupdate", Label = "Remote Update" },
+                        new HmiMenuScreen { Id = "uploadlogo", Label = "Logo Upload", Access = HmiSecurityAccess.Level.Special },
                     },
                 },
                 new HmiMenuGroup

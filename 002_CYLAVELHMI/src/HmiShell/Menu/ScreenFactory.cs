@@ -98,6 +98,13 @@ namespace Cylavel.HMI
             { "instrumentreset", () => new Controls.Screens.InstrumentReset("Factory Reset") },
 
             // USB, update and file transfer
+            { "usbutility", () => new UsbUtilityScreen("USB Utility") },
+            { "usbdasdownload", () => new UsbDasDownloadScreen("DAS Download") },
+            { "usbtableupload", () => new USBTableUploadScreen("Table Upload") },
+            { "uploadlogo", () => new UsbLogoUpdateScreen("Logo Upload") },
+            { "reportgeneration", () => new ReportGenerationScreen("Report Generation") },
+            { "languageselect", () => new LanguageSelectScreen() },
+            { "remoteupdate", () => new RemoteUpdateScreen("Remote Update") },
 
             // data log and events
 

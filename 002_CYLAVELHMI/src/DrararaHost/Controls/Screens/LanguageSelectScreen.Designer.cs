@@ -1,5 +1,3 @@
-using Cylavel.HMI.Library;
-
 namespace Cylavel.HMI.Controls.Screens
 {
     partial class LanguageSelectScreen

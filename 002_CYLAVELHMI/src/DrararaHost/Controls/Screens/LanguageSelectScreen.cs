@@ -4,7 +4,6 @@ using System.Resources;
 using System.Windows.Forms;
 using Cylavel.Common;
 using Cylavel.Library.Localization;
-using Cylavel.HMI.Library;
 using Cylavel.Tags;
 
 
@@ -285,7 +284,7 @@ namespace Cylavel.HMI.Controls.Screens
                 {
                     try
                     {
-                        usbDi = new DirectoryInfo("\\USB Storage");
+                        usbDi = new DirectoryInfo(Configuration.UsbFolder);
                         usbPresent = true;
                     }
                     catch

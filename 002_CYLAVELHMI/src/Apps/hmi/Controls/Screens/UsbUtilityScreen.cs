@@ -10,6 +10,7 @@ using Cylavel.Tags;
 using Cylavel.Library;
 
 using OpenNETCF.WindowsCE;
+using MethodInvoker = Cylavel.Common.MethodInvoker;
 
 namespace Cylavel.HMI.Controls.Screens {
 
@@ -671,7 +672,7 @@ namespace Cylavel.HMI.Controls.Screens {
         }
 
         private bool isUsbDrivePresent() {
-            DirectoryInfo di = new DirectoryInfo(@"\");
+            DirectoryInfo di = new DirectoryInfo(Path.GetDirectoryName(Configuration.UsbFolder));
             foreach (DirectoryInfo subdi in di.GetDirectories()) {
                     if ("USB Storage".Equals(subdi.Name)) {
                         usbDi = subdi;
@@ -701,7 +702,7 @@ namespace Cylavel.HMI.Controls.Screens {
         {
             // Make sure there is enough space
             ulong totalBytesAvailable, freeBytesAvailable, totalNumberOfFreeBytes;
-            Shell.Service.Platform.GetDiskFreeSpace(@"/Hard Disk/", out freeBytesAvailable, out totalBytesAvailable, out totalNumberOfFreeBytes);
+            Shell.Service.Platform.GetDiskFreeSpace(Configuration.RootFolder, out freeBytesAvailable, out totalBytesAvailable, out totalNumberOfFreeBytes);
             FileInfo updateFile = new FileInfo(this.firmwareFile);
             ulong updateSizeInBytes = (ulong)updateFile.Length * 4;   // 4x the size should account for extracting the files to temp, then reading and writing again to Hard Disk
             bool enoughSpace;
@@ -909,7 +910,7 @@ namespace Cylavel.HMI.Controls.Screens {
                     try {
 
                         // Make sure the USB drive is mounted
-                        usbDi = new DirectoryInfo(@"\USB Storage");
+                        usbDi = new DirectoryInfo(Configuration.UsbFolder);
                         usbPresent = true;
 
                     } catch {

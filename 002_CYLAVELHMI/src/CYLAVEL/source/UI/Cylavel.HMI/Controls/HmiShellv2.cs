@@ -622,6 +622,8 @@ namespace Cylavel.HMI.Controls
                 }
             }
 
+            _menuRefreshDelayTimer.Enabled = false;   // its tick reads the navigation cleared below
+
             //clear screen navigation
             try
             {

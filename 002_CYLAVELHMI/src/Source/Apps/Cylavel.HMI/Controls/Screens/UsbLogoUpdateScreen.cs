@@ -271,7 +271,7 @@ namespace Cylavel.HMI.Controls.Screens
                 {
                     try
                     {
-                        usbDi = new DirectoryInfo(@"\USB Storage");
+                        usbDi = new DirectoryInfo(Configuration.UsbFolder);
                         usbPresent = true;
                     }
                     catch

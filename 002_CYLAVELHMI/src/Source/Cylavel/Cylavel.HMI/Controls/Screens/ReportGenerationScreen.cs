@@ -330,7 +330,7 @@ namespace Cylavel.HMI.Controls.Screens
         // Check to see if there's a USB Drive attached.
         private bool isUsbDrivePresent()
         {
-            DirectoryInfo rootDir = new DirectoryInfo("\\");
+            DirectoryInfo rootDir = new DirectoryInfo(Path.GetDirectoryName(Configuration.UsbFolder));
 
             foreach(DirectoryInfo dir in rootDir.GetDirectories())
             {
@@ -424,7 +424,7 @@ namespace Cylavel.HMI.Controls.Screens
                 {
                     try
                     {
-                        usbDi = new DirectoryInfo("\\USB Storage");
+                        usbDi = new DirectoryInfo(Configuration.UsbFolder);
                         usbPresent = true;
                     }
                     catch

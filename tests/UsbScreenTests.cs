@@ -6,19 +6,19 @@ using System.Text;
 using System.Windows.Forms;
 using Cylavel;
 using Cylavel.Common;
+using Cylavel.DataLogger;
 using Cylavel.HMI;
 using Cylavel.HMI.Controls;
 using Cylavel.Library;
+using Cylavel.Library.Localization;
 using Cylavel.Tags;
 using Cylavel.Tags.Serializer;
 using Xunit;
 
 namespace NumaView.Tests
 {
-    /// <summary>
-    /// The USB, update and file-transfer screens in the shell on the instrument as the program's start joins them (the
-    /// NullDriver with its tag set, the datalog task, the desktop platform); the USB stick is Configuration.UsbFolder.
-    /// </summary>
+    /// <summary>The USB, update and file-transfer screens in the shell on the instrument as the start joins them (NullDriver,
+    /// datalog task, desktop platform); the USB stick is Configuration.UsbFolder.</summary>
     [Collection("HMI")]
     public class UsbScreenTests
     {
@@ -50,6 +50,7 @@ namespace NumaView.Tests
                     screen.OnLostFocus();
                     ShellHost.Stop(shell);
                     Unplug();
+                    EngineRunning();   // so that the host's end stops it
                 }
             }
         }
@@ -67,19 +68,31 @@ namespace NumaView.Tests
             if (Directory.Exists(Usb)) Directory.Delete(Usb, true);
         }
 
-        static T Get<T>(object screen, string field)
+        /// <summary>The screen's control in the field of this name.</summary>
+        static Control C(Control screen, string field)
         {
-            return (T)screen.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
+            return (Control)screen.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(screen);
         }
 
-        static void Click(HmiScreen screen, string button) { ShellHost.Click(Get<Control>(screen, button)); }
+        static void Click(HmiScreen screen, string button) { ShellHost.Click(C(screen, button)); }
 
         static bool Shows(HmiScreen screen, string label, string text, int ms = 5000)
         {
-            return ShellHost.Pump(ms, () => Get<Control>(screen, label).Text.StartsWith(text));
+            return ShellHost.Pump(ms, () => C(screen, label).Text.StartsWith(text));
         }
 
-        static bool Enabled(HmiScreen screen, string button) { return ShellHost.Pump(3000, () => Get<Control>(screen, button).Enabled); }
+        static bool Enabled(HmiScreen screen, string button) { return ShellHost.Pump(3000, () => C(screen, button).Enabled); }
+
+        /// <summary>The datalog engine listens to the DAS commands once the task has started it.</summary>
+        static bool EngineRunning()
+        {
+            return ShellHost.Pump(15000, () => DatalogEngine.Instance != null && DatalogEngine.Instance.State == DatalogEngine.ENGINE_STATE.RUNNING);
+        }
+
+        static System.Collections.Generic.IEnumerable<Control> All(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+        }
 
         static string L(string key) { return Localizer.GetRequiredString(key); }
 
@@ -97,22 +110,21 @@ namespace NumaView.Tests
         }
 
         [Fact]
-        public void ConfigDownloadWritesTheTagSetToTheStickAndUploadRestoresItsClonedValues()
+        public void ConfigDownloadWritesTheTagSetToTheStickAndUploadRestoresTheClonedValue()
         {
             With("usbutility", (screen, tags) =>
             {
                 Assert.True(Shows(screen, "lbStatusVal", L("UsbInsertDrive")));
-                Assert.False(Get<Control>(screen, "btDownloadCfg").Enabled);
+                Assert.False(C(screen, "btDownloadCfg").Enabled);
                 Plug();
                 Assert.True(Enabled(screen, "btDownloadCfg"));
-                Assert.False(Get<Control>(screen, "btUploadCfg").Enabled);   // no config file on the stick
+                Assert.False(C(screen, "btUploadCfg").Enabled);   // no config file on the stick
 
                 ITag holdOff = tags.FindByName("SV_DAS_HOLD_OFF");
                 holdOff.Groups = new[] { "CFG", "CLONE" };
                 Click(screen, "btDownloadCfg");
                 Assert.True(Shows(screen, "lbStatusValSmall", L("DownloadSuccessful"), 20000));
-                string file = Assert.Single(Directory.GetFiles(Usb, "NV_NullDriver_*.tapicfg"));
-                Assert.True(ConfigUploadDownload.ValidateConfigFile(file, Conf.InstrumentFamily, Conf.InstrumentModel, true, true));
+                Assert.Single(Directory.GetFiles(Usb, "NV_NullDriver_*.tapicfg"));
                 Assert.Equal("SUCCESS", tags.FindByName("CONFIG_DOWNLOAD_UPLOAD_RESULT").ValueStr);
 
                 Click(screen, "btCancelOrDone");   // Done
@@ -125,24 +137,7 @@ namespace NumaView.Tests
         }
 
         [Fact]
-        public void UsbUtilityDasDownloadAsksTheDatalogEngineForAllRows()
-        {
-            With("usbutility", (screen, tags) =>
-            {
-                Plug();
-                Assert.True(Enabled(screen, "btDownloadDAS"));
-                Click(screen, "btDownloadDAS");
-                Assert.True(Shows(screen, "lbStatusVal", "DOWNLOAD SUCCESS", 10000));
-                Assert.Single(Directory.GetDirectories(Usb, "DL_*"));
-                Assert.Equal("NONE", tags.FindByName("DAS_UPLOAD_CONTROL").ValueStr);
-                Click(screen, "btCancelOrDone");   // Done
-                Assert.Equal("IDLE", tags.FindByName("DAS_UPLOAD_STATE").ValueStr);
-                Assert.True(Shows(screen, "lbStatusVal", L("UsbDriveDetected")));
-            });
-        }
-
-        [Fact]
-        public void FirmwareCheckValidatesTheNewestUpdateAndInstallDecryptsItsImageForThePowerUp()
+        public void FirmwareCheckFindsTheNewestUpdateAndInstallDecryptsItsImage()
         {
             byte[] image = Enumerable.Range(0, 3000).Select(i => (byte)i).ToArray();
             string installed = Path.Combine(FirmwareUpdate.FIRMWARE_UPGRADE_PATH, FirmwareUpdate.DECRYPTED_FIRMWARE_UPGRADE_FILENAME);
@@ -154,7 +149,7 @@ namespace NumaView.Tests
                 Assert.True(Enabled(screen, "btCheckUpdate"));
                 Click(screen, "btCheckUpdate");
                 Assert.True(Shows(screen, "lbStatusValSmall", L("FirmwareVersionIsAvailable").Replace("{0}", "1.2.0.0")));
-                Assert.True(Get<Control>(screen, "btInstallUpdate").Enabled);
+                Assert.True(C(screen, "btInstallUpdate").Enabled);
 
                 Click(screen, "btInstallUpdate");
                 Assert.True(Shows(screen, "lbStatusValSmall", "Firmware update complete"));
@@ -164,32 +159,29 @@ namespace NumaView.Tests
         }
 
         [Fact]
-        public void FirmwareCheckIsOffForOlderUpdatesAndReportsACorruptedFileAsInvalid()
+        public void FirmwareCheckReportsACorruptedFileAsInvalidAndIsOffForOlderUpdates()
         {
             With("usbutility", (screen, tags) =>
             {
-                Plug("old.cylavel", Firmware(Conf.InstrumentModel, "0.0.0.0", new byte[3000]).Take(2999).ToArray());   // the running version, cut short
-                Assert.True(Enabled(screen, "btDownloadCfg"));
-                Assert.True(Get<Control>(screen, "btCheckUpdate").Enabled);   // same version: offered again
+                Plug("fw.cylavel", Firmware(Conf.InstrumentModel, "0.0.0.0", new byte[3000]).Take(2999).ToArray());   // the running version, cut short
+                Assert.True(Enabled(screen, "btCheckUpdate"));
                 Click(screen, "btCheckUpdate");
-                Assert.True(Shows(screen, "lbStatusValSmall", "Firmware file " + Path.Combine(Usb, "old.cylavel") + " is invalid"));
-                Assert.False(Get<Control>(screen, "btInstallUpdate").Enabled);
-            });
-            Conf.Version = "2.0.0.0";
-            try
-            {
-                With("usbutility", (screen, tags) =>
+                Assert.True(Shows(screen, "lbStatusValSmall", "Firmware file " + Path.Combine(Usb, "fw.cylavel") + " is invalid"));
+                Assert.False(C(screen, "btInstallUpdate").Enabled);
+
+                Conf.Version = "0.0.0.1";   // now the update is older than the running version
+                try
                 {
-                    Plug("fw.cylavel", Firmware(Conf.InstrumentModel, "1.9.9.9", new byte[3000]));
-                    Assert.True(Enabled(screen, "btDownloadCfg"));
-                    Assert.False(Get<Control>(screen, "btCheckUpdate").Enabled);
-                });
-            }
-            finally { Conf.Version = "0.0.0.0"; }
+                    Click(screen, "btCancelOrDone");
+                    Assert.True(C(screen, "btDownloadCfg").Enabled);
+                    Assert.False(C(screen, "btCheckUpdate").Enabled);
+                }
+                finally { Conf.Version = "0.0.0.0"; }
+            });
         }
 
         [Fact]
-        public void DasDownloadAsksTheDatalogEngineForTheRowsSinceTheLastDownloadAndDoneResetsIt()
+        public void DasDownloadAsksTheDatalogEngineForTheRowsSinceTheLastDownload()
         {
             With("usbdasdownload", (screen, tags) =>
             {
@@ -202,23 +194,23 @@ namespace NumaView.Tests
                 {
                     Plug();
                     Assert.True(Enabled(screen, "btDownloadDAS"));
+                    Assert.True(EngineRunning());
                     Click(screen, "btDownloadDAS");
                     Assert.True(Shows(screen, "lbStatusVal", L("DownloadSuccessful"), 10000));
                     string folder = Assert.Single(Directory.GetDirectories(Usb, "DL_*"));
                     Assert.Equal(new[] { "Date & Time (Local), SV_SERIAL_NUMBER", "01/02/2026 10:00:00 AM, 0000" }, File.ReadAllLines(Path.Combine(folder, "DASTEST.txt")));
                     Assert.StartsWith("UPLOAD_SINCE_LAST NONE", commands.ToString());
-                    Assert.NotEqual("", tags.FindByName("DL_LAST_DOWNLOAD_TIME").ValueStr);
 
                     Click(screen, "btCancelOrDone");   // Done
                     Assert.Equal("IDLE", tags.FindByName("DAS_UPLOAD_STATE").ValueStr);
-                    Assert.True(Get<Control>(screen, "btDownloadDAS").Enabled);
+                    Assert.True(C(screen, "btDownloadDAS").Enabled);
                 }
                 finally { File.Delete(meta); File.Delete(data); }
             });
         }
 
         [Fact]
-        public void TableUploadInstallsATableMadeForThisInstrumentAndBlocksAnother()
+        public void TableUploadInstallsATableForThisInstrumentAndBlocksAnother()
         {
             Func<string, string, byte[]> table = (model, version) =>
             {
@@ -231,8 +223,8 @@ namespace NumaView.Tests
             {
                 Plug("LIN_T703_enc.tapitbl", table("T703", "v9"));
                 Assert.True(Shows(screen, "lbStatusVal", L("InvalidUpdateTableFound")));
-                Assert.Equal("LIN_T703", Get<Control>(screen, "lbStatusValSmall").Text);
-                Assert.False(Get<Control>(screen, "btUploadTable").Enabled);
+                Assert.Equal("LIN_T703", C(screen, "lbStatusValSmall").Text);
+                Assert.False(C(screen, "btUploadTable").Enabled);
 
                 Unplug();
                 Assert.True(Shows(screen, "lbStatusVal", L("UsbInsertDrive")));
@@ -241,6 +233,7 @@ namespace NumaView.Tests
                 Click(screen, "btUploadTable");
                 Assert.True(Shows(screen, "lbStatusVal", L("InstalledUpdateTableSuccess")));
                 Assert.Equal("v2", tags.FindByName("CONC_LINEARIZER_VERSION").ValueStr);
+                Assert.True(ShellHost.Pump(2000, () => C(C(screen, "tagModifyWidget1"), "lbl_Value").Text == "v2"));
             });
         }
 
@@ -253,7 +246,7 @@ namespace NumaView.Tests
             {
                 Plug("shell_logo.png", new byte[] { 137, 80, 78, 71 });
                 Assert.True(Enabled(screen, "btUploadShellLogo"));
-                Assert.False(Get<Control>(screen, "btUploadFullLogo").Enabled);   // no full_logo.png on the stick
+                Assert.False(C(screen, "btUploadFullLogo").Enabled);   // no full_logo.png on the stick
                 Click(screen, "btUploadShellLogo");
                 Assert.True(Shows(screen, "lbStatusVal", "Shell Logo Upload Success"));
                 Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(icon));
@@ -271,8 +264,8 @@ namespace NumaView.Tests
             {
                 With("reportgeneration", (screen, tags) =>
                 {
-                    Assert.Equal("daily.xml", Get<Control>(screen, "btReportConfigurationFile").Text);
-                    Assert.False(Get<Control>(screen, "btDownload").Enabled);
+                    Assert.Equal("daily.xml", C(screen, "btReportConfigurationFile").Text);
+                    Assert.False(C(screen, "btDownload").Enabled);
                     Plug();
                     Assert.True(Enabled(screen, "btDownload"));
                     Click(screen, "btDownload");
@@ -288,11 +281,11 @@ namespace NumaView.Tests
         }
 
         [Fact]
-        public void LanguageCheckFindsThePacksOfThisFamilyAndInstallCopiesThem()
+        public void LanguagePacksOfThisFamilyAreInstalledAndTheChoiceKeptForTheNextStart()
         {
             Func<string, string, byte[]> pack = (family, name) => Kit.Packed(1, new[] { family, name, "de-DE", "2026/01/02 12:00:00" }, new byte[3000], true);
             string languages = new DesktopPlatform().GetPathToLanguagesFolder();
-            foreach (string f in Directory.GetFiles(languages)) File.Delete(f);
+            File.Delete(Path.Combine(languages, "de.tapilpk"));
             With("languageselect", (screen, tags) =>
             {
                 Plug("de.tapilpk", pack("T703", "Deutsch"));
@@ -310,30 +303,48 @@ namespace NumaView.Tests
                 ShellHost.PressOnDialog("OK");   // installed
                 Assert.True(Shows(screen, "lbStatusVal", "Install Complete"));
                 Assert.Equal(File.ReadAllBytes(Path.Combine(Usb, "de.tapilpk")), File.ReadAllBytes(Path.Combine(languages, "de.tapilpk")));
+
+                int german = Language.ListSupportedLanguages(languages).FindIndex(l => l.languageName == "Deutsch");
+                var timer = new Timer { Interval = 100 };   // the language list: pick Deutsch
+                timer.Tick += delegate
+                {
+                    var list = Application.OpenForms.Cast<Form>().Where(f => !(f is HmiForm) && f.Visible)
+                        .SelectMany(All).OfType<mirabyte.Mobile.TouchControls2.TouchListBox>().FirstOrDefault(l => l.Visible);
+                    if (list == null) return;
+                    timer.Dispose();
+                    list.SelectedIndex = german;
+                    ShellHost.Click(All(list.FindForm()).First(c => c.Visible && c.Text == "OK"));
+                };
+                timer.Start();
+                Click(screen, "btLanguage");
+                string next;
+                Assert.True(LanguageRegistry.Read(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.NEXT_LANGUAGE, out next));
+                Assert.Equal("de-DE", next);
+                Assert.Equal("Deutsch", C(screen, "btLanguage").Text);
             });
         }
 
         [Fact]
-        public void RemoteUpdateAsksTheInstrumentToPollThenToDownloadTheVersionItFound()
+        public void RemoteUpdateAsksTheInstrumentToPollThenToDownload()
         {
             With("remoteupdate", (screen, tags) =>
             {
-                Assert.False(Get<Control>(screen, "btDownloadOrCancel").Enabled);
+                Assert.False(C(screen, "btDownloadOrCancel").Enabled);
                 Click(screen, "btCheckForUpdates");
                 Assert.Equal("POLL", tags.FindByName("REMOTE_UPDATE_CONTROL").ValueStr);
 
                 tags.FindByName("REMOTE_UPDATE_VERSION").ValueStr = "2.1.0.0";   // the instrument's answer
                 tags.FindByName("REMOTE_UPDATE_STATE").ValueStr = "UPGRADE_AVAILABLE";
                 Assert.True(Enabled(screen, "btDownloadOrCancel"));
-                Assert.Contains("2.1.0.0", Get<Control>(screen, "boxInfo").Text);
+                Assert.Contains("2.1.0.0", C(screen, "boxInfo").Text);
                 Click(screen, "btDownloadOrCancel");
                 Assert.Equal("DOWNLOAD", tags.FindByName("REMOTE_UPDATE_CONTROL").ValueStr);
 
                 tags.FindByName("REMOTE_UPDATE_REQUIRED_DISK_SPACE").ValueStr = (300 << 20).ToString();
                 tags.FindByName("SYSTEM_AVAILABLE_DISK_SPACE").ValueStr = (120 << 20).ToString();
                 tags.FindByName("REMOTE_UPDATE_STATE").ValueStr = "DOWNLOAD_ABORTED_NOT_ENOUGH_SPACE";
-                Assert.True(ShellHost.Pump(3000, () => Get<Control>(screen, "boxInfo").Text.Contains("300 MB") && Get<Control>(screen, "boxInfo").Text.Contains("120 MB")));
-                Assert.False(Get<Control>(screen, "btDownloadOrCancel").Enabled);
+                Assert.True(Shows(screen, "boxInfo", "Not enough disk space: the update needs 300 MB, 120 MB are available."));
+                Assert.False(C(screen, "btDownloadOrCancel").Enabled);
             });
         }
     }

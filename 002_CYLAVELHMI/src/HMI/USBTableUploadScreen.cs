@@ -75,6 +75,7 @@ namespace Cylavel.HMI.Controls.Screens
 				lblTableVersions.Text = String.Format("{0}:", Localizer.GetRequiredString("TableVersions"), ":");
 				lbStatusValSmall.Text = Localizer.GetRequiredString("Idle");
 				btUploadTable.Enabled = false;
+				tagModifyWidget1.OnInitialize();
 
 				lbStatus.Text = Localizer.GetRequiredString("Status") + ":";
 				lbStatus.Visible = true;

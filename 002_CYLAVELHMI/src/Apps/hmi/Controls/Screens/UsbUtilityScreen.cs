@@ -693,8 +693,8 @@ namespace Cylavel.HMI.Controls.Screens {
         {
             currentOperation = Operation.FirmwareCheck;
             nextOperation = Operation.FirmwareUpgrade;            
-            fwUpdateModule.GetMostRecentFirmwareVersion(usbDi, Configuration.Instance.InstrumentFamily, Configuration.Instance.InstrumentModel, Configuration.Instance.Version);
             firmwareState = FirmwareUpdateState.ValidatingLatestUpdate;
+            fwUpdateModule.GetMostRecentFirmwareVersion(usbDi, Configuration.Instance.InstrumentFamily, Configuration.Instance.InstrumentModel, Configuration.Instance.Version);
             updateControls();
         }
 
@@ -735,8 +735,8 @@ namespace Cylavel.HMI.Controls.Screens {
             if (enoughSpace) {
                 currentOperation = Operation.FirmwareUpgrade;
                 nextOperation = Operation.Done;
-                fwUpdateModule.PerformFirmwareUpdateFromUSB(Configuration.Instance.InstrumentFamily, Configuration.Instance.InstrumentModel, firmwareFile, Shell.Service.Tags);
                 firmwareState = FirmwareUpdateState.PerformingFirmwareUpdate;
+                fwUpdateModule.PerformFirmwareUpdateFromUSB(Configuration.Instance.InstrumentFamily, Configuration.Instance.InstrumentModel, firmwareFile, Shell.Service.Tags);
                 updateControls();
             }
         }

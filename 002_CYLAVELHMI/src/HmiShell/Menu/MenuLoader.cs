@@ -28,6 +28,8 @@ namespace Cylavel.HMI.Menu
                     Label = "Generate",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "GenerateScreen", Label = "Generate" },
+                        new HmiMenuScreen { Id = "GenerateScreenT703", Label = "Generate T703" },
                     },
                 },
                 new HmiMenuGroup
@@ -36,6 +38,8 @@ namespace Cylavel.HMI.Menu
                     Label = "Sequences",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "configsequences", Label = "Sequences" },
+                        new HmiMenuScreen { Id = "configlevels", Label = "Levels" },
                     },
                 },
                 new HmiMenuGroup
@@ -62,6 +66,15 @@ namespace Cylavel.HMI.Menu
                         new HmiMenuScreen { Id = "t640flowcal5", Label = "Sample Flow Calibration" },
                         new HmiMenuScreen { Id = "t640flowcal11", Label = "Bypass Flow Calibration" },
                         new HmiMenuScreen { Id = "linearityadjust", Label = "Linearity Adjust" },
+                        new HmiMenuScreen { Id = "benchcal", Label = "Bench Calibration" },
+                        new HmiMenuScreen { Id = "pmtcal", Label = "PMT Calibration" },
+                        new HmiMenuScreen { Id = "cecal", Label = "CE Calibration" },
+                        new HmiMenuScreen { Id = "cecal2", Label = "CE Calibration Range 2" },
+                        new HmiMenuScreen { Id = "multizerocal", Label = "Zero Calibration" },
+                        new HmiMenuScreen { Id = "multispancal", Label = "Span Calibration" },
+                        new HmiMenuScreen { Id = "oetest", Label = "O/E Test" },
+                        new HmiMenuScreen { Id = "sensordustcal", Label = "Sensor Dust Calibration" },
+                        new HmiMenuScreen { Id = "t640leakcheck", Label = "Leak Check" },
                     },
                 },
                 new HmiMenuGroup
@@ -148,6 +161,9 @@ namespace Cylavel.HMI.Menu
                     Label = "Data Log",
                     Screens =
                     {
+                        new HmiMenuScreen { Id = "datalogs", Label = "Data Logs" },
+                        new HmiMenuScreen { Id = "configdatalog", Label = "Data Log Setup" },
+                        new HmiMenuScreen { Id = "configevent", Label = "Events" },
                     },
                 },
                 new HmiMenuGroup

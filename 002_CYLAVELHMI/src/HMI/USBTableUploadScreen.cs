@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Cylavel.Library;
-using Cylavel.Library.Base;
 using Cylavel.HMI.Controls.Widgets;
 using Cylavel.Common;
 using MethodInvoker = Cylavel.Common.MethodInvoker;
@@ -76,6 +75,7 @@ namespace Cylavel.HMI.Controls.Screens
 				lblTableVersions.Text = String.Format("{0}:", Localizer.GetRequiredString("TableVersions"), ":");
 				lbStatusValSmall.Text = Localizer.GetRequiredString("Idle");
 				btUploadTable.Enabled = false;
+				tagModifyWidget1.OnInitialize();
 
 				lbStatus.Text = Localizer.GetRequiredString("Status") + ":";
 				lbStatus.Visible = true;
@@ -149,9 +149,9 @@ namespace Cylavel.HMI.Controls.Screens
 
 			// Extract the file name without its path, extension and "_enc" suffix
 			string strTableFile = "";
-			if (tableFile != null && tableFile.Contains("\\"))
+			if (tableFile != null && tableFile.Contains(System.IO.Path.DirectorySeparatorChar.ToString()))
 			{
-				strTableFile = tableFile.Substring(tableFile.LastIndexOf('\\') + 1);
+				strTableFile = tableFile.Substring(tableFile.LastIndexOf(System.IO.Path.DirectorySeparatorChar) + 1);
 			}
 			strTableFile = strTableFile.Replace(".tapitbl", "");
 			strTableFile = strTableFile.Replace("_enc", "");

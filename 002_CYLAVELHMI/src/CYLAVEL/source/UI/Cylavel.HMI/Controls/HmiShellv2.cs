@@ -625,7 +625,6 @@ namespace Cylavel.HMI.Controls
             _menuRefreshDelayTimer.Enabled = false;   // its tick reads the navigation cleared below
 
             //clear screen navigation
-            _menuRefreshDelayTimer.Enabled = false;   // its tick walks the navigation
             try
             {
                 _navigation.Dispose();

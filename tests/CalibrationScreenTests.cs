@@ -22,44 +22,11 @@ namespace NumaView.Tests
 
         TagsManager tags = new TagsManager();
 
-        /// <summary>Starts the shell with a menu group listing the calibration screens (labelled by their ids) on the given family.</summary>
-        void With(string family, Action<HmiShellv2> test)
-        {
-            using (var xml = new StreamReader(Path.Combine("NullDriver", "tags.xml")))
-                new TagDefinitionXmlDecoder(true).DecodeTags(tags, xml);
-            Localizer.GetString("Status");     // loaded on the default family
-            var group = new HmiMenuGroup { Id = "calibration", Label = "Calibration" };
-            group.Screens.AddRange(Ids.Select(id => new HmiMenuScreen { Id = id, Label = id }));
-            var file = Path.Combine(ShellHost.MenuFolder, "hmi-menu.xml");
-            string defaultFamily = Configuration.Instance.InstrumentFamily;
-            Configuration.Instance.InstrumentFamily = family;
-            MenuLoader.Template.Groups.Add(group);
-            File.Delete(file);
-            HmiShellv2 shell = null;
-            try
-            {
-                shell = ShellHost.Start(tags);
-                ShellHost.Find<TouchListBoxA>(shell, "MenuListBox").SelectedIndex = Array.IndexOf(ShellHost.Menu(shell), "Calibration");
-                test(shell);
-            }
-            finally
-            {
-                MenuLoader.Template.Groups.Remove(group);
-                File.Delete(file);
-                Configuration.Instance.InstrumentFamily = defaultFamily;
-                if (shell != null) ShellHost.Stop(shell);
-            }
-        }
+        void With(string family, Action<HmiShellv2> test) { ShellHost.WithCalibrationGroup(tags, Ids, family, test); }
 
         void With(Action<HmiShellv2> test) { With(Configuration.Instance.InstrumentFamily, test); }
 
-        static HmiScreen Open(HmiShellv2 shell, string id)
-        {
-            var list = ShellHost.Find<TouchListBoxA>(shell, "MenuListBox");
-            list.SelectedIndex = -1;    // the group's list opens with the group's own index selected
-            list.SelectedIndex = Array.IndexOf(ShellHost.Menu(shell), id);
-            return ShellHost.Find<Control>(shell, "ScreenPanel").Controls.OfType<HmiScreen>().Single(s => s.Visible);
-        }
+        static HmiScreen Open(HmiShellv2 shell, string id) { return ShellHost.OpenFromMenu(shell, id); }
 
         static T Get<T>(Control screen, string name) where T : Control { return ShellHost.Find<T>(screen, name); }
 

@@ -14,6 +14,7 @@ using Cylavel.HMI;
 using Cylavel.HMI.Controls;
 using Cylavel.HMI.Menu;
 using Cylavel.Tags;
+using Cylavel.Tags.Serializer;
 using Xunit;
 
 namespace NumaView.Tests
@@ -122,6 +123,45 @@ namespace NumaView.Tests
         {
             shell.OnClose();
             shell.FindForm().Dispose();
+        }
+
+        /// <summary>Starts the shell on the NullDriver's tag set and the given family, with a menu group "Calibration"
+        /// listing the given screens (labelled by their ids), opens the group, runs the test and puts everything back.</summary>
+        public static void WithCalibrationGroup(TagsManager tags, IEnumerable<string> ids, string family, Action<HmiShellv2> test)
+        {
+            using (var xml = new StreamReader(Path.Combine("NullDriver", "tags.xml")))
+                new TagDefinitionXmlDecoder(true).DecodeTags(tags, xml);
+            Localizer.GetString("Status");     // loaded on the default family
+            var group = new HmiMenuGroup { Id = "calibration", Label = "Calibration" };
+            group.Screens.AddRange(ids.Select(id => new HmiMenuScreen { Id = id, Label = id }));
+            var file = Path.Combine(MenuFolder, "hmi-menu.xml");
+            string defaultFamily = Configuration.Instance.InstrumentFamily;
+            Configuration.Instance.InstrumentFamily = family;
+            MenuLoader.Template.Groups.Add(group);
+            File.Delete(file);
+            HmiShellv2 shell = null;
+            try
+            {
+                shell = Start(tags);
+                Find<TouchListBoxA>(shell, "MenuListBox").SelectedIndex = Array.IndexOf(Menu(shell), "Calibration");
+                test(shell);
+            }
+            finally
+            {
+                MenuLoader.Template.Groups.Remove(group);
+                File.Delete(file);
+                Configuration.Instance.InstrumentFamily = defaultFamily;
+                if (shell != null) Stop(shell);
+            }
+        }
+
+        /// <summary>Selects the menu entry labelled id and returns the screen it shows.</summary>
+        public static HmiScreen OpenFromMenu(HmiShellv2 shell, string id)
+        {
+            var list = Find<TouchListBoxA>(shell, "MenuListBox");
+            list.SelectedIndex = -1;    // the group's list opens with the group's own index selected
+            list.SelectedIndex = Array.IndexOf(Menu(shell), id);
+            return Find<Control>(shell, "ScreenPanel").Controls.OfType<HmiScreen>().Single(s => s.Visible);
         }
 
         public static T Find<T>(Control root, string name) where T : Control

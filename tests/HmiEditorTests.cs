@@ -69,6 +69,33 @@ namespace NumaView.Tests
             With(shell => Assert.Equal(42.5, shell.ShowEditor(1.0)));
         }
 
+        [Theory]
+        [InlineData(new[] { "1", "4", ".", "7" }, 14.7)]
+        [InlineData(new[] { "-", "3" }, -3.0)]
+        [InlineData(new[] { "BACK", "7" }, 2.7)]    // a key that edits keeps the shown value
+        public void NumberKeypadStartsANewEntryWithTheFirstKeyTyped(string[] keys, double value)
+        {
+            OnDialog(d => Press(d, keys.Concat(new[] { "ENTER" }).ToArray()));
+            With(shell => Assert.Equal(value, shell.ShowEditor(2.5)));
+        }
+
+        [Fact]
+        public void NumberEditorKeepsEnterDisabledWhileTheTextIsNoNumber()
+        {
+            var enter = new List<bool>();
+            OnDialog(d =>
+            {
+                foreach (string key in new[] { "CLR", "-", "5" })
+                {
+                    Press(d, key);
+                    enter.Add(Find<Button>(d, b => b.Text == "ENTER").Enabled);
+                }
+                Press(d, "ENTER");
+            });
+            With(shell => Assert.Equal(-5, shell.ShowEditor(1440)));
+            Assert.Equal(new[] { false, false, true }, enter);
+        }
+
         [Fact]
         public void StringEditorReturnsTheTypedText()
         {
@@ -136,6 +163,21 @@ namespace NumaView.Tests
         {
             OnDialog(d => Press(d, "NO"));
             With(shell => Assert.Equal(DialogResult.No, shell.ShowMessageBox("Purge", "Start the purge?", MessageBoxButtons.YesNo)));
+        }
+
+        [Fact]
+        public void SuccessiveDialogsOpenWhereTheShellPlacesThem()
+        {
+            var places = new List<Point>();
+            With(shell =>
+            {
+                for (int i = 0; i < 3; i++)
+                {
+                    OnDialog(d => { places.Add(d.Location); Press(d, "OK"); });
+                    shell.ShowMessageBox("Purge", "Purge done", MessageBoxButtons.OK);
+                }
+                Assert.Equal(Enumerable.Repeat(shell.FindForm().Location, 3), places);
+            });
         }
 
         [Fact]

@@ -60,6 +60,7 @@ namespace Cylavel.HMI.Controls.Editors
 
       FormBorderStyle = FormBorderStyle.None;
       ControlBox = false;
+      StartPosition = FormStartPosition.Manual;
 
       screenWidth = Screen.PrimaryScreen.Bounds.Width;
       screenHeight = Screen.PrimaryScreen.Bounds.Height;
@@ -216,7 +217,7 @@ namespace Cylavel.HMI.Controls.Editors
 
     public double ShowEditDialog(double d)
     {
-      InputValue inputValue = new InputValue(d.ToString());
+      InputValue inputValue = new InputValue(d.ToString(), (s, t) => { double v; return double.TryParse(s, out v); }, null);
       inputValue.OnTextChanged += inputValue_OnTextChanged;
       showNumericEditor(inputValue, true);
 
@@ -228,7 +229,7 @@ namespace Cylavel.HMI.Controls.Editors
     }
     public int ShowEditDialog(int i)
     {
-      InputValue inputValue = new InputValue(i.ToString());
+      InputValue inputValue = new InputValue(i.ToString(), (s, t) => { int v; return int.TryParse(s, out v); }, null);
       inputValue.OnTextChanged += inputValue_OnTextChanged;
       showNumericEditor(inputValue, false);
 
@@ -356,6 +357,7 @@ namespace Cylavel.HMI.Controls.Editors
       {
         IInputValue iv = (IInputValue)sender;
         valueControl.Value = iv.Text;
+        numericKeyPad.AllowEnter(iv.IsValid);
       }
     }
 

@@ -62,6 +62,7 @@ namespace Cylavel.HMI.Controls.Editors
     public void ShowMessage(string title, string message, MessageBoxButtons buttons, Color color)
     {
       labelTitle.BackColor = color;
+      labelTitle.ForeColor = color.GetBrightness() > 0.5F ? Color.Black : Color.White;
       labelTitle.Text = title;
       labelMessage.Text = message;
       switch (buttons)

@@ -22,6 +22,7 @@ namespace Cylavel.HMI.Controls.Editors
     private IInputValue input;
     private Button[] buttons = new Button[keys.Length];
     private Button btENTER;
+    private bool newEntry;
     #endregion
 
     public NumericKeyPad()
@@ -91,6 +92,7 @@ namespace Cylavel.HMI.Controls.Editors
     private void showPad(IInputValue input, bool isFloat, bool allowNegative, bool isHex)
     {
       this.input = input;
+      newEntry = true;
       foreach (Button bt in buttons)
       {
         if (bt.Text.Length == 1 && bt.Text[0] >= 'A' && bt.Text[0] <= 'F') bt.Enabled = isHex;
@@ -110,6 +112,11 @@ namespace Cylavel.HMI.Controls.Editors
         return;
       }
       string text = ((Button)sender).Text;
+      if (newEntry && text.Length == 1)
+      {//the first key typed starts a new entry
+        input.Text = string.Empty;
+      }
+      newEntry = false;
       switch (text)
       {
         case "BACK":

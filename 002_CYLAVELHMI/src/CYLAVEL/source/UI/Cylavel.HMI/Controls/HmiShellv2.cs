@@ -480,6 +480,9 @@ namespace Cylavel.HMI.Controls
                 _navigation.OnNavigationPathChanged += Navigation_OnNewNagivationPath;
                 _navigation.OnNewMenuSelection += Navigation_OnNewMenuSelection;
                 _navigation.OnNewScreenSelection += Navigation_OnNewScreenSelection;
+
+                //apply the loaded skin to the shell and its screens
+                ApplySkin(SkinV3);
             }
             catch (Exception ex)
             {

@@ -126,6 +126,7 @@ namespace NumaView.Tests
                 Assert.True(Shows(screen, "lbStatusValSmall", L("DownloadSuccessful"), 20000));
                 Assert.Single(Directory.GetFiles(Usb, "NV_NullDriver_*.tapicfg"));
                 Assert.Equal("SUCCESS", tags.FindByName("CONFIG_DOWNLOAD_UPLOAD_RESULT").ValueStr);
+                Assert.Equal(100, tags.FindByName<TagInt>("CONFIG_DOWNLOAD_UPLOAD_PROGRESS_PERCENT").Value);
 
                 Click(screen, "btCancelOrDone");   // Done
                 Assert.True(Enabled(screen, "btUploadCfg"));
@@ -133,6 +134,24 @@ namespace NumaView.Tests
                 Click(screen, "btUploadCfg");
                 Assert.True(Shows(screen, "lbStatusValSmall", L("UploadSuccessful"), 20000));
                 Assert.Equal("15", holdOff.ValueStr);
+            });
+        }
+
+        [Fact]
+        public void ConfigUploadOfAFileThatFailsValidationEndsInTheFailedMessage()
+        {
+            byte[] config = Kit.Packed(null, new[] { "CYLAVEL", "NumaView", "0845", Conf.InstrumentFamily, Conf.InstrumentModel }, new byte[300], true);
+            config[config.Length - 1] ^= 1;   // a valid header, a bad checksum
+            With("usbutility", (screen, tags) =>
+            {
+                Plug("bad.tapicfg", config);
+                Assert.True(Enabled(screen, "btUploadCfg"));
+                Click(screen, "btUploadCfg");
+                Assert.True(Shows(screen, "lbStatusValSmall", L("UploadFailed")));
+                Assert.Equal(L("Done"), C(screen, "btCancelOrDone").Text);
+                Click(screen, "btCancelOrDone");
+                Assert.True(Shows(screen, "lbStatusVal", L("UsbDriveDetected")));
+                Assert.True(C(screen, "btUploadCfg").Enabled);
             });
         }
 

@@ -1116,7 +1116,7 @@ namespace Cylavel.Library
             if (tagsManager != null)
             {
                 ITag tagConfigPercent;
-                tagsManager.TryFindByName("CONFIG_DOWNLOAD_UPLOAD_PERCENT", out tagConfigPercent);
+                tagsManager.TryFindByName("CONFIG_DOWNLOAD_UPLOAD_PROGRESS_PERCENT", out tagConfigPercent);
                 if (tagConfigPercent != null)
                 {
                     tagConfigPercent.ValueStr = percentComplete.ToString();

@@ -69,6 +69,7 @@ namespace Cylavel.DataLogger
                         if (IsEnoughSpaceAvailable())
                         {
                             newUploadState = DatalogEngine.DAS_UPLOAD_STATE_UPLOADING;
+                            DatalogEngine.TagDASUploadState.ValueStr = uploadStateCurrentValue = newUploadState;   // before the upload thread can write its result
                             Thread thrd = new Thread(new ThreadStart(PerformUpload));
                             thrd.Start();
                         }

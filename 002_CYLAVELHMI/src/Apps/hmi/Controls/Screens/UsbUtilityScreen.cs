@@ -1027,11 +1027,11 @@ namespace Cylavel.HMI.Controls.Screens {
                 cfgUploadDownloadFile = e.FileName;
             }
             else if (e.Result == ConfigUploadDownload.Result.FAILED_UNKNOWN
-                    || e.Result == ConfigUploadDownload.Result.DriveFull
-                    || e.Result == ConfigUploadDownload.Result.DriveRemoved
-                    || e.Result == ConfigUploadDownload.Result.FileAccessError
-                    || e.Result == ConfigUploadDownload.Result.FileWriteActionFailed
-                    || e.Result == ConfigUploadDownload.Result.FileReadActionFailed) {
+                    || e.Result == ConfigUploadDownload.Result.DOWNLOAD_FAILED_ZIPPING_FILES
+                    || e.Result == ConfigUploadDownload.Result.DOWNLOAD_FAILED_ADDING_HEADER
+                    || e.Result == ConfigUploadDownload.Result.DOWNLOAD_FAILED_COPYING_FILES
+                    || e.Result == ConfigUploadDownload.Result.DOWNLOAD_FAILED_VALIDATION
+                    || e.Result == ConfigUploadDownload.Result.DOWNLOAD_FAILED_DELETING_FILES) {
                 cfgUploadDownloadState = ConfigUploadDownloadState.Failed;
             }
             else if (e.Result == ConfigUploadDownload.Result.CANCELLED) {
@@ -1049,7 +1049,7 @@ namespace Cylavel.HMI.Controls.Screens {
             else if (e.Result == ConfigUploadDownload.Result.UPLOAD_FAILED_NO_VALID_CONFIG_FILES) {
                 this.cfgUploadDownloadState = ConfigUploadDownloadState.FailedNoConfigFileFound;
             }
-            else if (e.Result == ConfigUploadDownload.Result.DriveEmpty) {
+            else if (e.Result == ConfigUploadDownload.Result.UPLOAD_FAILED_CONFIG_FILE_VALIDATION) {
                 this.cfgUploadDownloadState = ConfigUploadDownloadState.Failed;
             }
             else if (e.Result == ConfigUploadDownload.Result.CANCELLED) {
@@ -1064,11 +1064,8 @@ namespace Cylavel.HMI.Controls.Screens {
                 cfgUploadDownloadFile = e.FileName;
             }
             else if (e.Result == ConfigUploadDownload.Result.FAILED_UNKNOWN
-                    || e.Result == ConfigUploadDownload.Result.DriveFull
-                    || e.Result == ConfigUploadDownload.Result.DriveRemoved
-                    || e.Result == ConfigUploadDownload.Result.FileAccessError
-                    || e.Result == ConfigUploadDownload.Result.FileWriteActionFailed
-                    || e.Result == ConfigUploadDownload.Result.FileReadActionFailed) {
+                    || e.Result == ConfigUploadDownload.Result.UPLOAD_FAILED_COPYING_FILE
+                    || e.Result == ConfigUploadDownload.Result.UPLOAD_FAILED_CONFIG_FILE_VALIDATION) {
                 cfgUploadDownloadState = ConfigUploadDownloadState.Failed;
             }
             else if (e.Result == ConfigUploadDownload.Result.CANCELLED) {

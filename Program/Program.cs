@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -13,6 +14,7 @@ using Cylavel.Common.Logger;
 using Cylavel.DataLogger;
 using Cylavel.HMI.Controls;
 using Cylavel.Library;
+using Cylavel.Library.Localization;
 using Cylavel.Library.Service;
 using Cylavel.Tags;
 using Cylavel.Tags.Remoting;
@@ -34,6 +36,7 @@ namespace Cylavel
             Configuration.applicationType = (args.Length > 0)
                 ? (Configuration.ApplicationType)Enum.Parse(typeof(Configuration.ApplicationType), args[0], true)
                 : Configuration.ApplicationType.INSTRUMENT;
+            ChangeLanguage(new DesktopPlatform());   // before the Localizer loads the strings
 
             using (Host host = (Configuration.applicationType == Configuration.ApplicationType.REMOTE) ? Host.StartRemote() : Host.StartInstrument(args))
             {
@@ -49,6 +52,25 @@ namespace Cylavel
                     shell.OnClose();
                 }
             }
+        }
+
+        /// <summary>
+        /// The start's half of the language choice (USB > Language writes Next Language and Copy Language Pack): the chosen
+        /// pack of the languages folder is unzipped into the localisation folder and becomes Current Language, whose culture is set.
+        /// </summary>
+        public static void ChangeLanguage(ICylavelPlatform platform)
+        {
+            string copy, next, pack, current;
+            if (LanguageRegistry.Read(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.COPY_LANGUAGE_PACK, out copy) && copy == bool.TrueString)
+            {
+                LanguageRegistry.Read(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.NEXT_LANGUAGE, out next);
+                if (Language.IsLanguagePackAvailable(next, platform.GetPathToLanguagesFolder(), out pack)
+                    && LanguagePack.UnzipLanguagePack(platform, pack, Configuration.LocalizationFolder, false))
+                    LanguageRegistry.Write(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.CURRENT_LANGUAGE, next);
+                LanguageRegistry.Write(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.COPY_LANGUAGE_PACK, bool.FalseString);
+            }
+            if (LanguageRegistry.Read(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.CURRENT_LANGUAGE, out current))
+                platform.SetSystemCulture(new CultureInfo(current));
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -6,8 +7,10 @@ using System.Threading;
 using Cylavel;
 using Cylavel.Common;
 using Cylavel.Common.Messaging;
+using Cylavel.Library.Localization;
 using Cylavel.Library.Service;
 using Cylavel.Tags.Remoting;
+using Microsoft.Win32;
 using Xunit;
 
 namespace NumaView.Tests
@@ -74,6 +77,57 @@ namespace NumaView.Tests
                 client.Send(new Ping { Source = 7, Data = new byte[] { 1, 2, 3 } });
             }
             Assert.Equal(new byte[] { 3, 2, 1 }, reply);
+        }
+
+        [Fact]
+        public void TheStartInstallsTheChosenLanguagePackOnceAndSetsTheCultureOfTheCurrentLanguage()
+        {
+            var platform = new DesktopPlatform();
+            string pack = Path.Combine(platform.GetPathToLanguagesFolder(), "Francais.tapilpk"), strings = Path.Combine(Configuration.LocalizationFolder, "Cylavel.Local.Test.bin");
+            byte[] content = new byte[3000];
+            new Random(1).NextBytes(content);
+            var zip = new MemoryStream();
+            using (var z = new Ionic.Zip.ZipFile())
+            {
+                z.AddEntry("Cylavel.Local.Test.bin", content);
+                z.Save(zip);
+            }
+            File.WriteAllBytes(pack, Kit.Packed(1, new[] { "NullDriver", "Francais", "fr-FR", "2026/01/02 12:00:00" }, zip.ToArray(), true));
+            string[] names = { "Current Language", "Next Language", "Copy Language Pack" };
+            var key = Registry.LocalMachine.CreateSubKey(@"CYLAVEL\NumaView");
+            object[] before = names.Select(n => key.GetValue(n)).ToArray();
+            key.Close();
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
+            Func<LanguageRegistry.REGISTRY_KEY_VALUE_NAME, string> read = name => { string value; LanguageRegistry.Read(name, out value); return value; };
+            try
+            {
+                LanguageRegistry.Write(new[] {   // as USB > Language leaves it
+                    new LanguageRegistry.RegistryKeyValuePair(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.CURRENT_LANGUAGE, "en-US"),
+                    new LanguageRegistry.RegistryKeyValuePair(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.NEXT_LANGUAGE, "fr-FR"),
+                    new LanguageRegistry.RegistryKeyValuePair(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.COPY_LANGUAGE_PACK, bool.TrueString) });
+                Program.ChangeLanguage(platform);
+                Assert.Equal(content, File.ReadAllBytes(strings));
+                Assert.Equal("fr-FR", read(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.CURRENT_LANGUAGE));
+                Assert.Equal(bool.FalseString, read(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.COPY_LANGUAGE_PACK));
+                Assert.Equal("fr-FR", Thread.CurrentThread.CurrentUICulture.Name);
+
+                File.Delete(strings);   // the next start: nothing to copy
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
+                Program.ChangeLanguage(platform);
+                Assert.False(File.Exists(strings));
+                Assert.Equal("fr-FR", Thread.CurrentThread.CurrentUICulture.Name);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+                Thread.CurrentThread.CurrentUICulture = uiCulture;
+                key = Registry.LocalMachine.CreateSubKey(@"CYLAVEL\NumaView");
+                for (int i = 0; i < names.Length; i++)
+                    if (before[i] == null) key.DeleteValue(names[i], false); else key.SetValue(names[i], before[i]);
+                key.Close();
+                File.Delete(pack);
+                File.Delete(strings);
+            }
         }
 
         [Fact]

@@ -154,6 +154,23 @@ namespace NumaView.Tests
         }
 
         [Fact]
+        public void CeCalRangeTwoTargetSubScreenWritesTheRangeTwoTarget()
+        {
+            With(shell =>
+            {
+                var screen = Open(shell, "cecal2");
+                Answer("NH3_TARGET_SPAN_CONC_2", "800");
+                Answer("CONV_CAL_STATE", "CE_ALLOWED");
+                Click(screen, "btTargetB");
+                var target = Get<HmiSubScreen>(screen, "TargetScreen");
+                Assert.Equal("800.0", Get<HmiButton>(target, "btTarget1").Text);
+                ShellHost.PressOnDialog("CLR", "3", "0", "0", "0", "ENTER");
+                Click(target, "btTarget1");
+                Assert.Equal(new[] { "3000", "400" }, new[] { Value("NH3_TARGET_SPAN_CONC_2"), Value("NH3_TARGET_SPAN_CONC_1") });
+            });
+        }
+
+        [Fact]
         public void CeCalRangeTwoIsListedOnTheNoxFamilyOnlyInDualRangeAndWhileRangeOneIsNotActive()
         {
             With("201", shell =>
@@ -198,15 +215,19 @@ namespace NumaView.Tests
         }
 
         [Fact]
-        public void MultiZeroCalWithNothingToChooseStartsFromTheScreenAndStops()
+        public void MultiZeroCalWithNothingToChooseStartsFromTheScreenShowsTheStateAndStops()
         {
             With("201", shell =>
             {
                 var screen = Open(shell, "multizerocal");
                 Assert.False(Get<HmiSubScreen>(screen, "MultiCalSetupScreen").Visible);
                 var buttons = screen.Controls["panelControl"].Controls;
+                var state = Get<HmiLabel>(screen, "lbStatusVal");
+                Assert.Equal("Idle", state.Text);
                 ShellHost.Click(buttons["btStart"]);
                 Assert.Equal("CHECK_ZERO", Value("CONC_CAL_CONTROL"));
+                Answer("CONC_CAL_STATE", "CHECKING_ZERO");
+                Assert.Equal("Checking zero", state.Text);
                 ShellHost.Click(buttons["btStop"]);
                 Assert.Equal("CANCEL", Value("CONC_CAL_CONTROL"));
             });

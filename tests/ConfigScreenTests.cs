@@ -32,7 +32,7 @@ namespace NumaView.Tests
         }
 
         /// <summary>The instrument as the program starts it: the NullDriver with its tags.xml, and the table sync.</summary>
-        static Program.Host StartInstrument()
+        internal static Program.Host StartInstrument()
         {
             Configuration.applicationType = Configuration.ApplicationType.INSTRUMENT;
             Configuration conf = Configuration.Instance;
@@ -97,13 +97,6 @@ namespace NumaView.Tests
             return ShellHost.Find<TouchListBox>(screen, list).Items.FindIndex(i => ((ITag)i.Tag).Name == tag);
         }
 
-        /// <summary>The instrument answering a select or config command: the state follows the command.</summary>
-        static void Answer(ITagsManager tags, string control, string state, Func<string, string> done)
-        {
-            var ctl = tags.FindByName(control);
-            ctl.OnTagValueChange += (s, e) => ((Tag)tags.FindByName(state)).RemotingServerSetValue(true, done(ctl.ValueStr), DateTime.Now);
-        }
-
         [Fact]
         public void EditingAVariableWritesItsTag()
         {
@@ -151,34 +144,40 @@ namespace NumaView.Tests
         }
     
         [Fact]
-        public void HessenGasListLoadsGasByGasAndItsEditorAppliesTheEdit()
+        public void HessenGasListOfTheInstrumentLoadsGasByGasAndTakesAnInsertAnEditAndADelete()
         {
-            var tags = InstrumentTags();
-            string[] gases = { "NO", "O2" };
-            Answer(tags, "HESSEN_GAS_SELECT_CONTROL", "HESSEN_GAS_SELECT_STATE", c =>
+            using (var host = StartInstrument())
             {
-                if (c == "APPLY") tags.FindByName("HESSEN_GAS_NAME").ValueStr = gases[tags.FindByName<TagInt>("HESSEN_GAS_SELECT").Value];
-                return c == "APPLY" ? "APPLIED" : "NONE";
-            });
-            Answer(tags, "HESSEN_GAS_CONFIG_CONTROL", "HESSEN_GAS_CONFIG_STATE", c => c == "APPLY" ? "APPLIED" : "NONE");
-            ((Tag)tags.FindByName("HESSEN_GAS_COUNT")).RemotingServerSetValue(true, "2", DateTime.Now);
-            With(tags, shell =>
-            {
-                var screen = Open(shell, "confighessengaslist");
-                var list = ShellHost.Find<TouchListBox>(screen, "listBoxGasList");
-                Assert.Equal(gases, list.Items.Select(i => ((TouchListDefaultItemA)i).Text));
+                var tags = host.Tags;
+                With((TagsManager)tags, shell =>
+                {
+                    var screen = Open(shell, "confighessengaslist");
+                    var list = ShellHost.Find<TouchListBox>(screen, "listBoxGasList");
+                    Func<string[]> ids = () => list.Items.Select(i => ((TouchListDefaultItemA)i).SubText.Split(',')[0]).ToArray();
+                    Assert.Equal(new[] { "NO" }, list.Items.Select(i => ((TouchListDefaultItemA)i).Text));   // the tag set's one gas
+                    Press(screen, "btInsertAfter");
+                    Assert.Equal(new[] { "Id: 0", "Id: 0" }, ids());
 
-                list.SelectedIndex = 1;
-                Press(screen, "btEdit");
-                var gasScreen = ShellHost.Find<Control>(screen, "ConfigHessenGasScreen");
-                Assert.True(gasScreen.Visible);
-                ShellHost.PressOnDialog("CLR", "4", "2", "ENTER");
-                Press(gasScreen, "btId");
-                Press(gasScreen, "btDone");
-                Assert.False(gasScreen.Visible);
-                Assert.Equal(42, tags.FindByName<TagInt>("HESSEN_GAS_ID").Value);
-                Assert.Contains("Id: 42", ((TouchListDefaultItemA)list.Items[1]).SubText);
-            });
+                    list.SelectedIndex = 1;
+                    Press(screen, "btEdit");
+                    var gasScreen = ShellHost.Find<Control>(screen, "ConfigHessenGasScreen");
+                    Assert.True(gasScreen.Visible);
+                    ShellHost.PressOnDialog("CLR", "4", "2", "ENTER");
+                    Press(gasScreen, "btId");
+                    Press(gasScreen, "btDone");
+                    Assert.False(gasScreen.Visible);
+                    Assert.Equal(new[] { "Id: 0", "Id: 42" }, ids());
+                    screen.OnLostFocus();
+                    screen.OnGotFocus();                   // loaded again from the instrument's list
+                    Assert.Equal(new[] { "Id: 0", "Id: 42" }, ids());
+
+                    list.SelectedIndex = 0;
+                    ShellHost.PressOnDialog("YES");
+                    Press(screen, "btDelete");
+                    Assert.Equal(new[] { "Id: 42" }, ids());
+                    Assert.Equal(1, tags.FindByName<TagInt>("HESSEN_GAS_COUNT").Value);
+                });
+            }
         }
 
         [Fact]
@@ -304,12 +303,12 @@ namespace NumaView.Tests
         }
     
         [Fact]
-        public void CylinderPortSelectsItsPortAndAppliesTheCylinderEdits()
+        public void CylinderPortSelectsItsPortAndTheInstrumentAppliesTheCylinderEdits()
         {
-            var tags = InstrumentTags();
-            Answer(tags, "PORT_CONFIG_CONTROL", "PORT_CONFIG_STATE", c => c == "APPLY" ? "APPLIED" : "NONE");
-            With(tags, shell =>
+            using (var host = StartInstrument())
+            With((TagsManager)host.Tags, shell =>
             {
+                var tags = host.Tags;
                 var screen = Open(shell, "cylinderport2");
                 Assert.Equal("PORT2", tags.FindByName("CYL_PORT").ValueStr);
                 var apply = ShellHost.Find<Control>(screen, "btApply");

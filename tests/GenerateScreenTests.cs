@@ -261,14 +261,15 @@ namespace NumaView.Tests
         }
 
         [Fact]
-        public void OnA703TheT703ScreenRunsLevelsAndAutoHasNoFlow()
+        public void OnA703TheGenerateEntryIsTheT703ScreenThatRunsLevelsAndAutoHasNoFlow()
         {
             InstrumentLists("LEVEL", "LEVEL_NUMBER", "1", "5");
             Configuration.Instance.InstrumentFamily = "703";
             try
             {
-                With("GenerateScreenT703", (shell, screen) =>
+                With("GenerateScreen", (shell, screen) =>
                 {
+                    Assert.IsType<GenerateScreenT703>(screen);
                     Press(screen, "btAuto");
                     Assert.True(Find<StepGenerateScreen>(screen, "StepGenerateScreen").Visible);
                     Assert.False(Find<HmiButton>(screen, "btTotalFlow").Visible);

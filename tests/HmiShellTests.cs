@@ -219,7 +219,7 @@ namespace NumaView.Tests
     public class HmiShellTests
     {
         [Fact]
-        public void MenuIsWrittenFromTemplateOnFirstUseAndListsTheScreensItCreates()
+        public void MenuIsWrittenFromTemplateOnFirstUseAndListsItsScreensWithAPlaceholderForAnUnknownId()
         {
             var file = Path.Combine(ShellHost.MenuFolder, "hmi-menu.xml");
             if (File.Exists(file)) File.Delete(file);
@@ -227,7 +227,10 @@ namespace NumaView.Tests
             try
             {
                 Assert.True(File.Exists(file));
-                Assert.Equal(new[] { "Home", "Probe" }, ShellHost.Menu(shell));
+                Assert.Equal(new[] { "Home", "Probe", "Missing" }, ShellHost.Menu(shell));
+                var missing = ShellHost.OpenFromMenu(shell, "Missing");
+                Assert.IsType<Cylavel.HMI.Controls.Screens.DummyScreen>(missing);
+                Assert.Equal("Missing", ShellHost.Find<HmiLabel>(missing, "labelTitle").Text);
                 var home = (ProbeScreen)shell.FindScreen("HomeScreen");
                 Assert.Equal(1, home.Initialized);
                 Assert.NotNull(shell.FindScreen("SetupProbeScreen"));
@@ -280,13 +283,13 @@ namespace NumaView.Tests
                 ShellHost.PressOnDialog("CLR", "9", "2", "9", "ENTER");
                 ShellHost.Click(ShellHost.Find<HmiButton>(shell, "btnLevel0"));
                 Assert.Equal(HmiSecurityAccess.Level.One, shell.Access.ActiveLevel);
-                Assert.Equal(new[] { "Home", "Probe", "Setup" }, ShellHost.Menu(shell));
+                Assert.Equal(new[] { "Home", "Probe", "Missing", "Setup" }, ShellHost.Menu(shell));
 
                 // 31 minutes later the shell's security timer logs off
                 typeof(HmiSecurityAccess).GetField("loginStart", BindingFlags.NonPublic | BindingFlags.Instance)
                     .SetValue(shell.Access, DateTime.Now.AddMinutes(-31));
                 Assert.True(ShellHost.Pump(7000, () => shell.Access.ActiveLevel == HmiSecurityAccess.Level.Zero));
-                Assert.Equal(new[] { "Home", "Probe" }, ShellHost.Menu(shell));
+                Assert.Equal(new[] { "Home", "Probe", "Missing" }, ShellHost.Menu(shell));
             }
             finally { ShellHost.Stop(shell); }
         }

@@ -25,13 +25,17 @@ namespace NumaView.Tests
     [Collection("HMI")]
     public class SystemScreenTests
     {
-        /// <summary>Runs test on the screen of the menu id, opened in the shell as a menu selection opens it.</summary>
-        static void With(string id, Action<HmiShellv2, HmiScreen, TagsManager> test)
+        /// <summary>Runs test on the screen of the menu id, opened in the shell as a menu selection opens it; on the
+        /// NullDriver's tag set, or on the tags of a started instrument.</summary>
+        static void With(string id, Action<HmiShellv2, HmiScreen, TagsManager> test, TagsManager tags = null)
         {
-            var tags = new TagsManager();
-            using (var xml = new StreamReader(Path.Combine("NullDriver", "tags.xml")))
-                new TagDefinitionXmlDecoder(true).DecodeTags(tags, xml);
-            tags.CreateTag<TagBool>("FO_GATED");   // the test menu's gated screen
+            if (tags == null)
+            {
+                tags = new TagsManager();
+                using (var xml = new StreamReader(Path.Combine("NullDriver", "tags.xml")))
+                    new TagDefinitionXmlDecoder(true).DecodeTags(tags, xml);
+                tags.CreateTag<TagBool>("FO_GATED");   // the test menu's gated screen
+            }
             var shell = ShellHost.Start(tags);
             ((ShellHost.Service)shell.Service).Platform = new DesktopPlatform();
             try
@@ -164,6 +168,20 @@ namespace NumaView.Tests
                 tags.FindByName("SV_SERIAL_NUMBER").ValueStr = "1234";
                 Assert.True(ShellHost.Pump(2000, () => Get<HmiLabel>(screen, "lbValue4").Text == "1234"));
             });
+        }
+
+        [Fact]
+        public void SystemInfoShowsThisComputersMemoryAndDiskAsTheInstrumentReadsThemOnTheRefresh()
+        {
+            string total = File.ReadAllLines("/proc/meminfo").First(l => l.StartsWith("MemTotal:")).Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries)[1];
+            using (var host = ConfigScreenTests.StartInstrument())
+                With("systeminfo", (shell, screen, tags) =>
+                {
+                    Assert.Equal(int.Parse(total).ToString("#,##0") + " KB", Get<HmiLabel>(screen, "lbValue4").Text);
+                    Assert.Equal(Environment.Version.ToString(), Get<HmiLabel>(screen, "lbValue3").Text);
+                    Assert.NotEqual("0 KB", Get<HmiLabel>(screen, "lbValue6").Text);
+                    Assert.False(tags.FindByName<TagBool>("REFRESH_INSTRUMENT_SETTINGS").Value);   // answered, ready for the next
+                }, (TagsManager)host.Tags);
         }
 
         [Fact]

@@ -325,6 +325,29 @@ namespace NumaView.Tests
         }
 
         [Fact]
+        public void OnARemoteHmiTheScreensOnTheInstrumentsUsbFolderSayTheyAreForItsFrontPanel()
+        {
+            HmiShellv2 shell = ShellHost.Start(ShellHost.NewTags());
+            Configuration.ApplicationType mode = Configuration.applicationType;
+            Configuration.applicationType = Configuration.ApplicationType.REMOTE;
+            try
+            {
+                HmiScreen screen = ScreenFactory.GetScreen("usbutility", shell);
+                shell.AddScreen(screen);
+                screen.OnInitialize();
+                Assert.IsType<Cylavel.HMI.Controls.Screens.UnavailableScreen>(screen);
+                Assert.Equal("USB Utility", screen.Title);
+                Assert.Equal(Localizer.GetRequiredString("ScreenAvailableFrontPanelOnly"), C(screen, "boxInfo").Text);
+                Assert.IsType<Cylavel.HMI.Controls.Screens.RemoteUpdateScreen>(ScreenFactory.GetScreen("remoteupdate", shell));   // it works through the tags
+            }
+            finally
+            {
+                Configuration.applicationType = mode;
+                ShellHost.Stop(shell);
+            }
+        }
+
+        [Fact]
         public void RemoteUpdateAsksTheInstrumentToPollThenToDownload()
         {
             With("remoteupdate", (screen, tags) =>

@@ -160,7 +160,7 @@ namespace Cylavel.HMI
             {
                 Application.DoEvents();
                 HmiMenuScreen menuScreen = (HmiMenuScreen)item;
-                HmiScreen screen = ScreenFactory.GetScreen(item.Id, _shell);
+                HmiScreen screen = ScreenFactory.GetScreen(item.Id, _shell, item.Label);
                 if (screen != null)
                 {
                     string id = menuScreen.Id.ToLower();

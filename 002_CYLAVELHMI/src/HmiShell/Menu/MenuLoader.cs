@@ -29,7 +29,6 @@ namespace Cylavel.HMI.Menu
                     Screens =
                     {
                         new HmiMenuScreen { Id = "GenerateScreen", Label = "Generate" },
-                        new HmiMenuScreen { Id = "GenerateScreenT703", Label = "Generate T703" },
                     },
                 },
                 new HmiMenuGroup
@@ -174,8 +173,6 @@ namespace Cylavel.HMI.Menu
                     {
                         new HmiMenuScreen { Id = "statuslog", Label = "System Log" },
                         new HmiMenuScreen { Id = "skin", Label = "Skin" },
-                        new HmiMenuScreen { Id = "dummy", Label = "Dummy" },
-                        new HmiMenuScreen { Id = "unavailable", Label = "Unavailable" },
                         new HmiMenuScreen { Id = "debug1", Label = "Debug Screen 1", Access = HmiSecurityAccess.Level.Two },
                         new HmiMenuScreen { Id = "debug2", Label = "Debug Screen 2", Access = HmiSecurityAccess.Level.Two },
                     },

@@ -26,9 +26,8 @@ namespace Cylavel.HMI
             { "ConfigHomeScreen", () => new ConfigHomeScreen("Home Screen Setup") },
             { "ConfigDashboardScreen", () => new ConfigDashboardScreen("Dashboard Setup") },
 
-            // gas generation
-            { "GenerateScreen", () => new GenerateScreen("Generate") },
-            { "GenerateScreenT703", () => new GenerateScreenT703("Generate") },
+            // gas generation: the T703 has its own screen, which its step panels (StepExecSeqScreen, ExecLevScreen) expect
+            { "GenerateScreen", () => Configuration.Instance.InstrumentFamily == "703" ? (HmiScreen)new GenerateScreenT703("Generate") : new GenerateScreen("Generate") },
 
             // sequences, steps and levels
             { "configsequences", () => new ConfigSequencesScreen("Sequences") },
@@ -110,13 +109,13 @@ namespace Cylavel.HMI
             { "configtransfer", () => new Controls.Screens.ConfigTransferScreen("Configuration Transfer") },
             { "instrumentreset", () => new Controls.Screens.InstrumentReset("Factory Reset") },
 
-            // USB, update and file transfer
-            { "usbutility", () => new UsbUtilityScreen("USB Utility") },
-            { "usbdasdownload", () => new UsbDasDownloadScreen("DAS Download") },
-            { "usbtableupload", () => new USBTableUploadScreen("Table Upload") },
-            { "uploadlogo", () => new UsbLogoUpdateScreen("Logo Upload") },
-            { "reportgeneration", () => new ReportGenerationScreen("Report Generation") },
-            { "languageselect", () => new LanguageSelectScreen() },
+            // USB, update and file transfer: the screens on the instrument's own USB folder are for its front panel
+            { "usbutility", () => FrontPanelOnly("USB Utility", () => new UsbUtilityScreen("USB Utility")) },
+            { "usbdasdownload", () => FrontPanelOnly("DAS Download", () => new UsbDasDownloadScreen("DAS Download")) },
+            { "usbtableupload", () => FrontPanelOnly("Table Upload", () => new USBTableUploadScreen("Table Upload")) },
+            { "uploadlogo", () => FrontPanelOnly("Logo Upload", () => new UsbLogoUpdateScreen("Logo Upload")) },
+            { "reportgeneration", () => FrontPanelOnly("Report Generation", () => new ReportGenerationScreen("Report Generation")) },
+            { "languageselect", () => FrontPanelOnly("Language Select", () => new LanguageSelectScreen()) },
             { "remoteupdate", () => new RemoteUpdateScreen("Remote Update") },
 
             // data log and events
@@ -124,11 +123,9 @@ namespace Cylavel.HMI
             { "configdatalog", () => new ConfigDatalogScreen("Data Log Setup") },
             { "configevent", () => new ConfigEventScreen("Events") },
 
-            // system log, status and placeholders
+            // system log and status
             { "statuslog", () => new SysLogScreen("System Log") },
             { "skin", () => new SkinScreen() },
-            { "dummy", () => new DummyScreen("Dummy", "Dummy Screen") },
-            { "unavailable", () => new UnavailableScreen("Unavailable") },
 
         };
 
@@ -148,13 +145,22 @@ namespace Cylavel.HMI
             }
         }
 
-        /// <summary>The screen for the id, or null when the id is unknown or the screen fails to build.</summary>
-        public static HmiScreen GetScreen(string id, IHmiShellEngine shell)
+        /// <summary>A screen on the instrument's USB folder: on a REMOTE HMI, which has not that folder, the UnavailableScreen.</summary>
+        private static HmiScreen FrontPanelOnly(string title, Func<HmiScreen> create)
+        {
+            return Configuration.applicationType == Configuration.ApplicationType.REMOTE ? new UnavailableScreen(title) : create();
+        }
+
+        /// <summary>
+        /// The screen for the id; for an id it does not know, a DummyScreen titled with the entry's label; null when the
+        /// screen fails to build.
+        /// </summary>
+        public static HmiScreen GetScreen(string id, IHmiShellEngine shell, string label = null)
         {
             Func<HmiScreen> create;
             if (id == null || !Screens.TryGetValue(id, out create))
             {
-                return null;
+                return new DummyScreen(id, label);
             }
             try
             {

@@ -10,8 +10,8 @@ namespace Cylavel.HMI.Controls.Screens
     /// <summary>
     /// Concentration zero or span check of the gases the calibration setup sub-screen (MultiCalSetupScreen) picks:
     /// where the instrument gives a choice of gas, range or valve the setup opens first, and its Start configures the
-    /// calibration here and starts it. The configured gases' concentrations show above the buttons; Targets opens their
-    /// target values (MultiTargetScreen).
+    /// calibration here and starts it. The configured gases' concentrations and the calibration's state (CONC_CAL_STATE)
+    /// show above the buttons; Targets opens their target values (MultiTargetScreen).
     /// </summary>
     public class MultiConcCalScreen : HmiScreen
     {
@@ -19,6 +19,7 @@ namespace Cylavel.HMI.Controls.Screens
         bool doSpan;
         string calRangeValue = "RANGE1";
         TagEnum calCmd;
+        TagEnum calState;
         TagEnum calRange;
         MultiCalSetupScreen setupScreen;
         MultiTargetScreen targetScreen;
@@ -45,6 +46,7 @@ namespace Cylavel.HMI.Controls.Screens
             btStart.Text = Localizer.GetRequiredString("Start");
             btStop.Text = Localizer.GetRequiredString("Stop");
             btTargets.Text = Localizer.GetRequiredString(doSpan ? "SpanTargetValues" : "ZeroTargetValues");
+            lbStatus.Text = Localizer.GetRequiredString("Status") + ":";
             applySkin();
         }
 
@@ -59,6 +61,7 @@ namespace Cylavel.HMI.Controls.Screens
             try
             {
                 calCmd = Shell.TagsManager.FindByName<TagEnum>("CONC_CAL_CONTROL");
+                calState = Shell.TagsManager.FindByName<TagEnum>("CONC_CAL_STATE");
                 calRange = Shell.TagsManager.FindByName<TagEnum>("CAL_RANGE");
                 setupScreen.OnInitialize();
             }
@@ -76,6 +79,8 @@ namespace Cylavel.HMI.Controls.Screens
         {
             try
             {
+                calState.OnTagValueChange += OnCalStateChange;
+                updateCalStatus();
                 setupScreen.OnGotFocus();
                 if (setupScreen.CanConfigure())
                 {
@@ -100,6 +105,7 @@ namespace Cylavel.HMI.Controls.Screens
         {
             if (setupScreen.Visible) setupScreen.CloseScreen();
             if (targetScreen.Visible) targetScreen.CloseScreen();
+            calState.OnTagValueChange -= OnCalStateChange;
             base.OnLostFocus();
         }
 
@@ -129,9 +135,29 @@ namespace Cylavel.HMI.Controls.Screens
             }
         }
 
+        /// <summary>Shows the instrument's state of the calibration.</summary>
+        void updateCalStatus()
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new MethodInvoker(updateCalStatus));
+                return;
+            }
+
+            switch (calState.ValueStr)
+            {
+                case "CHECKING_ZERO": lbStatusVal.Text = Localizer.GetRequiredString("CheckingZero"); break;
+                case "CHECKING_SPAN": lbStatusVal.Text = Localizer.GetRequiredString("CheckingSpan"); break;
+                case "CANCELED": lbStatusVal.Text = Localizer.GetRequiredString("Canceled"); break;
+                default: lbStatusVal.Text = Localizer.GetRequiredString("Idle"); break;
+            }
+        }
+
         void applySkin()
         {
             HmiSkinner.Apply(this);
+            HmiSkinner.Apply(lbStatus, SkinType.Light);
+            HmiSkinner.Apply(lbStatusVal, SkinType.Light);
             HmiSkinner.Apply(panelControl, SkinType.Light);
             HmiSkinner.Apply(btStart, SkinType.Light);
             HmiSkinner.Apply(btStop, SkinType.Light);
@@ -160,6 +186,11 @@ namespace Cylavel.HMI.Controls.Screens
         {
             targetScreen.OpenScreen();
         }
+
+        void OnCalStateChange(object sender, TagEventArgs e)
+        {
+            updateCalStatus();
+        }
         #endregion
 
         #region form crap
@@ -169,11 +200,15 @@ namespace Cylavel.HMI.Controls.Screens
         HmiButton btTargets;
         HmiRoundPanel panelGas;
         GasDisplayWidget[] gasDisplays;
+        HmiLabel lbStatus;
+        HmiLabel lbStatusVal;
 
         private void InitializeComponent()
         {
             this.panelGas = new HmiRoundPanel();
             this.gasDisplays = new GasDisplayWidget[] { new GasDisplayWidget(), new GasDisplayWidget(), new GasDisplayWidget() };
+            this.lbStatus = new HmiLabel();
+            this.lbStatusVal = new HmiLabel();
             this.panelControl = new HmiRoundPanel();
             this.btStart = new HmiButton();
             this.btStop = new HmiButton();
@@ -191,6 +226,20 @@ namespace Cylavel.HMI.Controls.Screens
                 this.gasDisplays[i].Visible = false;
                 this.panelGas.Controls.Add(this.gasDisplays[i]);
             }
+            // 
+            // lbStatus, lbStatusVal: the calibration's state below the gases
+            // 
+            this.lbStatus.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Regular);
+            this.lbStatus.Location = new System.Drawing.Point(12, 240);
+            this.lbStatus.Name = "lbStatus";
+            this.lbStatus.Size = new System.Drawing.Size(120, 40);
+            this.lbStatus.Text = "Status:";
+            this.lbStatusVal.Font = new System.Drawing.Font("Arial", 16F, System.Drawing.FontStyle.Bold);
+            this.lbStatusVal.Location = new System.Drawing.Point(140, 240);
+            this.lbStatusVal.Name = "lbStatusVal";
+            this.lbStatusVal.Size = new System.Drawing.Size(400, 40);
+            this.panelGas.Controls.Add(this.lbStatus);
+            this.panelGas.Controls.Add(this.lbStatusVal);
             this.panelGas.BackColor = System.Drawing.Color.Black;
             this.panelGas.Location = new System.Drawing.Point(7, 3);
             this.panelGas.Name = "panelGas";

@@ -36,6 +36,9 @@ namespace Cylavel.HMI.Controls.Screens
         private bool calGraph;
         private CESingleCalibrationTargetScreen targetPointScreen;
 
+        /// <summary>Whether the screen calibrates range 2 (its target sub-screen edits that range's target).</summary>
+        public bool UseRange2 { get { return useRange2; } }
+
         public CESingleCalibrationScreen(string title, string calType)
             : this(title, calType, false)
         {

@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Reflection;
 using System.Threading;
 using Cylavel;
 using Cylavel.Common;
@@ -81,6 +84,18 @@ namespace NumaView.Tests
         {
             Assert.Equal("No network interface", Localizer.GetRequiredString("NoNetworkInterface"));
             Assert.Throws<Exception>(() => Localizer.GetRequiredString("NoSuchKey"));
+        }
+
+        [Fact]
+        public void NoEnglishStringRepeatsItsKeyAsAPlaceholder()
+        {
+            Localizer.GetString("Status");     // loaded on the default family
+            var common = (CylavelResourceManager)typeof(Localizer).GetField("common", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            foreach (DictionaryEntry entry in common.Generic.GetResourceSet(CultureInfo.InvariantCulture, true, true))
+            {
+                string text = ((string)entry.Value).ToLowerInvariant();
+                Assert.False(new[] { " msg", " info", " help", " title", " symbol", " shadow" }.Any(text.EndsWith), entry.Key + "=" + entry.Value);
+            }
         }
     }
 }

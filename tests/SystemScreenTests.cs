@@ -104,6 +104,24 @@ namespace NumaView.Tests
         }
 
         [Fact]
+        public void LeavingTheCommScreenWithAnUnappliedChangeAsksInASentenceUnderAReadableTitle()
+        {
+            With("comm1", (shell, screen, tags) =>
+            {
+                Get<TouchListBoxA>(screen, "listBoxVars").SelectedIndex = 0;
+                OnDialog(d => { All(d).OfType<TouchListBox>().First(l => l.Visible).SelectedIndex = 1; Press(d, "OK"); });
+                Press(screen, "Edit");
+
+                Label title = null;
+                Func<string> texts = OnDialog(d => { title = (Label)All(d).First(c => c.GetType().Name == "MessageBox").Controls[0]; Press(d, "YES"); });
+                screen.OnLostFocus();
+                Assert.Contains("Changes will be lost|The changes have not been applied and will be lost. Apply them now?", texts());
+                Assert.NotEqual(title.BackColor.ToArgb(), title.ForeColor.ToArgb());
+                Assert.Equal("19200", tags.FindByName("COM1_BAUD_RATE").ValueStr);
+            });
+        }
+
+        [Fact]
         public void DateTimeScreenReportsThatThePlatformRefusesToSetTheClock()
         {
             With("datetime", (shell, screen, tags) =>
@@ -132,11 +150,11 @@ namespace NumaView.Tests
                 Assert.True(zones.Items.Count > 1);
                 Func<string> tz = OnDialog(m => Press(m, "OK"));
                 zones.SelectedIndex = zones.SelectedIndex == 0 ? 1 : 0;
-                Assert.Contains("Set time zone not supported", tz());
+                Assert.Contains("Setting the time zone is not supported.", tz());
 
                 Func<string> dst = OnDialog(m => Press(m, "OK"));
                 ShellHost.Click(Get<HmiCheckbox>(screen, "cbDST"));
-                Assert.Contains("Set DST not supported", dst());
+                Assert.Contains("Setting daylight saving time is not supported.", dst());
             });
         }
 
@@ -153,7 +171,7 @@ namespace NumaView.Tests
                 screen.OnLostFocus();
                 screen.OnGotFocus();
                 var options = Get<TouchListBoxA>(screen, "tlb_factoryoptions").Items;
-                Assert.Equal("No added FO", ((TouchListDefaultItemA)options.Single()).Text);
+                Assert.Equal("No factory options added", ((TouchListDefaultItemA)options.Single()).Text);
                 var option = tags.FindByName<TagBool>("FO_O3_GEN");
                 option.HmiLabel = "O3 generator";
                 option.Value = true;
@@ -196,12 +214,12 @@ namespace NumaView.Tests
                 With("configtransfer", (shell, screen, tags) =>
                 {
                     OnDialog(d => Press(d, "YES"));
-                    Press(screen, "Import cfg");
+                    Press(screen, "Import Config Settings into NumaView");
                     Assert.Equal("READ_CONFIG", tags.FindByName("PERSIST_CONFIG_CONTROL").ValueStr);
                     Assert.True(tags.FindByName<TagBool>("DISABLE_TAG_UPDATES_FROM_MANAGED_TO_NATIVE").Value);
 
                     tags.FindByName("PERSIST_CONFIG_STATE").ValueStr = "READING_SUCCESS";
-                    Assert.True(ShellHost.Pump(2000, () => Get<HmiLabel>(screen, "lbStatusVal").Text == "Cfg xfer success"));
+                    Assert.True(ShellHost.Pump(2000, () => Get<HmiLabel>(screen, "lbStatusVal").Text == "Import succeeded."));
                     Assert.Equal("NONE", tags.FindByName("PERSIST_CONFIG_CONTROL").ValueStr);
                 });
             }
@@ -219,7 +237,7 @@ namespace NumaView.Tests
                 Press(screen, "Perform instrument reset");
                 Assert.Equal(Path.Combine(Configuration.ConfigFolder, "tags.xml"), File.ReadAllLines(file)[0]);
                 Assert.False(Get<HmiButton>(screen, "btPerformInstrumentReset").Enabled);
-                Assert.Equal("Instrument reset pending status", Get<HmiLabel>(screen, "lbStatusVal").Text);
+                Assert.Equal("Reset pending: cycle the power.", Get<HmiLabel>(screen, "lbStatusVal").Text);
 
                 Press(screen, "Cancel instrument reset");
                 Assert.False(File.Exists(file));
@@ -309,7 +327,7 @@ namespace NumaView.Tests
                     Assert.True(ShellHost.Pump(5000, () => message() != null));
                     Utility.TimeSyncer.timestateTag = null;   // the next user looks its tags up again
                     Utility.TimeSyncer.manualTag = null;
-                    Assert.Contains("Network time error", message());
+                    Assert.Contains("Network time sync failed.", message());
                     Assert.Equal(0x1B, request[0]);
                     Assert.Equal("ERROR", tags.FindByName("TIME_SYNC_STATE").ValueStr);
                     Assert.Equal("ERROR", tags.FindByName("LAST_INSTRUMENT_TIME_SYNCED").ValueStr);

@@ -62,6 +62,7 @@ namespace Cylavel.HMI.Controls.Editors
     public void ShowMessage(string title, string message, MessageBoxButtons buttons, Color color)
     {
       labelTitle.BackColor = color;
+      labelTitle.ForeColor = color.GetBrightness() > 0.5f ? Color.Black : Color.White;  // readable on the shell's white alert colour
       labelTitle.Text = title;
       labelMessage.Text = message;
       switch (buttons)

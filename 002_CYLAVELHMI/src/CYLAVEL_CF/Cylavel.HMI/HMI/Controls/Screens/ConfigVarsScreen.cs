@@ -579,6 +579,7 @@ namespace Cylavel.HMI.Controls.Screens
             this.boxInfo.Name = "boxInfo";
             this.boxInfo.Size = new System.Drawing.Size( 206, 117 );
             this.boxInfo.Text = "Select VAR then touch Edit to change the value.";
+            this.boxInfo.WrapperMode = BeeMobile.TransparentControls.WrapperMode.WordWrap;
             // 
             // btEdit
             // 

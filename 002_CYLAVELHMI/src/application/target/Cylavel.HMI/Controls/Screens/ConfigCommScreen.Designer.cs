@@ -71,6 +71,7 @@ namespace Cylavel.HMI.Controls.Screens
             this.boxInfo.Size = new System.Drawing.Size(206, 117);
             this.boxInfo.Text = "Select item then touch Edit to change the value.  Touch Accept when done to apply" +
                 " changes.";
+            this.boxInfo.WrapperMode = BeeMobile.TransparentControls.WrapperMode.WordWrap;
             // 
             // listBoxVars
             // 

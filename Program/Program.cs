@@ -69,6 +69,7 @@ namespace Cylavel
             private RemoteTagServer _server;
             private RemoteTagClient _client;
             private MulticastTraceListener _log;
+            private System.Threading.Timer _flush;
             private readonly List<ICylavelTask> _tasks = new List<ICylavelTask>();
 
             public CylavelServiceLocator Service { get; private set; }
@@ -99,7 +100,7 @@ namespace Cylavel
                 {
                     new TagDefinitionXmlDecoder(true).DecodeTags(tags, xml);
                 }
-                tags.OnInitialize(true);
+                tags.OnInitialize();   // the non-volatile tags (the instrument's settings) keep their values from tags.xml
                 new LITableSync(tags).Start();   // keeps the instrument's tables (group TABLE) in step with the tag tables
                 FeatureLicense.UpdateLicensedFeatures();
 
@@ -112,6 +113,7 @@ namespace Cylavel
                 host._server = new RemoteTagServer(tags, IPAddress.Parse(rs.TagUpdateGroup), rs.TagUpdatePort, rs.TagUpdateTTL, rs.TagControlPort, IPAddress.Any);
                 host._server.Open();
 
+                host._flush = new System.Threading.Timer(s => Utility.Tags.ForceImmediateFlush(tags), null, conf.TagsPersistence_sec * 1000, conf.TagsPersistence_sec * 1000);   // writes the tag set back to tags.xml
                 host._tasks.Add(new DataLoggerTask());
                 foreach (ICylavelTask task in host._tasks)
                 {
@@ -137,6 +139,7 @@ namespace Cylavel
 
             public void Dispose()
             {
+                if (_flush != null) _flush.Dispose();
                 foreach (ICylavelTask task in _tasks)
                     task.TaskShutdown();
                 if (_server != null) _server.Close();

@@ -6,6 +6,7 @@ using System.Threading;
 using Cylavel;
 using Cylavel.Common;
 using Cylavel.Common.Messaging;
+using Cylavel.DataLogger;
 using Cylavel.Library.Service;
 using Cylavel.Tags.Remoting;
 using Xunit;
@@ -21,15 +22,21 @@ namespace NumaView.Tests
             return condition();
         }
 
-        [Fact]
-        public void InstrumentModeServesTheDriversTagsToARemoteHmi()
+        // installs the NullDriver and its tag set as start.sh does
+        static Configuration InstallInstrument()
         {
-            // install the NullDriver and its tag set as start.sh does
             Configuration.applicationType = Configuration.ApplicationType.INSTRUMENT;
             Configuration conf = Configuration.Instance;
             Configuration.InitializeApplicationFolders();
             File.Copy(Path.Combine("NullDriver", conf.InstrumentDriver), Path.Combine(Configuration.DriverFolder, conf.InstrumentDriver), true);
             File.Copy(Path.Combine("NullDriver", conf.XmlTags), conf.GetConfigurationPath(conf.XmlTags), true);
+            return conf;
+        }
+
+        [Fact]
+        public void InstrumentModeServesTheDriversTagsToARemoteHmi()
+        {
+            Configuration conf = InstallInstrument();
 
             using (Program.Host host = Program.Host.StartInstrument(new string[0]))
             {
@@ -50,6 +57,33 @@ namespace NumaView.Tests
                 {
                     client.Close();
                 }
+            }
+        }
+
+        [Fact]
+        public void ARestartKeepsTheSettingsOfThePeriodicallyFlushedTagSetAndResetsTheRest()
+        {
+            Configuration conf = InstallInstrument();
+            conf.TagsPersistence_sec = 1;
+            try
+            {
+                using (Program.Host host = Program.Host.StartInstrument(new string[0]))
+                {
+                    host.Tags.FindByName("SV_DAS_HOLD_OFF").ValueStr = "20";         // a setting (non-volatile)
+                    host.Tags.FindByName("ACTIVE_SEQUENCE_NAME").ValueStr = "SEQ 1";  // a state (volatile)
+                    Assert.True(WaitFor(() => host.Tags.FindByName("TAGS_FLUSH_STATE").ValueStr == "SUCCESS"), "the start flushes the tag set every TagsPersistence_sec");
+                }
+
+                using (Program.Host host = Program.Host.StartInstrument(new string[0]))
+                {
+                    Assert.Equal("20", host.Tags.FindByName("SV_DAS_HOLD_OFF").ValueStr);
+                    Assert.Equal("", host.Tags.FindByName("ACTIVE_SEQUENCE_NAME").ValueStr);
+                    WaitFor(() => DatalogEngine.Instance.State == DatalogEngine.ENGINE_STATE.RUNNING);   // the process's one datalog engine stops only once running
+                }
+            }
+            finally
+            {
+                conf.TagsPersistence_sec = 600;
             }
         }
 

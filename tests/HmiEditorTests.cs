@@ -122,6 +122,20 @@ namespace NumaView.Tests
         }
 
         [Fact]
+        public void DateEditorOpensWithTheTimeItHoldsSelectedAndInView()
+        {
+            var shown = new List<int>();
+            OnDialog(d =>
+            {
+                foreach (var list in new[] { "listLeft", "listCenter" }.Select(n => Find<TouchListBox>(d, l => l.Name == n)))
+                    shown.Add(list.FirstViewableItemIndex <= list.SelectedIndex && list.SelectedIndex <= list.LastViewableItemIndex ? list.SelectedIndex : -1);
+                Press(d, "CANCEL");
+            });
+            With(shell => shell.ShowEditor(new DateTime(2026, 3, 4, 23, 40, 0, DateTimeKind.Local), true, true));
+            Assert.Equal(new[] { 23, 40 }, shown);
+        }
+
+        [Fact]
         public void ListEditorCancelledKeepsTheSelection()
         {
             var list = new[] { "a", "b", "c" }.Select(s => StringPicker.CreateTuple(s, s)).ToList();

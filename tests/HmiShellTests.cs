@@ -231,6 +231,7 @@ namespace NumaView.Tests
                 var missing = ShellHost.OpenFromMenu(shell, "Missing");
                 Assert.IsType<Cylavel.HMI.Controls.Screens.DummyScreen>(missing);
                 Assert.Equal("Missing", ShellHost.Find<HmiLabel>(missing, "labelTitle").Text);
+                Assert.Equal("Missing", missing.Title);   // the top bar's text
                 var home = (ProbeScreen)shell.FindScreen("HomeScreen");
                 Assert.Equal(1, home.Initialized);
                 Assert.NotNull(shell.FindScreen("SetupProbeScreen"));

@@ -106,6 +106,32 @@ namespace NumaView.Tests
         }
 
         [Fact]
+        public void ASkinnedScreenLeavesItsControlsTheTextColourTheyHad()
+        {
+            var shell = ShellHost.Start(ShellHost.NewTags());
+            try
+            {
+                var screen = shell.FindScreen("HomeScreen");
+                var label = new Label();
+                var button = new HmiButton { DisabledColor = Color.Empty };   // as the designers leave it
+                var panel = new Panel();
+                panel.Controls.Add(label);
+                screen.Controls.Add(panel);
+                screen.Controls.Add(button);
+                Color before = label.ForeColor;
+                var skin = new HmiSkin();
+                skin.Screen.Text = Color.Lime;
+                shell.ApplySkin(skin);
+                Assert.Equal(Color.Lime, screen.ForeColor);
+                button.Enabled = false;
+                Color disabled = ((Control)button).ForeColor;
+                button.Enabled = true;
+                Assert.Equal(new[] { before, before, before }, new[] { label.ForeColor, disabled, ((Control)button).ForeColor });   // as in .NET CF, not the screen's
+            }
+            finally { ShellHost.Stop(shell); }
+        }
+
+        [Fact]
         public void LogEventKeepsTheLast200EventMessagesNewestFirst()
         {
             var tag = new TagEvent("LAMP_EVENT");

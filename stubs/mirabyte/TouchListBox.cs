@@ -1,5 +1,5 @@
 // Stand-in for mirabyte.Mobile.TouchControls2.TouchListBox (mirabyte Touch Controls for .NET CF): a list that
-// owner-draws its items one under the other, scrolls by drag or wheel, keeps SelectedIndex and reports
+// owner-draws its items one under the other, scrolls by drag or wheel, keeps SelectedIndex (in view) and reports
 // selection changes and item clicks. Written from the HMI's calls; no animation, no cache.
 using System;
 using System.Collections.Generic;
@@ -59,6 +59,7 @@ namespace mirabyte.Mobile.TouchControls2
             set
             {
                 if (value < -1 || value >= Items.Count) value = -1;
+                if (value >= 0) BringIntoView(value);
                 if (value == _selectedIndex) return;
                 int old = _selectedIndex;
                 _selectedIndex = value;
@@ -110,6 +111,17 @@ namespace mirabyte.Mobile.TouchControls2
         private int Clamp(int offset)
         {
             return Math.Max(0, Math.Min(offset, TotalHeight() - ClientSize.Height));
+        }
+
+        /// <summary>Scrolls the list, where needed, so that the item is in view.</summary>
+        private void BringIntoView(int index)
+        {
+            int top = 0;
+            for (int i = 0; i < index; i++) top += Items[i].Height;
+            int offset = Clamp(Math.Max(Math.Min(_offset, top), top + Items[index].Height - ClientSize.Height));
+            if (offset == _offset) return;
+            _offset = offset;
+            Redraw();
         }
 
         /// <summary>Index of the item at the given y of the control, or -1.</summary>

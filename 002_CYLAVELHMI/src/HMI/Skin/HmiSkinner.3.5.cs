@@ -27,6 +27,7 @@ namespace Cylavel.HMI.Skin
 
         public void Apply(HmiScreen screen)
         {
+            keepForeColor(screen.Controls);   // as in .NET CF, a control does not take the screen's text colour
             screen.BackColor = Skin.Screen.Background;
             screen.ForeColor = Skin.Screen.Text;
         }
@@ -290,6 +291,20 @@ namespace Cylavel.HMI.Skin
                 default:
 
                     break;
+            }
+        }
+        #endregion
+
+        #region Private Methods
+        private static void keepForeColor(Control.ControlCollection controls)
+        {
+            foreach (Control ctl in controls)
+            {
+                ctl.ForeColor = ctl.ForeColor;
+                HmiButton btn = ctl as HmiButton;   // its Enabled sets its own colours; an empty one would be the screen's again
+                if (btn != null && btn.ForeColor.IsEmpty) btn.ForeColor = ctl.ForeColor;
+                if (btn != null && btn.DisabledColor.IsEmpty) btn.DisabledColor = ctl.ForeColor;
+                keepForeColor(ctl.Controls);
             }
         }
         #endregion

@@ -167,6 +167,7 @@ namespace Cylavel.HMI.Controls.Screens
             HmiSkinner.Apply(pnlDateTime, SkinType.Light);
             HmiSkinner.Apply(pnl_props, SkinType.Light);
             HmiSkinner.Apply(pnl_interval, SkinType.Light);
+            HmiSkinner.Apply(btn_sync, SkinType.Light);
         }
 
         /// <summary>

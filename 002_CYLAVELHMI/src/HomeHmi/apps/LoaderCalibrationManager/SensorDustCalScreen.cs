@@ -162,6 +162,10 @@ namespace Cylavel.HMI.Controls.Screens
             HmiSkinner.Apply(this);
             HmiSkinner.Apply(panelMain, SkinType.Light);
             HmiSkinner.Apply(panelPMT, SkinType.Light);
+            HmiSkinner.Apply(btRightAdj, SkinType.Light);
+            HmiSkinner.Apply(btLeftAdj, SkinType.Light);
+            HmiSkinner.Apply(btStart, SkinType.Regular);
+            HmiSkinner.Apply(btStop, SkinType.Regular);
             tmwPeakChannelCounts.skinBright();
             tmwPmtSetting.skinBright();
             tmwPeakChannel.skinBright();

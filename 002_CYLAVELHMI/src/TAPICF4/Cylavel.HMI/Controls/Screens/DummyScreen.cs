@@ -9,7 +9,7 @@ namespace Cylavel.HMI.Controls.Screens
     public class DummyScreen : HmiScreen
     {
         public DummyScreen(string name, string title)
-            : base(name)
+            : base(title)
         {
             InitializeComponent();
 

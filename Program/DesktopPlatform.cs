@@ -139,9 +139,9 @@ namespace Cylavel
 
         #endregion
 
+        /// <summary>The language of the texts; numbers and dates keep one format whatever the language.</summary>
         public void SetSystemCulture(CultureInfo culture)
         {
-            Thread.CurrentThread.CurrentCulture = culture;
             Thread.CurrentThread.CurrentUICulture = culture;
         }
 

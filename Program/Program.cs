@@ -164,6 +164,7 @@ namespace Cylavel
                 if (_flush != null) _flush.Dispose();
                 foreach (ICylavelTask task in _tasks)
                     task.TaskShutdown();
+                if (_driver != null) Utility.Tags.ForceImmediateFlush(Tags);   // a normal stop keeps the last changes in tags.xml
                 if (_server != null) _server.Close();
                 if (_client != null) _client.Close();
                 if (_log != null)

@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Cylavel;
 using Cylavel.Common;
@@ -12,6 +13,7 @@ using Cylavel.Common.Messaging;
 using Cylavel.DataLogger;
 using Cylavel.Library.Localization;
 using Cylavel.Library.Service;
+using Cylavel.Tags;
 using Cylavel.Tags.Remoting;
 using Microsoft.Win32;
 using Xunit;
@@ -36,6 +38,13 @@ namespace NumaView.Tests
             File.Copy(Path.Combine("NullDriver", conf.InstrumentDriver), Path.Combine(Configuration.DriverFolder, conf.InstrumentDriver), true);
             File.Copy(Path.Combine("NullDriver", conf.XmlTags), conf.GetConfigurationPath(conf.XmlTags), true);
             return conf;
+        }
+
+        // the value of each tag in a tags.xml text but the clock's
+        static string[] Values(string xml)
+        {
+            return Regex.Matches(xml, "<Tag type=\"\\w+\" Name=\"([^\"]+)\"[^>]* Value=\"([^\"]*)\"").Cast<Match>()
+                .Where(m => m.Groups[1].Value != "INSTRUMENT_TIME").Select(m => m.Groups[1].Value + "=" + m.Groups[2].Value).ToArray();
         }
 
         [Fact]
@@ -92,6 +101,22 @@ namespace NumaView.Tests
             }
         }
 
+        [Fact]
+        public void ASettingChangedJustBeforeANormalStopIsThereAtTheNextStart()
+        {
+            InstallInstrument();
+            using (Program.Host host = Program.Host.StartInstrument(new string[0]))
+            {
+                host.Tags.FindByName("SV_DAS_HOLD_OFF").ValueStr = "25";   // long before the periodic flush
+                WaitFor(() => DatalogEngine.Instance.State == DatalogEngine.ENGINE_STATE.RUNNING);
+            }
+            using (Program.Host host = Program.Host.StartInstrument(new string[0]))
+            {
+                Assert.Equal("25", host.Tags.FindByName("SV_DAS_HOLD_OFF").ValueStr);
+                WaitFor(() => DatalogEngine.Instance.State == DatalogEngine.ENGINE_STATE.RUNNING);
+            }
+        }
+
         class Ping : MessageBase<Ping>
         {
             public Ping() : base(1, 0) { }
@@ -134,6 +159,18 @@ namespace NumaView.Tests
             object[] before = names.Select(n => key.GetValue(n)).ToArray();
             key.Close();
             CultureInfo culture = Thread.CurrentThread.CurrentCulture, uiCulture = Thread.CurrentThread.CurrentUICulture;
+            Configuration conf = InstallInstrument();
+            string path = conf.GetConfigurationPath(conf.XmlTags);
+            Func<double> startAndStop = () =>
+            {
+                using (Program.Host host = Program.Host.StartInstrument(new string[0]))
+                {
+                    WaitFor(() => DatalogEngine.Instance.State == DatalogEngine.ENGINE_STATE.RUNNING);
+                    return host.Tags.FindByName<TagDouble>("CAL1_FLOW_RANGE").Value;
+                }
+            };
+            startAndStop();   // tags.xml as the stop writes it
+            string[] written = Values(File.ReadAllText(path));
             Func<LanguageRegistry.REGISTRY_KEY_VALUE_NAME, string> read = name => { string value; LanguageRegistry.Read(name, out value); return value; };
             try
             {
@@ -146,6 +183,8 @@ namespace NumaView.Tests
                 Assert.Equal("fr-FR", read(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.CURRENT_LANGUAGE));
                 Assert.Equal(bool.FalseString, read(LanguageRegistry.REGISTRY_KEY_VALUE_NAME.COPY_LANGUAGE_PACK));
                 Assert.Equal("fr-FR", Thread.CurrentThread.CurrentUICulture.Name);
+                Assert.Equal(0.1, startAndStop());   // a comma-decimal language: the tag set keeps its numbers
+                Assert.Equal(written, Values(File.ReadAllText(path)));
 
                 File.Delete(strings);   // the next start: nothing to copy
                 Thread.CurrentThread.CurrentUICulture = uiCulture;

@@ -147,8 +147,10 @@ namespace NumaView.Tests
         public void ViewingALogFileShowsItsDatasetsAndPlotsTheRows()
         {
             tags.CreateTag<TagDatalog>("DL_VIEW", new TagDatalog.Properties { HmiLabel = "View", LogTags = "NO_CONC,SAMPLE_FLOW,DL_TIME_FORMAT" });
-            tags["DL_LAST_FLUSHED"].ValueStr = DateTime.Now.ToString();         // just flushed: the reader waits for no flush
             var t = Enumerable.Range(0, 3).Select(i => DateTime.Today.AddHours(9).AddMinutes(i)).ToArray();
+            Action newProcess = () => { foreach (string f in new[] { "dlFlushTag", "dlLastFlushTimeTag" })     // the reader keeps the first tag set's flush tags
+                typeof(DatalogFileReader).GetField(f, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null); };
+            newProcess();
             With(shell =>
             {
                 // the files as the engine writes them: the log and its metadata index
@@ -167,10 +169,11 @@ namespace NumaView.Tests
                     Assert.Equal(new[] { true, true, false }, List(viewer, "listDatasets").Items.Select(i => ((DatasetListItem)i).ShowIcon));
                     for (int i = 0; i < 3; i++)
                         Touch(viewer, "listDatasets", i);
-                    Press(viewer, "btnView");
+                    Press(viewer, "btnView");                                       // before the engine's first write: DL_LAST_FLUSHED as the tag set starts it
 
                     var filter = All(screen).OfType<DatalogFilter>().Single();
                     Assert.True(ShellHost.Pump(5000, () => Find(filter, "btnNewestTimestamp").Text == t[2].ToString()));   // the reader's newest row
+                    Assert.Equal("REQUEST_FLUSH", tags["DL_FLUSH"].ValueStr);       // the reader asked for a flush and went on
                     Assert.Equal(t[0].ToString(), Find(filter, "btnOldestTimestamp").Text);
                     Press(filter, "btPlot");
 
@@ -185,6 +188,7 @@ namespace NumaView.Tests
                 finally
                 {
                     foreach (string f in Directory.GetFiles(dir, "DL_VIEW*")) File.Delete(f);
+                    newProcess();
                 }
             });
         }

@@ -47,7 +47,7 @@ namespace Cylavel.Common
         {
             get
             {
-                if (Environment.OSVersion.Platform == PlatformID.WinCE) return @"\\USB Storage";
+                if (Environment.OSVersion.Platform == PlatformID.WinCE) return @"\USB Storage";
                 return Path.Combine(Directory.GetCurrentDirectory(), @"USB Storage");
             }
         }
@@ -250,7 +250,7 @@ namespace Cylavel.Common
             catch (Exception ex)
             {
                 Trace.WriteLine(ex.Message);
-                return null;
+                return new Configuration();
             }
 
         }

@@ -91,6 +91,10 @@ namespace Cylavel.Common.Messaging
         public DispatchResult DispatchMessage(IMessage msg)
         {
             byte[] raw = msg.Frame;
+            if (raw == null || raw.Length < 2)
+            {
+                return DispatchResult.InvalidMessage;
+            }
             byte id = RawMessage.GetId(raw);
             if (supportedMessages.Keys.Contains(id))
             {

@@ -285,8 +285,8 @@ namespace Cylavel.HMI.Controls.Screens {
 			}
 
 			if (target2 != null) {
-				if (Configuration.Instance.InstrumentFamily == "400" && doSpan)
-					pnl2.Visible = (optO3Gen != null) && optO3Gen.Value;
+				if (Configuration.Instance.InstrumentFamily == "400" && doSpan && optO3Gen != null)
+					pnl2.Visible = optO3Gen.Value;
 
 				btTarget2.Text = target2.EU.HmiValueStr;
 				lbUnits2.Text  = target2.EU.HmiUnitsStr;

@@ -48,7 +48,7 @@ namespace Cylavel.HMI.Controls.FullScreens
             if (tag2 != null)
                 hmiLabel2 = tag2.HmiLabel;
 
-            PlotTag(tag1, tag1.HmiLabel, range, tag2, hmiLabel2);
+            PlotTag(tag1, tag1 != null ? tag1.HmiLabel : string.Empty, range, tag2, hmiLabel2);
         }
         public void PlotTag(ITag tag1, string name1, double range, ITag tag2, string name2)
         {

@@ -97,6 +97,7 @@ namespace Cylavel.HMI.Controls
                     sz = Convert.ToInt32(g.MeasureString(str, Font).Width);
                 }
             }
+            g.Dispose();
             return str;
         }
         #endregion /* Private Methods. */

@@ -368,7 +368,8 @@ namespace Cylavel.HMI.Controls.Screens
         /// </summary>
         private void UpdateCurrentItemText()
         {
-            UpdateItemText((TouchListDefaultItemA)listBoxSeqs.Items[selectedIndex]);
+            if (selectedIndex >= 0 && selectedIndex < listBoxSeqs.Items.Count)
+                UpdateItemText((TouchListDefaultItemA)listBoxSeqs.Items[selectedIndex]);
         }
 
         /// <summary>

@@ -168,7 +168,7 @@ namespace Cylavel.HMI.Controls.Widgets
             else
             {
                 //Check if the tag is read only, in which case show it as a label.
-                if (myTag.IsReadOnly  || myReadOnly)
+                if ((myTag.IsReadOnly  || myReadOnly) && !myReadOnlyButton)
                 {                    
                     this.lbl_Value.Text = myTag.HmiValueStr;                   
                 }
@@ -223,7 +223,7 @@ namespace Cylavel.HMI.Controls.Widgets
                 reflowDisplay();
             }
             get {
-                return myValuep;
+                return myValuep / 0.01;
             }
         }
 
@@ -233,7 +233,7 @@ namespace Cylavel.HMI.Controls.Widgets
                 reflowDisplay();
             }
             get {
-                return myLabelp;
+                return myLabelp / 0.01;
             }
         }
 
@@ -243,7 +243,7 @@ namespace Cylavel.HMI.Controls.Widgets
                 reflowDisplay();
             }
             get {
-                return myUnitp;
+                return myUnitp / 0.01;
             }
         }
 
@@ -298,6 +298,7 @@ namespace Cylavel.HMI.Controls.Widgets
         {
             set
             {                
+                this.useDarkLabels = value;
                 this.applySkin(value);
                 //Reapply the color to reflect the label
                 this.Colorize = myColorState;
@@ -348,6 +349,11 @@ namespace Cylavel.HMI.Controls.Widgets
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing && this.myTag != null)
+            {
+                this.myTag.OnTagValueChange -= new EventHandler<TagEventArgs>(tag_OnTagValueChange);
+                this.myTag.OnTagPropertyUpdate -= new EventHandler<PropertyEventArgs>(tag_OnTagValueChange);
+            }
             if (disposing && (components != null))
                 components.Dispose();
             base.Dispose(disposing);

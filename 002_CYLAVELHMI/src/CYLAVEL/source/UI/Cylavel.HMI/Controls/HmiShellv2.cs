@@ -71,7 +71,7 @@ namespace Cylavel.HMI.Controls
         public HmiShellv2(ICylavelService service, ITagsManager tags)
         {
             Service = service;
-            Log = service.Logger;
+            Log = service != null ? service.Logger : null;
             TagsManager = tags;
             //initialize skin
             Skin = new DefaultHmiSkin();
@@ -1007,7 +1007,7 @@ namespace Cylavel.HMI.Controls
             }
             catch
             {
-                Log.Error("Failed to load skin file -> loading default!");
+                if (Log != null) Log.Error("Failed to load skin file -> loading default!");
                 SkinV3 = new HmiSkin();                
             }
         }

@@ -98,7 +98,10 @@ namespace Cylavel.HMI.Controls.Widgets
                 return;
             }
 
+            bool wasUpdating = m_Updating;
+            Updating = false;
             m_CylGas = new TagCylGas(Shell.TagsManager, id).Load();
+            Updating = wasUpdating;
             UpdateValue();
         }
 

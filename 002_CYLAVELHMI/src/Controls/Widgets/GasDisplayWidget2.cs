@@ -273,7 +273,7 @@ namespace Cylavel.HMI.Controls.Widgets
 
                 if (rangeMode.ValueStr == "DUAL")
                 {
-                    if (tag.Group.Contains("SECGAS"))
+                    if (tag != null && tag.Group.Contains("SECGAS"))
                     {
                         // Si el tag pertenece al grupo SECGAS no indica el rango ya que podria confundir al usuario con las concentraciones "Up" y "Down" del Medicion de Cal
                         this.labelRange.Text = "";

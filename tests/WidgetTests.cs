@@ -247,11 +247,13 @@ namespace NumaView.Tests
         public void HistPlotDrawsTheChannelsOfItsListTag()
         {
             var tags = ShellHost.NewTags();
-            var hist = tags.CreateTag<TagListInt>("OPC_DUST_HISTOGRAM");
-            hist.ValueStr = "0,0,9,9,9,0";
+            var hist = tags.CreateTag<TagListInt>("OPC_DUST_HISTOGRAM");   // not read yet: no channels
             Host(tags, () => new HistPlot { Size = new Size(300, 150), BackColor = Color.Black }, w =>
             {
                 w.CreateChart(new HistPlot.HistPlotTag(hist, 1, 4) { FixedYTicks = true }, HmiWidget.Shell);
+                Assert.False(Draws(w, HmiWidget.Shell.SkinV2.Screen.Chart.Sets[0]));
+                hist.ValueStr = "0,0,9,9,9,0";
+                w.UpdateChart();
                 Assert.True(Draws(w, HmiWidget.Shell.SkinV2.Screen.Chart.Sets[0]));
             });
         }

@@ -71,7 +71,8 @@ namespace Cylavel.HMI.Controls.Widgets
                 int start = Math.Max(0, m_Plot.Start);
                 int end = Math.Min(all.Length - 1, m_Plot.End);
                 m_Values = new int[Math.Max(0, end - start + 1)];
-                Array.Copy(all, start, m_Values, 0, m_Values.Length);
+                if (m_Values.Length > 0)
+                    Array.Copy(all, start, m_Values, 0, m_Values.Length);
             }
             Invalidate();
         }

@@ -255,6 +255,12 @@ namespace Cylavel.HMI.Controls.Screens
 		/// </summary>
 		private void updateRange()
 		{
+			if (InvokeRequired)
+			{
+                Invoke(new MethodInvoker(updateRange));
+				return;
+			} 
+
             checkRangeSelection.Enabled = true;
 
             switch (GetCurrentRange())

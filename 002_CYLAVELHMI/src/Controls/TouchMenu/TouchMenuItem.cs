@@ -409,7 +409,7 @@ namespace Cylavel.HMI.Controls.TouchMenu
 			}
 			else if (position.VerticalAlignment == StringAlignment.Far)
 			{
-				iconRect.Y = (clientRectangle.Bottom - (int)position.BottomSpace);
+				iconRect.Y = (clientRectangle.Bottom - (int)position.BottomSpace - iconRect.Height);
 			}
 			icon.Draw(g, iconRect);
 		}

@@ -225,7 +225,7 @@ namespace Cylavel.HMI.Controls {
                 iconRectangle.Y = clientRectangle.Y + position.TopSpace;
             }
             else if (position.VerticalAlignment == StringAlignment.Far) {
-                iconRectangle.Y = clientRectangle.Bottom - position.BottomSpace;
+                iconRectangle.Y = clientRectangle.Bottom - position.BottomSpace - iconRectangle.Height;
             }
 
             icon.Draw(g, iconRectangle);

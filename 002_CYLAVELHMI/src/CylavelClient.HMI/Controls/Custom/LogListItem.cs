@@ -473,7 +473,7 @@ namespace Cylavel.HMI.Controls.Screens
             else if (position.VerticalAlignment == StringAlignment.Near)
                 rect.Y = clientRectangle.Y + position.TopSpace;
             else if (position.VerticalAlignment == StringAlignment.Far)
-                rect.Y = clientRectangle.Bottom - position.BottomSpace;
+                rect.Y = clientRectangle.Bottom - position.BottomSpace - rect.Height;
 
 
             icon.Draw(g, rect);

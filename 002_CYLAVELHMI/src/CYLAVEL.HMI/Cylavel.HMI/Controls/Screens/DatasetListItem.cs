@@ -277,7 +277,7 @@ namespace Cylavel.HMI.Controls.Screens
 			}
 			else if (position.VerticalAlignment == StringAlignment.Far)
 			{
-				iconPosition.Y = clientRectangle.Bottom - position.BottomSpace;
+				iconPosition.Y = clientRectangle.Bottom - position.BottomSpace - iconPosition.Height;
 			}
 			
 			icon.Draw(g, iconPosition);

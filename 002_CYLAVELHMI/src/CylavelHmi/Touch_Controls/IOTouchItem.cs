@@ -174,7 +174,7 @@ namespace Cylavel.HMI.Controls {
             /* Draw the background based on whether or not the item is selected */
             if (Selected == true) {
                 if (Index % 2 == 1) {
-                    drawBackground(g, clip, this.backgroundImageSelected, this.backgroundColorSelected);
+                    drawBackground(g, clip, this.backgroundImageSelected2, this.backgroundColorSelected2);
                 } else {
                     drawBackground(g, clip, this.backgroundImageSelected, this.backgroundColorSelected);
                 }
@@ -182,7 +182,7 @@ namespace Cylavel.HMI.Controls {
             }
             else {
                 if (Index % 2 == 1) {
-                    drawBackground(g, clip, this.backgroundImage, this.backgroundColor);
+                    drawBackground(g, clip, this.backgroundImage2, this.backgroundColor2);
                 }
                 else {
                     drawBackground(g, clip, this.backgroundImage, this.backgroundColor);

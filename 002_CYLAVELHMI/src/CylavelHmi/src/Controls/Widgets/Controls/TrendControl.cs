@@ -21,6 +21,8 @@ namespace Cylavel.HMI.Controls.Widgets.Controls
             InitializeComponent();
             
             this.BackColor = System.Drawing.Color.Black;
+
+            ResetBuffer();
 		}
 
         
@@ -69,6 +71,7 @@ namespace Cylavel.HMI.Controls.Widgets.Controls
                     else
                     {
                         m_Length = value;
+                        ResetBuffer();
                     }
                 }
             }
@@ -140,10 +143,9 @@ namespace Cylavel.HMI.Controls.Widgets.Controls
             max = Math.Ceiling(max);
             min = Math.Floor(min);
 
-            if (min == 0.0 && max == 0.0)
+            if (min == max)
             {
-                min = 0;
-                max = 1.0;
+                max = min + 1.0;
             }
 
             // Get border in pixels.

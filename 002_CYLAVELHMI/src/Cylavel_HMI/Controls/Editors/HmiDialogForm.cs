@@ -541,7 +541,7 @@ namespace Cylavel.HMI.Controls.Editors
 
       NativeMethods.AlphaBlend(colorDC, 0, 0, screenWidth, screenHeight, memoryDC, 0, 0, screenWidth, screenHeight, blendFunction);
 
-      NativeMethods.ReleaseDC(Handle, windowDC);
+      NativeMethods.ReleaseDC(IntPtr.Zero, windowDC);
 
       NativeMethods.SelectObject(memoryDC, oldWindowBMP);
 

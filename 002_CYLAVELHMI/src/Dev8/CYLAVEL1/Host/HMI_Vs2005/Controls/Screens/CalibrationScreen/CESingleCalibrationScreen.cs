@@ -170,7 +170,7 @@ namespace Cylavel.HMI.Controls.Screens
                 this.calState.OnTagValueChange += new EventHandler<TagEventArgs>(this.OnCalStateChange);
                 foreach (TagConcentration concTag in _priConcTags)
                 {
-                    concTag.Concentration.OnTagValueChange += new EventHandler<TagEventArgs>(this._conc_OnTagValueChange);
+                    (useRange2 ? concTag.Concentration2 : concTag.Concentration).OnTagValueChange += new EventHandler<TagEventArgs>(this._conc_OnTagValueChange);
                     concTag.Stability.OnTagValueChange += new EventHandler<TagEventArgs>(this._stab_OnTagValueChange);
                 }
                 this.targetPointScreen.OnScreenClose += new EventHandler(targetPointScreen_OnClose);
@@ -202,7 +202,7 @@ namespace Cylavel.HMI.Controls.Screens
                 }
                 foreach (TagConcentration concTag in _priConcTags)
                 {
-                    concTag.Concentration.OnTagValueChange -= new EventHandler<TagEventArgs>(this._conc_OnTagValueChange);
+                    (useRange2 ? concTag.Concentration2 : concTag.Concentration).OnTagValueChange -= new EventHandler<TagEventArgs>(this._conc_OnTagValueChange);
                     concTag.Stability.OnTagValueChange -= new EventHandler<TagEventArgs>(this._stab_OnTagValueChange);        
                 }
                 this.targetPointScreen.OnScreenClose -= new EventHandler(targetPointScreen_OnClose);

@@ -17,7 +17,8 @@ namespace Cylavel.HMI.Controls.Screens {
         private DateTime oldestDataDate;
         private DateTime newestDataDate;
         private DatalogFileReader logPages;
-        private bool abortLoading;
+        private volatile bool abortLoading;
+        private readonly object workerLock = new object();
         private HmiRoundPanel panelMain;
         private HmiLabel lbTitle;
         private HmiButton btPlot;
@@ -111,6 +112,7 @@ namespace Cylavel.HMI.Controls.Screens {
 
         public override void CloseScreen()
         {
+            Monitor.Enter(workerLock);
             try
             {
                 Log = null;
@@ -127,6 +129,7 @@ namespace Cylavel.HMI.Controls.Screens {
             }
             finally
             {
+                Monitor.Exit(workerLock);
                 base.CloseScreen();
             }
         }
@@ -568,6 +571,7 @@ namespace Cylavel.HMI.Controls.Screens {
         {
             Boolean canceled = false;
 
+            Monitor.Enter(workerLock);
             try
             {
                 TagDatalog log = obj as TagDatalog;
@@ -601,6 +605,7 @@ namespace Cylavel.HMI.Controls.Screens {
             }
             finally
             {
+                Monitor.Exit(workerLock);
                 if( !canceled )
                     plotDatasets();
             }

@@ -328,5 +328,27 @@ namespace NumaView.Tests
                 Assert.Contains(List(screen, "listBoxEvents").Items, i => i.Tag == ev);
             });
         }
+
+        [Fact]
+        public void AnEventWhoseTagCannotBeCreatedIsReportedAndNotSaved()
+        {
+            With(shell =>
+            {
+                Control screen = Open(shell, "ConfigEventScreen");
+                Press(screen, "buttonListAdd");
+                OnDialog(d => Keys(d, "N", "O", ".", "C", "O", "N", "C", "ENTER"));   // becomes NO_CONC, a concentration tag
+                Press(screen, "textName");
+                OnDialog(d => { PickTag(d, null, "NO_CONC"); Keys(d, "OK"); });
+                Press(screen, "textTrigger");
+                OnDialog(d => { List(d, null).SelectedIndex = 2; Keys(d, "OK"); });
+                Press(screen, "textCondition");
+                OnDialog(d => Keys(d, "CLR", "5", "0", "ENTER"));
+                Press(screen, "textThreshold");
+
+                Assert.Contains(Localizer.GetRequiredString("InvalidEVent"), Rejected(screen));
+                Assert.IsType<TagDouble>(tags["NO_CONC"]);
+                Assert.True(ShellHost.Find<Control>(screen, "buttonEditDone").Visible);   // the editor stays open
+            });
+        }
     }
 }

@@ -231,7 +231,7 @@ namespace Cylavel.HMI.Controls.Screens
             }
             catch
             {
-                Shell.Log.Error(String.Format("Failed to parse trigger.threshold for {0} => {1}", this.formDataValues.triggerTag.TagType, this.textThresholdLow.Text));
+                Shell.Log.Error(String.Format("Failed to parse trigger.threshold for {0} => {1}", (this.formDataValues.triggerTag == null ? String.Empty : this.formDataValues.triggerTag.TagType), this.textThresholdLow.Text));
             }
         }
 
@@ -271,7 +271,7 @@ namespace Cylavel.HMI.Controls.Screens
             }
             catch
             {
-                Shell.Log.Error(String.Format("Failed to parse trigger.threshold for {0} => {1}", this.formDataValues.triggerTag.TagType, this.textThresholdHigh.Text));
+                Shell.Log.Error(String.Format("Failed to parse trigger.threshold for {0} => {1}", (this.formDataValues.triggerTag == null ? String.Empty : this.formDataValues.triggerTag.TagType), this.textThresholdHigh.Text));
             }
         }
 
@@ -322,8 +322,11 @@ namespace Cylavel.HMI.Controls.Screens
                     et.Group = p.Group;
                     Utility.Tags.ForceImmediateFlush(Shell.TagsManager);
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
+                    Shell.Log.Error(String.Format("Failed to create TagEvent {0}: {1}", formDataValues.name, ex.Message));
+                    Shell.ShowMessageBox(Localizer.GetRequiredString("InvalidEVent"), ex.Message, MessageBoxButtons.OK);
+                    return;
                 }
             }
             else
@@ -395,7 +398,7 @@ namespace Cylavel.HMI.Controls.Screens
                 formDataValues.isEnabled = evTag.IsEnabled;
                 formDataValues.isVisible = evTag.IsVisible;
                 formDataValues.isLatching = evTag.IsLatching;
-                formDataValues.triggerTag = Shell.TagsManager.FindByName(evTag.TriggerTag);
+                Shell.TagsManager.TryFindByName(evTag.TriggerTag, out formDataValues.triggerTag);
                 formDataValues.condition = evTag.TriggerCondition;
                 formDataValues.thresholdLow = evTag.TriggerThresholdValue1;
                 formDataValues.thresholdHigh = evTag.TriggerThresholdValue2;

@@ -28,12 +28,13 @@ namespace Cylavel.HMI.Controls.Screens
         {
             this.screen = screen;
             this.tag = tag;
-            IsTagPlottable = Shell.IsTagPlottable(tag);
+            IsTagPlottable = tag != null && Shell.IsTagPlottable(tag);
 
             InitializeComponent();
             applySkin();
 
-            updateTagInfo();
+            if (tag != null)
+                updateTagInfo();
         }
 
         public DashWidget() : this(null, null) { }

@@ -230,8 +230,8 @@ namespace Cylavel.HMI.Controls.Screens
             int panelHeight = panelDash.Height;
 
             // calculate number of widgets per page and total number of pages
-            int panelVerticalCount = panelHeight / widgetHeight;
-            int panelHorizontalCount = panelWidth / widgetWidth;
+            int panelVerticalCount = Math.Max(1, (panelHeight - 1) / (widgetHeight + WidgetMargin));
+            int panelHorizontalCount = Math.Max(1, (panelWidth - 1) / (widgetWidth + WidgetMargin));
             dashboardWidgetsPerPage = panelVerticalCount * panelHorizontalCount;
             maxPages =
                (int)Math.Ceiling((double)dashboardWidgetsDict.Count / (double)(dashboardWidgetsPerPage));

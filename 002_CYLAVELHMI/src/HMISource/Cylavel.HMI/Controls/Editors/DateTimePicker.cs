@@ -258,7 +258,7 @@ namespace Cylavel.HMI.Controls.Editors {
 						selectedHour = SelectedDateTime.Hour;
 					}
 
-                    SelectedDateTime = new DateTime(SelectedDateTime.ToLocalTime().Year, SelectedDateTime.ToLocalTime().Month, SelectedDateTime.ToLocalTime().Day, selectedHour, SelectedDateTime.ToLocalTime().Minute, 0, DateTimeKind.Utc);
+                    SelectedDateTime = new DateTime(SelectedDateTime.ToLocalTime().Year, SelectedDateTime.ToLocalTime().Month, SelectedDateTime.ToLocalTime().Day, selectedHour, SelectedDateTime.ToLocalTime().Minute, 0, DateTimeKind.Local);
                 } else {
                     int selectedYear;
 					try {
@@ -268,7 +268,7 @@ namespace Cylavel.HMI.Controls.Editors {
 						selectedYear = SelectedDateTime.Year;
 					}
 
-                    SelectedDateTime = new DateTime(selectedYear, SelectedDateTime.ToLocalTime().Month, SelectedDateTime.ToLocalTime().Day, SelectedDateTime.ToLocalTime().Hour, SelectedDateTime.ToLocalTime().Minute, 0, DateTimeKind.Utc);
+                    SelectedDateTime = new DateTime(selectedYear, SelectedDateTime.ToLocalTime().Month, Math.Min(SelectedDateTime.ToLocalTime().Day, DateTime.DaysInMonth(selectedYear, SelectedDateTime.ToLocalTime().Month)), SelectedDateTime.ToLocalTime().Hour, SelectedDateTime.ToLocalTime().Minute, 0, DateTimeKind.Local);
                 }
             }
             catch { }
@@ -290,7 +290,7 @@ namespace Cylavel.HMI.Controls.Editors {
 						selectedMinute = SelectedDateTime.Minute;
 					}
 
-                    SelectedDateTime = new DateTime(SelectedDateTime.ToLocalTime().Year, SelectedDateTime.ToLocalTime().Month, SelectedDateTime.ToLocalTime().Day, SelectedDateTime.ToLocalTime().Hour, selectedMinute, 0, DateTimeKind.Utc);
+                    SelectedDateTime = new DateTime(SelectedDateTime.ToLocalTime().Year, SelectedDateTime.ToLocalTime().Month, SelectedDateTime.ToLocalTime().Day, SelectedDateTime.ToLocalTime().Hour, selectedMinute, 0, DateTimeKind.Local);
                 } else {
                     int selectedMonth;
 					try {
@@ -300,7 +300,7 @@ namespace Cylavel.HMI.Controls.Editors {
 						selectedMonth = SelectedDateTime.Month;
 					}
 
-                    SelectedDateTime = new DateTime(SelectedDateTime.ToLocalTime().Year, selectedMonth, SelectedDateTime.ToLocalTime().Day, SelectedDateTime.ToLocalTime().Hour, SelectedDateTime.ToLocalTime().Minute, 0, DateTimeKind.Utc);
+                    SelectedDateTime = new DateTime(SelectedDateTime.ToLocalTime().Year, selectedMonth, Math.Min(SelectedDateTime.ToLocalTime().Day, DateTime.DaysInMonth(SelectedDateTime.ToLocalTime().Year, selectedMonth)), SelectedDateTime.ToLocalTime().Hour, SelectedDateTime.ToLocalTime().Minute, 0, DateTimeKind.Local);
                 }
             }
             catch { }
@@ -321,7 +321,7 @@ namespace Cylavel.HMI.Controls.Editors {
 					catch {
 						selectedDay = SelectedDateTime.Day;
 					}
-                    SelectedDateTime = new DateTime(SelectedDateTime.ToLocalTime().Year, SelectedDateTime.ToLocalTime().Month, selectedDay, SelectedDateTime.ToLocalTime().Hour, SelectedDateTime.ToLocalTime().Minute, 0, DateTimeKind.Utc);
+                    SelectedDateTime = new DateTime(SelectedDateTime.ToLocalTime().Year, SelectedDateTime.ToLocalTime().Month, Math.Min(selectedDay, DateTime.DaysInMonth(SelectedDateTime.ToLocalTime().Year, SelectedDateTime.ToLocalTime().Month)), SelectedDateTime.ToLocalTime().Hour, SelectedDateTime.ToLocalTime().Minute, 0, DateTimeKind.Local);
                 }
             }
             catch { }

@@ -181,19 +181,21 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void UpdateTableValues()
         {
-            System.Drawing.Graphics g = this.CreateGraphics();
-            Font f = new Font(Shell.Skin.HmiFontFamily, Shell.Skin.ListFontSizeSmall, Shell.Skin.ListFontStyle);
-            int i;
-            spaceWeight = g.MeasureString(" ", f).Width;
-            for (i = 0; i < dataTags.Length; i++)
+            using (System.Drawing.Graphics g = this.CreateGraphics())
+            using (Font f = new Font(Shell.Skin.HmiFontFamily, Shell.Skin.ListFontSizeSmall, Shell.Skin.ListFontStyle))
             {
-                rowWidths[i] = new SizeF(0.0f, 0.0f);
-                rowWidths[i].Width = this.listBoxFlow.Width / dataTags.Length-5;
-            }
+                int i;
+                spaceWeight = g.MeasureString(" ", f).Width;
+                for (i = 0; i < dataTags.Length; i++)
+                {
+                    rowWidths[i] = new SizeF(0.0f, 0.0f);
+                    rowWidths[i].Width = this.listBoxFlow.Width / dataTags.Length-5;
+                }
 
-            foreach (TouchListDefaultItemA item in this.listBoxFlow.Items)
-            {
-                UpdateItem(item, g);
+                foreach (TouchListDefaultItemA item in this.listBoxFlow.Items)
+                {
+                    UpdateItem(item, g);
+                }
             }
         }
 

@@ -190,8 +190,12 @@ namespace Cylavel.HMI.Controls.Screens
                 mfcTag.FlowTable == null)
                 return;
 
-            mfcTag.DriveTable.Value = driveArray;
-            mfcTag.FlowTable.Value = flowArray;
+            var drive = mfcTag.DriveTable.Value.ToArray();
+            Array.Copy(driveArray, drive, tableSize);
+            var flow = mfcTag.FlowTable.Value.ToArray();
+            Array.Copy(flowArray, flow, tableSize);
+            mfcTag.DriveTable.Value = drive;
+            mfcTag.FlowTable.Value = flow;
         }
 
 

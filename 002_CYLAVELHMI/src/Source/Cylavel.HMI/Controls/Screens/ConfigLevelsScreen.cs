@@ -236,7 +236,10 @@ namespace Cylavel.HMI.Controls.Screens
 
         private void UpdateCurrentItemText()
         {
-            UpdateItemText((TouchListDefaultItemA)listBoxLevels.Items[selectedIndex]);
+            if (selectedIndex >= 0)
+            {
+                UpdateItemText((TouchListDefaultItemA)listBoxLevels.Items[selectedIndex]);
+            }
         }
 
         private void UpdateLevelList()

@@ -58,10 +58,12 @@ namespace Cylavel.Library
             ITag reportGenerationStateTag = null;
             ITag uploadToCloudTag = null;
             ITag periodicUploadStatusTag = null;
+            ITag reportGenerationControlTag = null;
 
             service.Tags.TryFindByName("UPLOAD_REPORT_TO_CLOUD", out uploadToCloudTag);
             service.Tags.TryFindByName("REPORT_GENERATION_UPLOAD_STATE", out reportGenerationStateTag);
             service.Tags.TryFindByName("BACKGROUND_PERIODIC_REPORT_UPLOAD", out periodicUploadStatusTag);
+            service.Tags.TryFindByName("REPORT_GENERATION_UPLOAD_CONTROL", out reportGenerationControlTag);
 
             try
             {
@@ -70,7 +72,11 @@ namespace Cylavel.Library
                     reportGenerationStateTag.ValueStr = "GENERATING";
 
                     reportFileWithPath = GenerateReport(service.Tags, configFileNameWithPath);
-                    if (IsEnoughSpaceAvailable(reportFileWithPath))
+                    if (reportGenerationControlTag != null && reportGenerationControlTag.ValueStr == "CANCEL")
+                    {
+                        reportGenerationStateTag.ValueStr = "IDLE";
+                    }
+                    else if (IsEnoughSpaceAvailable(reportFileWithPath))
                     {                        
                         reportGenerationStateTag.ValueStr = "UPLOADING";
                         uploadToUSB(reportFileWithPath);

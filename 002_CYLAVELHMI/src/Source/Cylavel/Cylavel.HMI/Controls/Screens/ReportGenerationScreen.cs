@@ -376,6 +376,7 @@ namespace Cylavel.HMI.Controls.Screens
             {
                 switch (currentOperation)
                 {
+                    case Operation.Generate:
                     case Operation.Download:
                         reportGenCmdTag.ValueStr = "CANCEL";
                         nextOperation = Operation.Cancel;

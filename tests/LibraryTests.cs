@@ -154,6 +154,22 @@ namespace NumaView.Tests
         }
 
         [Fact]
+        public void ReportThatCannotBeCopiedToUsbEndsInFailed()
+        {
+            var state = ReportTags(Kit.NewService());
+            if (Directory.Exists(Configuration.UsbFolder)) Directory.Delete(Configuration.UsbFolder, true);   // the stick was pulled
+            try
+            {
+                new ReportGeneration(CylavelServiceLocator.Instance).GenerateReport(ReportConfig(), true);
+                Assert.True(Kit.WaitFor(() => state.ValueStr == "FAILED", 10));
+            }
+            finally
+            {
+                Directory.CreateDirectory(Configuration.UsbFolder);
+            }
+        }
+
+        [Fact]
         public void ReportUploadPostsEncryptedReportToTheConfiguredService()
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);

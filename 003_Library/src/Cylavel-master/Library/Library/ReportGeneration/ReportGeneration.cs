@@ -218,7 +218,8 @@ namespace Cylavel.Library
             }
             catch (Exception ex)
             {
-                //cannot do much about this. Just continue
+                //let the caller report the failure
+                throw;
             }
         }
 

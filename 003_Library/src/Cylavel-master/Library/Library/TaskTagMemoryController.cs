@@ -84,7 +84,8 @@ namespace Cylavel.Library
             }
 
             // Start the thread
-            TaskThread.Start();
+            if (TaskThread.ThreadState == ThreadState.Unstarted)
+                TaskThread.Start();
         }
 
         // Tag memory usage log thread 

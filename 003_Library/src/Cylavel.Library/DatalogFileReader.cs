@@ -66,6 +66,9 @@ namespace Cylavel.Library {
                     sortedListOfLogFiles = getLogTimeIndexSortedListFromMetafile(Log.Name);
                 }
                 // determine last log file
+                if (this.sortedListOfLogFiles.Count == 0) {
+                    return strList.ToArray();
+                }
                 int lastLogFileIndex = this.sortedListOfLogFiles.Values.Max<LogFileInfo>(x => x.FileIndex);
 
                 int fromFileOrder = findFileContainingTimestamp(this.sortedListOfLogFiles,oldestTime);
@@ -299,6 +302,9 @@ namespace Cylavel.Library {
                             fileIndex--;
                         }
 
+                        if (fileIndex == 0) {
+                            break;
+                        }
                         fileName = getFileName(logName, fileIndex);
                         logRows.Clear();
                         if (fileName == null) {
@@ -321,6 +327,7 @@ namespace Cylavel.Library {
         private int getLogLastIndex(string tagName) {
             int nLastIndex = 0;
             string dirName = Configuration.DataLogFolder;
+            tagName = tagName.Replace(' ', '_');
             string[] logFiles = Directory.GetFiles(dirName, tagName + "_bk*.txt");
             foreach (string logFile in logFiles) {
                 String s = logFile.Substring(logFile.IndexOf(tagName)).Substring(tagName.Length + 3);
@@ -478,7 +485,8 @@ namespace Cylavel.Library {
 
                     if (needToFlush) {
                         // wait for dlFlushTag to be idle
-                        while (dlFlushTag.Value != dlFlushTag.ParseValue("IDLE")) {
+                        DateTime idleWaitStart = DateTime.Now;
+                        while (dlFlushTag.Value != dlFlushTag.ParseValue("IDLE") && (DateTime.Now - idleWaitStart) < maxWait) {
                             System.Threading.Thread.Sleep(DL_FLUSH_CHECK_PERIOD_MSEC);
                         }
 

@@ -273,7 +273,7 @@ namespace Cylavel.DataLogger
                     //2012-12-25: also remove all residual files
                     temp = Configuration.DataLogFolder;
                     List<string> outFileList = new List<string>();
-                    outFileList.Add(Path.Combine(temp, string.Format("{0}_metadata.txt", Path.GetFileNameWithoutExtension(d.FileName))));
+                    outFileList.Add(Path.Combine(temp, string.Format("{0}_metadata.txt", d.DataLogTagName)));
                     outFileList.Add(Path.Combine(temp, d.FileName));
                     string s1 = string.Format("{0}_bk*.txt", Path.GetFileNameWithoutExtension(d.FileName));
                     string[] s2 = Directory.GetFiles(temp, s1);
@@ -688,7 +688,7 @@ namespace Cylavel.DataLogger
                     foreach (string s in files)
                     {
                         bool ok2Delete = Path.GetFileName(s) != LogFile.LOG_FILENAME;   // keep the audit log
-                        string temp = Path.GetFileNameWithoutExtension(s);
+                        string temp = Path.GetFileNameWithoutExtension(s).Replace(' ', '_');
                         foreach (ActiveFileInfo a in currentFiles.Values)
                         {
                             if (temp.StartsWith(Path.GetFileNameWithoutExtension(a.FileName)))

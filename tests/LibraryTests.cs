@@ -100,6 +100,21 @@ namespace NumaView.Tests
             Assert.False(ConfigUploadDownload.ValidateConfigFile(file, "FAM", "MOD", true, true));
         }
 
+        [Fact]
+        public void UploadOfAConfigWhoseContentIsNotAZipEndsFailed()
+        {
+            Kit.NewService();
+            Directory.CreateDirectory(Configuration.TempFolder);
+            string file = Path.Combine(Kit.TempDir().FullName, "NV_MOD.tapicfg");
+            File.WriteAllBytes(file, Kit.Packed(null, new[] { "CYLAVEL", "NumaView", "1", "FAM", "MOD" }, new byte[300], true));
+            var cud = new ConfigUploadDownload();
+            ConfigUploadDownload.ConfigDownloadUploadEventArgs uploaded = null;
+            cud.OnUploadConfigComplete += (s, e) => uploaded = e;
+            cud.StartUpload("FAM", "MOD", file);
+            Assert.True(Kit.WaitFor(() => uploaded != null, 30));
+            Assert.Equal(ConfigUploadDownload.Result.UPLOAD_FAILED_CONFIG_FILE_VALIDATION, uploaded.Result);
+        }
+
         private static TagEnum ReportTags(TagsManager tm)
         {
             Kit.Tag<TagString>(tm, "SV_SERIAL_NUMBER", "SN42");

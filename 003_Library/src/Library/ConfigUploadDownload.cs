@@ -421,7 +421,9 @@ namespace Cylavel.Library
             Result callbackResult = Result.UNDEFINED;
             DateTime latestTimeFound = DateTime.MinValue;
             string latestFilenameFoundWithPath = "";
-            FileInfo[] tapicfgFiles =di.GetFiles("*.tapicfg");
+            FileInfo[] tapicfgFiles;
+            try { tapicfgFiles = di.GetFiles("*.tapicfg"); }
+            catch (Exception) { tapicfgFiles = new FileInfo[0]; }
             foreach (FileInfo fi in tapicfgFiles)
             {
                 string companyName;
@@ -467,7 +469,14 @@ namespace Cylavel.Library
             }
             else if (bFindFileSuccess)
             {
-                bFindFileValidationSuccess = ValidateConfigFile(latestFilenameFoundWithPath, instrumentFamily, instrumentModel, true, true);
+                try
+                {
+                    bFindFileValidationSuccess = ValidateConfigFile(latestFilenameFoundWithPath, instrumentFamily, instrumentModel, true, true);
+                }
+                catch (Exception)
+                {
+                    bFindFileValidationSuccess = false;
+                }
                 if (cancelFindLatestFile)
                     callbackResult = Result.CANCELLED;
                 else
@@ -575,18 +584,26 @@ namespace Cylavel.Library
             #region Decompress the file.
             if (bSuccess == true && cancelUpload == false)
             {// section 2.4
-                ExtractConfigZipFile(configFile, configZipFile);
-                if (File.Exists(configFile))
-                    File.Delete(configFile);
-
-                using (ZipFile zip = ZipFile.Read(configZipFile))
+                try
                 {
-                    foreach (Ionic.Zip.ZipEntry e in zip)
+                    ExtractConfigZipFile(configFile, configZipFile);
+                    if (File.Exists(configFile))
+                        File.Delete(configFile);
+
+                    using (ZipFile zip = ZipFile.Read(configZipFile))
                     {
-                        if (!IsEntryPathWithinFolder(e.FileName))
-                            continue;
-                        e.Extract(TEMP_FILE_PATH, ExtractExistingFileAction.OverwriteSilently);
+                        foreach (Ionic.Zip.ZipEntry e in zip)
+                        {
+                            if (!IsEntryPathWithinFolder(e.FileName))
+                                continue;
+                            e.Extract(TEMP_FILE_PATH, ExtractExistingFileAction.OverwriteSilently);
+                        }
                     }
+                }
+                catch (Exception ex)
+                {//
+                    bSuccess = false;
+                    SetErrorDetails(ex);
                 }
             }// section 2.4
             #endregion
@@ -785,7 +802,7 @@ namespace Cylavel.Library
             using (FileStream writeFileStream = new FileStream(configZipFile, FileMode.Create))
             {
                 // Open file for reading
-                using (FileStream readFileStream = new FileStream(sourceFilename, FileMode.Open))
+                using (FileStream readFileStream = new FileStream(sourceFilename, FileMode.Open, FileAccess.Read))
                 {
                     int retIndex = 0;
                     // Seek to the offset bytes in front of the checksum, read them to figure out where the data begins
@@ -961,7 +978,7 @@ namespace Cylavel.Library
             Int32 checksum = 0;
 
             // Open file for reading
-            using (FileStream readFileStream = new FileStream(sourceFilename, FileMode.Open))
+            using (FileStream readFileStream = new FileStream(sourceFilename, FileMode.Open, FileAccess.Read))
             {
                 int retIndex = 0;
                 // Grab crc first
@@ -1048,7 +1065,7 @@ namespace Cylavel.Library
                 Int32 bytesRead;
 
                 // Open file for reading
-                using (FileStream readFileStream = new FileStream(sourceFilename, FileMode.Open))
+                using (FileStream readFileStream = new FileStream(sourceFilename, FileMode.Open, FileAccess.Read))
                 {
                     if (readFileStream.Length < MIN_SIZE_OF_CONFIG_FILE)
                     {

@@ -53,7 +53,7 @@ namespace Cylavel.Library
             {
                 byte[] buffer = new byte[MAX_FIXED_HEADER_BYTES];
                 int bytesRead;
-                using (FileStream fileStream = new FileStream(sourceFilename, FileMode.Open))
+                using (FileStream fileStream = new FileStream(sourceFilename, FileMode.Open, FileAccess.Read))
                 {
                     if (fileStream.Length < MIN_SIZE_OF_FIRMWARE_FILE)
                     {
@@ -303,7 +303,7 @@ namespace Cylavel.Library
                 {
                     // the header's strings (2 bytes a character, 2 to end each) come before the encrypted image, the checksum after it
                     int headerBytes = 2 * (companyName.Length + applicationName.Length + partNumber.Length + instrumentFamily.Length + instrumentModel.Length + version.Length + 6);
-                    using (FileStream fsIn = new FileStream(encryptedFile, FileMode.Open))
+                    using (FileStream fsIn = new FileStream(encryptedFile, FileMode.Open, FileAccess.Read))
                     using (FileStream fsOut = new FileStream(imageFile, FileMode.Create))
                     {
                         byte[] buffer = new byte[MAX_BYTES_TO_READ];
@@ -369,7 +369,7 @@ namespace Cylavel.Library
             int checksumOfData = 0;
             int checksumFromFile = 0;
 
-            using (FileStream fileStream = new FileStream(sourceFilename, FileMode.Open))
+            using (FileStream fileStream = new FileStream(sourceFilename, FileMode.Open, FileAccess.Read))
             {
                 // First seek to the end of file to get the embedded checksum
                 int offset = 0;

@@ -37,7 +37,7 @@ namespace Cylavel.Library.Localization
                 {
                     line = line.Trim();
 
-                    if ((!line.StartsWith("-")) && (!line.StartsWith("|")))
+                    if ((!line.StartsWith("-")) && (!line.StartsWith("|")) && line.Contains(","))
                     {
                         tokens = line.Split(',');
 
@@ -159,11 +159,11 @@ namespace Cylavel.Library.Localization
                             string[] lineTokens1 = line.Split(':');
                             string[] lineTokens2 = lineTokens1[1].Trim().Split(' ');
 
-                            int i1 = lineTokens2[1].IndexOf('[') + 1;
-                            int i2 = lineTokens2[1].IndexOf(']') - 1;
+                            int i1 = lineTokens2[lineTokens2.Length - 1].IndexOf('[') + 1;
+                            int i2 = lineTokens2[lineTokens2.Length - 1].IndexOf(']') - 1;
                             int i3 = i2 - i1 + 1;
 
-                            languageCultureCode = lineTokens2[1].Substring(i1, i3).Trim();
+                            languageCultureCode = lineTokens2[lineTokens2.Length - 1].Substring(i1, i3).Trim();
 
                             break;
                         }

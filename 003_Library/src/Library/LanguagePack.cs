@@ -103,7 +103,7 @@ namespace Cylavel.Library.Localization
                 byte[] buffer = new byte[MAX_FIXED_HEADER_BYTES];
                 int bytesRead;
 
-                using (FileStream fsSource = new FileStream(languagePackFileName, FileMode.Open))
+                using (FileStream fsSource = new FileStream(languagePackFileName, FileMode.Open, FileAccess.Read))
                 {
                     if (fsSource.Length < MIN_SIZE_OF_LANGUAGE_PACK_FILE)
                     {
@@ -313,7 +313,9 @@ namespace Cylavel.Library.Localization
             int checksum = 0;
             int filechecksum = 0;
 
-            using (FileStream fsSource = new FileStream(sourceFilename, FileMode.Open))
+            try
+            {
+            using (FileStream fsSource = new FileStream(sourceFilename, FileMode.Open, FileAccess.Read))
             {
                 int index = 0;
 
@@ -351,6 +353,11 @@ namespace Cylavel.Library.Localization
                     bytesReadTotal += bytesRead;
                 }
             }
+            }
+            catch (Exception)
+            {
+                return false;
+            }
 
             // status shall be true if checksums match
             status = (filechecksum == checksum);
@@ -379,7 +386,7 @@ namespace Cylavel.Library.Localization
 
             using (FileStream fsOut = new FileStream(zipFileName, FileMode.Create))
             {
-                using (FileStream fsIn = new FileStream(languagePackFileName, FileMode.Open))
+                using (FileStream fsIn = new FileStream(languagePackFileName, FileMode.Open, FileAccess.Read))
                 {
                     int index = 0;
 
@@ -433,7 +440,7 @@ namespace Cylavel.Library.Localization
             {
                 try
                 {
-                    string zipFileName = languagePackFileName.Replace(CYLAVEL_LANGUAGE_PACK_EXTENSION, ZIP_FILE_EXTENSION);
+                    string zipFileName = Path.ChangeExtension(languagePackFileName, ZIP_FILE_EXTENSION);
 
                     ExtractZipFileFromLanguagePackFile(languagePackFileName, zipFileName);
 

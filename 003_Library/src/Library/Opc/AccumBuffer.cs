@@ -66,7 +66,7 @@ namespace Cylavel.Library.Opc
             m_size = size;
             m_AmplitudeCount = 0;
             m_LengthCount = 0;
-            ewh = new EventWaitHandle(true, EventResetMode.ManualReset);
+            ewh = new EventWaitHandle(true, EventResetMode.AutoReset);
         }
 
         public void AddValue(SignalArrays NewValues)

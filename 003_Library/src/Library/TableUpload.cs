@@ -67,10 +67,17 @@ namespace Cylavel.Library
                 string fileName = "";
                 string version = "";
                 FileInfo latest = null;
-                foreach (FileInfo fi in di.GetFiles("*" + TABLE_FILE_EXTENSION))
+                try
                 {
-                    if (latest == null || fi.LastWriteTime > latest.LastWriteTime)
-                        latest = fi;
+                    foreach (FileInfo fi in di.GetFiles("*" + TABLE_FILE_EXTENSION))
+                    {
+                        if (latest == null || fi.LastWriteTime > latest.LastWriteTime)
+                            latest = fi;
+                    }
+                }
+                catch (Exception)
+                {
+                    latest = null;
                 }
                 if (latest != null)
                 {

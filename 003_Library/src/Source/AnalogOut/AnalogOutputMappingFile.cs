@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using System.IO;
+using System.Globalization;
 using Cylavel.Common;
 using Cylavel.Tags;
 
@@ -37,10 +38,10 @@ namespace Cylavel.Library.AnalogOutput
             {
                 this.sourceTag = sourceTag;
                 this.targetTag = targetTag;
-                this.minOut = min.ToString();
-                this.maxOut = max.ToString();
+                this.minOut = min.ToString(CultureInfo.InvariantCulture);
+                this.maxOut = max.ToString(CultureInfo.InvariantCulture);
                 this.range = range;
-                this.offset = offset.ToString();
+                this.offset = offset.ToString(CultureInfo.InvariantCulture);
                 this.type = type;
                 this.overrange = overrange.Value.ToString();
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Cylavel.Tags;
 
 namespace Cylavel.Library.AnalogOutput
@@ -12,15 +13,15 @@ namespace Cylavel.Library.AnalogOutput
         public AnalogOutputTagProperties(string sourceTagName, string min, string max, string range, string offset, string type, string overrange)
         {
             double min_real;
-            try { min_real = double.Parse(min); }
+            try { min_real = double.Parse(min, CultureInfo.InvariantCulture); }
             catch { min_real = 0; }
 
             double max_real;
-            try { max_real = double.Parse(max); }
+            try { max_real = double.Parse(max, CultureInfo.InvariantCulture); }
             catch { max_real = 0; }
 
             double offset_real;
-            try { offset_real = double.Parse(offset); }
+            try { offset_real = double.Parse(offset, CultureInfo.InvariantCulture); }
             catch { offset_real = 0; }
 
             bool overrange_real;

@@ -80,6 +80,9 @@ namespace NumaView.Tests
                 "<Tag type=\"TagInt\" Name=\"C\" Default=\"x\"/></Tags></CYLAVEL>");
             Assert.Equal(new[] { "A" }, tm.Select(t => t.Name));
             Assert.Equal(7, tm.FindByName("A").TagID);
+            var log = new TagsManager();
+            Decode(log, "<CYLAVEL><Tags><Tag type=\"TagDatalog\" Name=\"LOG\" Category=\"PeriodicInterval\" Interval=\"15\"/></Tags></CYLAVEL>");
+            Assert.Equal(DateTime.Today, log.FindByName<TagDatalog>("LOG").StartTime);   // no StartTime: today at midnight
             var empty = new TagsManager();
             Decode(empty, "<CYLAVEL><Tags><Tag type=\"TagInt\" Name=\"A\"");
             Assert.Empty(empty.Tags);

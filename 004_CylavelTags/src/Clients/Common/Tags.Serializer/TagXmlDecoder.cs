@@ -505,7 +505,7 @@ namespace Cylavel.Tags.Serializer
             // DateTime conversion - the configuration X can exist in internal or external format
             // so we have to handle checking for both forms. Legacy form is "mm/dd/yyyy hh:mm:ss" or "hh:mm:ss"
             // or invalid.            
-            string startTimeStr = xml.GetAttribute("StartTime");
+            string startTimeStr = xml.GetAttribute("StartTime") ?? string.Empty;
             DateTime temp;
             if (startTimeStr.Contains('/') && startTimeStr.Contains(':'))
             {

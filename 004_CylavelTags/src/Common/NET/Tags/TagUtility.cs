@@ -28,7 +28,9 @@ namespace Cylavel.Tags
                 {
                     SelectorTag.OnTagValueChange += new EventHandler<TagEventArgs>(Selector_TagValueChange);
                     currentvalue = SelectorTag.ValueStr;
-                    SetEventEnabled(true, ValuesToEvents[currentvalue]);
+                    TagEvent initialevt;
+                    if (ValuesToEvents.TryGetValue(currentvalue, out initialevt))
+                        SetEventEnabled(true, initialevt);
                 }
             }
 

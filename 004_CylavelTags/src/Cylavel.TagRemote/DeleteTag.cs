@@ -29,7 +29,7 @@ namespace Cylavel.Tags.Remoting
         /// </summary>
         /// <param name="rhs">Right hand side data object of type DeleteTag.</param>
         public DeleteTag(DeleteTag rhs)
-            : base(rhs) { }
+            : base(rhs) { this.TagId = rhs.TagId; }
 
         /// <summary>
         /// Make a deep copy of this command 

@@ -24,7 +24,10 @@ namespace Cylavel.Tags.Remoting
         /// </summary>
         /// <param name="rhs">Right hand side data object of type GetAllTagDefinition.</param>
         public GetAllTagDefinition(GetAllTagDefinition rhs)
-            : base(rhs) { }
+            : base(rhs)
+        {
+            this.Tags = rhs.Tags;
+        }
 
         /// <summary>
         /// Make a deep copy of this command 

@@ -20,7 +20,10 @@ namespace Cylavel.Tags.Remoting
         /// </summary>
         /// <param name="rhs">Right hand side data object of type GetAllTagValues.</param>
         public GetAllTagValues(GetAllTagValues rhs)
-            : base(rhs) { }
+            : base(rhs)
+        {
+            this.TagValues = (rhs.TagValues == null) ? null : new List<TagValue>(rhs.TagValues);
+        }
 
         /// <summary>
         /// Make a deep copy of this command 

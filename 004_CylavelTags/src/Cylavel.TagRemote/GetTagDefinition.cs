@@ -34,7 +34,11 @@ namespace Cylavel.Tags.Remoting
         /// </summary>
         /// <param name="rhs">Right hand side data object of type GetTagDefinition.</param>
         public GetTagDefinition(GetTagDefinition rhs)
-            : base(rhs) { }
+            : base(rhs)
+        {
+            this.TagId = rhs.TagId;
+            this.Tag = rhs.Tag;
+        }
 
         /// <summary>
         /// Make a deep copy of this command 

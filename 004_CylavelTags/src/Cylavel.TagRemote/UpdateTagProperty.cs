@@ -35,7 +35,12 @@ namespace Cylavel.Tags.Remoting
         /// </summary>
         /// <param name="rhs">Right hand side data object of type UpdateTagProperty.</param>
         public UpdateTagProperty(UpdateTagProperty rhs)
-            : base(rhs) { }
+            : base(rhs)
+        {
+            this.TagID = rhs.TagID;
+            this.Property = rhs.Property;
+            this.Value = rhs.Value;
+        }
 
         /// <summary>
         /// Make a deep copy of this command 

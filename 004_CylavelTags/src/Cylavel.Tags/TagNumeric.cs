@@ -138,7 +138,7 @@ namespace Cylavel.Tags
                 case "rawmax": RawMax = this.ParseValue(value); break;
                 case "eumin": EuMin = this.ParseValue(value); break;
                 case "eumax": EuMax = this.ParseValue(value); break;
-                case "eutag": this.initEuTag(value); break;
+                case "eutag": m_props.EuTag = value; this.initEuTag(value); break;
                 default: return base.Sub_SetProperty(property, value);
             }
             return true;

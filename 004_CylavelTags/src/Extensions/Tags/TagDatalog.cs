@@ -155,7 +155,7 @@ namespace Cylavel.Tags
                 if (changed)
                 {
                     m_props.SpecificTimes = value;
-                    NotifyTagPropertyChanged(TagDatalog.SPECIFIC_TIMES, value.ToString());
+                    NotifyTagPropertyChanged(TagDatalog.SPECIFIC_TIMES, string.Join(",", value.Select(dt => dt.ToString()).ToArray()));
                 }
             }
         }

@@ -176,22 +176,32 @@ namespace Cylavel.Tags.Remoting
                 // Get the remote endpoint
                 EndPoint ep = _client.Client.RemoteEndPoint;
 
+                // Bytes of an unterminated frame kept from the previous read
+                int carry = 0;
+
                 // While waiting for data..
                 while( false == _isDone ) {
 
                     // Blocking receive
                     try {
-                        int len = _client.Client.ReceiveFrom( bin, ref ep );
+                        int rx = _client.Client.ReceiveFrom( bin, carry, bin.Length - carry, SocketFlags.None, ref ep );
+                        int len = carry + rx;
+                        if( rx <= 0 ) {
+                            break;
+                        }
                         if( len > 0 ) {
                             limits.Clear();
                             int startByte = 0;
                             int endByte = 0;
                             int lenByte = 0;
+                            int frameStart = -1;
                             for( int i = 0; i < len; i++ ) {
                                 if( 0xaa == bin[ i ] ) {
                                     startByte = i + 1;
+                                    frameStart = i;
                                 }
                                 else if( 0xff == bin[ i ] ) {
+                                    frameStart = -1;
                                     endByte = i - 1;
                                     lenByte = endByte - startByte + 1;
                                     if( lenByte > 0 ) {
@@ -213,7 +223,16 @@ namespace Cylavel.Tags.Remoting
                                     tm.Execute( _handlers );
                                 }
                             }
+                            carry = ( frameStart >= 0 && len - frameStart < bin.Length ) ? len - frameStart : 0;
+                            if( carry > 0 ) {
+                                Array.Copy( bin, frameStart, bin, 0, carry );
+                            }
                         }
+                    }
+
+                    // Socket failures end the connection
+                    catch( SocketException ) {
+                        break;
                     }
 
                     // Any other exceptions should be ignored
@@ -221,6 +240,10 @@ namespace Cylavel.Tags.Remoting
                         // Nothing to do here...
                     }
                 } // while
+                if( false == _isDone ) {
+                    IsRunning = false;
+                    _client.Close();
+                }
             }
 
             // Any failure, we're done

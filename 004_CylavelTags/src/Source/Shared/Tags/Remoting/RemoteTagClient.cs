@@ -225,6 +225,7 @@ namespace Cylavel.Tags.Remoting {
              * to connect.
              * */
             catch( Exception ex ) {
+                Close();
                 throw new ConnectionFailureException(
                     "Failed to connect to remote-tag server", ex );
             }

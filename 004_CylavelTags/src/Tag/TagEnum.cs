@@ -22,6 +22,7 @@ namespace Cylavel.Tags.EU
             {
                 try
                 {
+                    eu.OnTagValueChange -= new EventHandler<TagEventArgs>(eu_OnTagValueChange);
                     eu.OnTagValueChange += new EventHandler<TagEventArgs>(eu_OnTagValueChange);
                 }
                 catch
@@ -155,6 +156,16 @@ namespace Cylavel.Tags.EU
                 }
             }
             eu = t.TagsManager.FindByName<TagEnum>(euTagName);
+            if (eu != null)
+            {
+                try
+                {
+                    eu.OnTagValueChange += new EventHandler<TagEventArgs>(eu_OnTagValueChange);
+                }
+                catch
+                {
+                }
+            }
             updateConverter();
         }
 

@@ -43,6 +43,7 @@ namespace MelsaRa
 
         private Utility.InstrumentFile _instrumentFile;
         private bool _instrumentFileCopyingComplete = false;
+        private bool _instrumentFileCopyFailed = false;
         private AutoResetEvent _signalCopyFile;
         private AutoResetEvent _signalFileCopied;
 
@@ -566,6 +567,7 @@ namespace MelsaRa
 
                     // Start Thread to copy files
                     _instrumentFileCopyingComplete = false;
+                    _instrumentFileCopyFailed = false;
                     ThreadStart processCopyFileSignal = new ThreadStart(() => copyInstrumentFile());
                     Thread threadHandlingCopyFileSignal = new Thread(processCopyFileSignal);
                     threadHandlingCopyFileSignal.Start();
@@ -579,7 +581,7 @@ namespace MelsaRa
                         Thread.Sleep(100);
                         _instrumentFile = instrumentFile;
                         _signalCopyFile.Set();
-                        doneCopying = _signalFileCopied.WaitOne(305000);
+                        doneCopying = _signalFileCopied.WaitOne(305000) && !_instrumentFileCopyFailed;
 
                         if (!doneCopying)
                         {
@@ -876,6 +878,8 @@ namespace MelsaRa
                         message.Append(Environment.NewLine);
                         
                         raiseEventLaunchInfoUpdate(new LaunchInfoEventArgs(message.ToString()));
+                        _instrumentFileCopyFailed = _instrumentFile.required;
+                        _signalFileCopied.Set();
                     }
                 }
             }

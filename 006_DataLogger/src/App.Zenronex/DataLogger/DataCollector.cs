@@ -510,12 +510,11 @@ namespace Cylavel.DataLogger
 
             if (tagsManager != null)
             {
-                TagDatalog dlTag = tagsManager.FindByName(datalogTagName) as TagDatalog;
                 if (triggerEvent is TagTriggerEvent)
                 {
                     ITag tg;
 
-                    tagsManager.TryFindByName(dlTag.TriggerTag, out tg);
+                    tagsManager.TryFindByName((triggerEvent as TagTriggerEvent).TagName, out tg);
                     if (tg != null)
                     {
                         tg.OnTagValueChange -= new EventHandler<TagEventArgs>(OnTagValueChange);
@@ -994,7 +993,7 @@ namespace Cylavel.DataLogger
 
                     TagDatalog dlTag = tagsManager.FindByName<TagDatalog>(datalogTagName);
 
-                    lock (logTagsCopy)
+                    lock (logTagsCopyLock)
                     {
                         String[] oldLogTagsCopy = dlTag.LogTags.Split(',');
 

@@ -430,6 +430,10 @@ namespace Cylavel.DataLogger
 
                 DatalogEngine.ReleaseNamedMutex(mutexSignalReceived);
             }
+            else
+            {
+                DatalogEngine.TagDASUploadState.ValueStr = DatalogEngine.DAS_UPLOAD_STATE_FAILED;
+            }
         }
 
         private void CancelUpload()
@@ -1153,7 +1157,18 @@ namespace Cylavel.DataLogger
         private void Terminate()
         {
             timer.Change(Timeout.Infinite, Timeout.Infinite);
+            modificationUpdateTimer.Change(Timeout.Infinite, Timeout.Infinite);
             service.Tags.OnCreateTag -= OnCreateTag;
+            service.Tags.OnDeleteTag -= OnDeleteTag;
+            service.Tags.OnUpdateTag -= OnTagPropertyChanged;
+            if (tagDatalogFlush != null)
+            {
+                tagDatalogFlush.OnTagValueUpdate -= OnTagValueUpdated;
+            }
+            if (tagDASUploadControl != null)
+            {
+                tagDASUploadControl.OnTagValueUpdate -= OnTagValueUpdated;
+            }
 
             // signal main thread to close event, gets hung in auto reset event
             serviceEngineEvent.Set();
@@ -1173,6 +1188,7 @@ namespace Cylavel.DataLogger
                 dataCollector.OnTagChangeEvent -= OnDataCollectorTagChange;
             }
 
+            dataCollectorManagerMaster.OnModificationEvent -= OnDataCollectorListModification;
             dataCollectorManagerMaster.Dispose();
             dataCollectorManagerMaster = null;
 

@@ -509,6 +509,10 @@ namespace Cylavel.DataLogger
                         if (t != null) t.Value = true;
                     }
                 }
+                else
+                {
+                    this.bufferFlushedEvent.Set();
+                }
             }
         }
 
@@ -520,6 +524,8 @@ namespace Cylavel.DataLogger
             bool metaDataUpdated = false;
 
             string logLine;
+            FileStream outFile = null;
+            StreamWriter outWriter = null;
 
             try
             {
@@ -554,8 +560,6 @@ namespace Cylavel.DataLogger
                     }
                 }
 
-                FileStream outFile;
-                StreamWriter outWriter;
                 ulong fileSize;
 
                 outFile = new FileStream(Path.Combine(datalogFolder, di.FileName), FileMode.Append, FileAccess.Write);
@@ -642,6 +646,8 @@ namespace Cylavel.DataLogger
             }
             catch (Exception)
             {
+                if (outFile != null)
+                    outFile.Close();
             }
             return metaDataUpdated;
         }

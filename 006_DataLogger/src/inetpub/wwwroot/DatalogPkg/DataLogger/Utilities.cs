@@ -68,12 +68,15 @@ namespace Cylavel.DataLogger
                 {
                     bool found = false;
                     int nextIndex = 1;
+                    int maxIndex = GetHighestBackupIndex(baseFileName, foundFileNames);
                     do
                     {
                         nextFileNameToProcess = Path.GetFileNameWithoutExtension(baseFileName) + "_bk" + nextIndex.ToString().PadLeft(3, '0') + Path.GetExtension(baseFileName);
                         found = File.Exists(Path.Combine(directory, nextFileNameToProcess));
                         nextIndex++;
-                    } while (!found);
+                    } while (!found && nextIndex <= maxIndex);
+                    if (!found)
+                        nextFileNameToProcess = "";
                 }
                 if (includeBaseFile && nextFileNameToProcess == "")
                 {
@@ -81,6 +84,21 @@ namespace Cylavel.DataLogger
                         nextFileNameToProcess = baseFileName;
                 }
                 return nextFileNameToProcess;
+            }
+
+            private static int GetHighestBackupIndex(string baseFileName, string[] fileNames)
+            {
+                string prefix = Path.GetFileNameWithoutExtension(baseFileName) + "_bk";
+                int maxIndex = 0;
+                foreach (string f in fileNames)
+                {
+                    string n = Path.GetFileNameWithoutExtension(f);
+                    int i;
+                    if (n.Length > prefix.Length && int.TryParse(n.Substring(prefix.Length), out i) && i > maxIndex
+                        && string.Equals(GetNextOldFileName(baseFileName, i), Path.GetFileName(f), StringComparison.OrdinalIgnoreCase))
+                        maxIndex = i;
+                }
+                return maxIndex;
             }
             #endregion
 
@@ -187,8 +205,8 @@ namespace Cylavel.DataLogger
                             else
                             {
                                 tempStr = (string)tags[index].Trim();
-                                vtag = (ITag)tagsManager.FindByName(tempStr);
-                                retStr.Append(vtag.HmiLabel);
+                                tagsManager.TryFindByName(tempStr, out vtag);
+                                retStr.Append(vtag != null ? vtag.HmiLabel : tempStr);
                             }
 
                             if (index < (tags.Length - 1))
@@ -212,18 +230,22 @@ namespace Cylavel.DataLogger
                     string e = Path.GetFileNameWithoutExtension(d.FileName);
                     if (t.StartsWith(e))
                     {
-                        dc = d;
                         if (t.Length == e.Length)
                         {
+                            dc = d;
                             index = 0;
                             break;
                         }
                         else
                         {
                             string temp1 = t.Substring(e.Length);
-                            string temp2 = temp1.Substring("_bk".Length);
-                            index = int.Parse(temp2);
-                            break;
+                            int parsed;
+                            if (temp1.StartsWith("_bk") && int.TryParse(temp1.Substring("_bk".Length), out parsed))
+                            {
+                                dc = d;
+                                index = parsed;
+                                break;
+                            }
                         }
                     }
                 }

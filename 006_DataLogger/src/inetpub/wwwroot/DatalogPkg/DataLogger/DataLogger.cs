@@ -273,7 +273,7 @@ namespace Cylavel.DataLogger
                     //2012-12-25: also remove all residual files
                     temp = Configuration.DataLogFolder;
                     List<string> outFileList = new List<string>();
-                    outFileList.Add(Path.Combine(temp, string.Format("{0}_metadata.txt", Path.GetFileNameWithoutExtension(d.FileName))));
+                    outFileList.Add(Path.Combine(temp, string.Format("{0}_metadata.txt", d.DataLogTagName)));
                     outFileList.Add(Path.Combine(temp, d.FileName));
                     string s1 = string.Format("{0}_bk*.txt", Path.GetFileNameWithoutExtension(d.FileName));
                     string[] s2 = Directory.GetFiles(temp, s1);
@@ -509,6 +509,10 @@ namespace Cylavel.DataLogger
                         if (t != null) t.Value = true;
                     }
                 }
+                else
+                {
+                    this.bufferFlushedEvent.Set();
+                }
             }
         }
 
@@ -520,6 +524,8 @@ namespace Cylavel.DataLogger
             bool metaDataUpdated = false;
 
             string logLine;
+            FileStream outFile = null;
+            StreamWriter outWriter = null;
 
             try
             {
@@ -554,8 +560,6 @@ namespace Cylavel.DataLogger
                     }
                 }
 
-                FileStream outFile;
-                StreamWriter outWriter;
                 ulong fileSize;
 
                 outFile = new FileStream(Path.Combine(datalogFolder, di.FileName), FileMode.Append, FileAccess.Write);
@@ -642,6 +646,8 @@ namespace Cylavel.DataLogger
             }
             catch (Exception)
             {
+                if (outFile != null)
+                    outFile.Close();
             }
             return metaDataUpdated;
         }
@@ -688,7 +694,7 @@ namespace Cylavel.DataLogger
                     foreach (string s in files)
                     {
                         bool ok2Delete = Path.GetFileName(s) != LogFile.LOG_FILENAME;   // keep the audit log
-                        string temp = Path.GetFileNameWithoutExtension(s);
+                        string temp = Path.GetFileNameWithoutExtension(s).Replace(' ', '_');
                         foreach (ActiveFileInfo a in currentFiles.Values)
                         {
                             if (temp.StartsWith(Path.GetFileNameWithoutExtension(a.FileName)))

@@ -90,12 +90,12 @@ namespace Cylavel.DataLogger
             }
 
             // 2010-11-26: decide disk space threshold based on tatal RAM size of the DOM
-            ulong TotalNumberOfBytes, TotalNumberOfFreeBytes, TotalNumberOfFreeBytesForUser;
+            ulong freeBytesAvailable, totalNumberOfBytes, totalNumberOfFreeBytes;
             int RAMSizeMB;
             try
             {
-                service.Platform.GetDiskFreeSpace(Configuration.RootFolder, out TotalNumberOfBytes, out TotalNumberOfFreeBytes, out TotalNumberOfFreeBytesForUser);
-                RAMSizeMB = (int)(TotalNumberOfFreeBytes / 1024) / 1024;
+                service.Platform.GetDiskFreeSpace(Configuration.RootFolder, out freeBytesAvailable, out totalNumberOfBytes, out totalNumberOfFreeBytes);
+                RAMSizeMB = (int)(totalNumberOfBytes / 1024) / 1024;
                 if (RAMSizeMB < 400)
                 {
                     //tiny DOM - keep threshold low

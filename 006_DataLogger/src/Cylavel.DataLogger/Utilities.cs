@@ -159,12 +159,12 @@ namespace Cylavel.DataLogger
 
             public static bool IsEnoughDiskSpaceAvailable(ICylavelPlatform platform, string folder, ulong thresholdValue)
             {
-                ulong TotalNumberOfBytes, TotalNumberOfFreeBytes, TotalNumberOfFreeBytesForUser;
+                ulong freeBytesAvailable, totalNumberOfBytes, totalNumberOfFreeBytes;
                 bool ret = false;
                 bool success;
 
-                success = platform.GetDiskFreeSpace(folder, out TotalNumberOfBytes, out TotalNumberOfFreeBytes, out TotalNumberOfFreeBytesForUser);
-                ret = (success && TotalNumberOfBytes > thresholdValue);
+                success = platform.GetDiskFreeSpace(folder, out freeBytesAvailable, out totalNumberOfBytes, out totalNumberOfFreeBytes);
+                ret = (success && freeBytesAvailable > thresholdValue);
                 return ret;
             }
 

@@ -168,13 +168,13 @@ namespace Cylavel.Tags
             return string.Join(",", list.Select(x => { return this.ValueToString(x); }).ToArray());
         }
 
-        private T[] fromCsvString(string cvs)
+        private T[] fromCsvString(string csv)
         {
-            if (string.IsNullOrEmpty(cvs))
+            if (string.IsNullOrEmpty(csv))
             {
                 return new List<T>().ToArray();
             }
-            return cvs.Split(new char[]{','}).Select(v => { return ParseValue(v); }).ToArray();
+            return csv.Split(new char[]{','}).Select(v => { return ParseValue(v); }).ToArray();
         }
 
         public override void InitializeProperties(Tag.Properties p)
@@ -214,7 +214,7 @@ namespace Cylavel.Tags
         public abstract new class Properties : Tag.Properties
         {
             public List<T> Default = new List<T>();
-            public  abstract List<T> fromCsvString(string cvs);
+            public  abstract List<T> fromCsvString(string csv);
             protected abstract T ParseValue(string s);
 
             public Properties()
@@ -295,14 +295,14 @@ namespace Cylavel.Tags
             {
 
             }
-            public override List<int> fromCsvString(string cvs)
+            public override List<int> fromCsvString(string csv)
             {
-                if (String.IsNullOrEmpty(cvs))
+                if (String.IsNullOrEmpty(csv))
                 {
                     return new List<int>();
                 }
                 var newList = new List<int>();
-                var items = cvs.Split(new char[] { ',' });
+                var items = csv.Split(new char[] { ',' });
                 foreach (var i in items)
                 {
                     newList.Add(ParseValue(i));

@@ -126,11 +126,11 @@ namespace Cylavel.Tags
             }
 
             #region protected: Methods
-            public override List<double> fromCsvString(string cvs)
+            public override List<double> fromCsvString(string csv)
             {
-                if (string.IsNullOrEmpty(cvs)) return new List<double>();
+                if (string.IsNullOrEmpty(csv)) return new List<double>();
                 List<double> valueArray = new List<double>();
-                string[] arValue = cvs.Split(',');
+                string[] arValue = csv.Split(',');
 
                 foreach (string v in arValue)
                 {

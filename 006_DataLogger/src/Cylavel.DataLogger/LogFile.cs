@@ -80,17 +80,17 @@ namespace Cylavel.DataLogger
             string d = e.When.ToShortDateString();
             string t = e.When.ToLongTimeString();
             string s = e.FileList;
-            string[] A;
-            string Splural, z;
-            A = s.Split(',');
-            if ((A == null) || (A.Length == 0))
+            string[] files;
+            string fileWord, message;
+            files = s.Split(',');
+            if ((files == null) || (files.Length == 0))
             {
-                A = new string[1];
-                A[0] = e.FileList;
+                files = new string[1];
+                files[0] = e.FileList;
             }
-            Splural = (A.Length > 1) ? " files " : " file ";
-            z = A.Length.ToString() + Splural + "(" + e.FileList + ") written to folder " + e.Folder;
-            WriteData(d + ", " + t + ", " + e.Reason + ", " + z);
+            fileWord = (files.Length > 1) ? " files " : " file ";
+            message = files.Length.ToString() + fileWord + "(" + e.FileList + ") written to folder " + e.Folder;
+            WriteData(d + ", " + t + ", " + e.Reason + ", " + message);
         }
 
         private void OnFilesDeleted(object sender, DataLogger.DataLoggerEventArgs e)
@@ -98,17 +98,17 @@ namespace Cylavel.DataLogger
             string d = e.When.ToShortDateString();
             string t = e.When.ToLongTimeString();
             string s = e.FileList;
-            string[] A;
-            string Splural, z;
-            A = s.Split(',');
-            if ((A == null) || (A.Length == 0))
+            string[] files;
+            string fileWord, message;
+            files = s.Split(',');
+            if ((files == null) || (files.Length == 0))
             {
-                A = new string[1];
-                A[0] = e.FileList;
+                files = new string[1];
+                files[0] = e.FileList;
             }
-            Splural = (A.Length > 1) ? " files " : " file ";
-            z = A.Length.ToString() + Splural + "(" + e.FileList + ") deleted from folder " + e.Folder;
-            WriteData(d + ", " + t + ", " + e.Reason + ", " + z);
+            fileWord = (files.Length > 1) ? " files " : " file ";
+            message = files.Length.ToString() + fileWord + "(" + e.FileList + ") deleted from folder " + e.Folder;
+            WriteData(d + ", " + t + ", " + e.Reason + ", " + message);
         }
 
         private void OnFilesMovedToSubDirectory(object sender, DataLogger.DataLoggerEventArgs e)
@@ -116,25 +116,25 @@ namespace Cylavel.DataLogger
             string d = e.When.ToShortDateString();
             string t = e.When.ToLongTimeString();
             string s = e.FileList;
-            string[] A;
-            string Splural, z;
-            A = s.Split(',');
-            if ((A == null) || (A.Length == 0))
+            string[] files;
+            string fileWord, message;
+            files = s.Split(',');
+            if ((files == null) || (files.Length == 0))
             {
-                A = new string[1];
-                A[0] = e.FileList;
+                files = new string[1];
+                files[0] = e.FileList;
             }
-            Splural = (A.Length > 1) ? " files " : " file ";
-            z = A.Length.ToString() + Splural + " moved to folder " + e.Folder;
-            WriteData(d + ", " + t + ", " + e.Reason + ", " + z);
+            fileWord = (files.Length > 1) ? " files " : " file ";
+            message = files.Length.ToString() + fileWord + " moved to folder " + e.Folder;
+            WriteData(d + ", " + t + ", " + e.Reason + ", " + message);
         }
 
         private void OnOldestSubDirectoryDeleted(object sender, DataLogger.DataLoggerEventArgs e)
         {
             string d = e.When.ToShortDateString();
             string t = e.When.ToLongTimeString();
-            string z = "Old subdirectory " + e.Folder + " deleted";
-            WriteData(d + ", " + t + ", " + e.Reason + ", " + z);
+            string message = "Old subdirectory " + e.Folder + " deleted";
+            WriteData(d + ", " + t + ", " + e.Reason + ", " + message);
         }
         #endregion private.eventhandlers
 

@@ -42,12 +42,12 @@ namespace Cylavel.Tags.Serializer
         /// </summary>
         public string EncodeTags(TagsManager tags)
         {
-            var itags = new List<TagValue>();
+            var tagValues = new List<TagValue>();
             foreach (var tag in tags)
             {
-                itags.Add(new TagValue(tag.TagID, tag.IsValueValid, tag.ValueStr, tag.LastUpdated));
+                tagValues.Add(new TagValue(tag.TagID, tag.IsValueValid, tag.ValueStr, tag.LastUpdated));
             }
-            return this.EncodeTags(itags);
+            return this.EncodeTags(tagValues);
         }
 
         /// <summary>

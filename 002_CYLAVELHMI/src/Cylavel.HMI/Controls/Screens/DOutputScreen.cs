@@ -112,11 +112,11 @@ namespace Cylavel.HMI.Controls.Screens
                 // dispose of any copied tags
                 foreach (TouchListDefaultItemA anItem in this.listBoxIO.Items)
                 {
-                    TagBool taggie = anItem.Tag as TagBool;
-                    if (taggie != null)
+                    TagBool outputTag = anItem.Tag as TagBool;
+                    if (outputTag != null)
                     {
                         TagDigitalOutput tagOut;
-                        if (tagOuts.TryGetValue(taggie.Name, out tagOut))
+                        if (tagOuts.TryGetValue(outputTag.Name, out tagOut))
                         {
                             // turn off diagnostics mode if entered
                             if (tagOut.DiagMode != null && tagOut.DiagMode.Value)

@@ -204,7 +204,7 @@ namespace Cylavel.DataLogger
                                 retStr.Append(tags[index]);
                             else
                             {
-                                tempStr = (string)tags[index].Trim();
+                                tempStr = tags[index].Trim();
                                 tagsManager.TryFindByName(tempStr, out vtag);
                                 retStr.Append(vtag != null ? vtag.HmiLabel : tempStr);
                             }

@@ -100,7 +100,7 @@ namespace Cylavel.HMI.Controls.Screens
             {
                 // Initialize state
                 btInsert.Enabled = false;
-                this.lbSeqName.Text = (string)this.seqName.HmiValueStr;
+                this.lbSeqName.Text = this.seqName.HmiValueStr;
                 loadedStepList = false;
                 loadedStepItem = true;
                 UpdateEditingButtons();
@@ -295,10 +295,10 @@ namespace Cylavel.HMI.Controls.Screens
             // Field values
             if (this.stepType != null)
             {
-                stepItem.Text = (string)this.stepType.ValueStr;
+                stepItem.Text = this.stepType.ValueStr;
 
                 // Finish up the subtext
-                switch ((string)this.stepType.ValueStr)
+                switch (this.stepType.ValueStr)
                 {  
                     case "SET CC OUTPUT":  
                         string binstr = this.stepOutputEnable.Value
@@ -307,7 +307,7 @@ namespace Cylavel.HMI.Controls.Screens
                         stepItem.SubText = String.Format("{0}, {1} {2}",  binstr, this.stepDuration.HmiValueStr, Localizer.GetRequiredString("Minutes"));
                         break;  
                     case "MANUAL":
-                        string mstr = ((string)this.stepCalGas.ValueStr != "ZERO")
+                        string mstr = (this.stepCalGas.ValueStr != "ZERO")
                             ? String.Format("{0} {1} {2}, {3}",
                                 this.stepCalGasConc.HmiValueStr,  this.stepCalGasUnits.HmiValueStr, this.stepCalGas.HmiValueStr, O3GenInfo())
                             : String.Format("{0}, {1}",
@@ -315,7 +315,7 @@ namespace Cylavel.HMI.Controls.Screens
                         stepItem.SubText = String.Format("{0}, {1} {2}", mstr, this.stepDuration.HmiValueStr, Localizer.GetRequiredString("Minutes"));
                         break; 
                     case "GENERATE":
-                        string gstr = ((string)this.stepCalGas.ValueStr != "ZERO")
+                        string gstr = (this.stepCalGas.ValueStr != "ZERO")
                             ? String.Format("{0} {1} {2}, {3} {4}",
                                 this.stepCalGasConc.HmiValueStr, this.stepCalGasUnits.HmiValueStr, this.stepCalGas.HmiValueStr, 
                                 this.stepTotalFlow.HmiValueStr, Localizer.GetRequiredString("SLPM"))
@@ -338,7 +338,7 @@ namespace Cylavel.HMI.Controls.Screens
                         stepItem.SubText = String.Format("{0} {1}", this.stepDuration.HmiValueStr, Localizer.GetRequiredString("Minutes"));
                         break;
                     case "EXECSEQ":
-                        stepItem.SubText = (string)this.stepExecSeqName.ValueStr;
+                        stepItem.SubText = this.stepExecSeqName.ValueStr;
                         break;   
                     case "SET GAS OUTPUT":
                         stepItem.SubText = String.Format("{0}, {1} {2}", this.stepOutputSelect.ValueStr, this.stepDuration.HmiValueStr, Localizer.GetRequiredString("Minutes"));
@@ -361,7 +361,7 @@ namespace Cylavel.HMI.Controls.Screens
         string O3GenInfo()
         {
             string info = String.Empty;
-            switch ((string)this.stepO3GenMode.ValueStr)
+            switch (this.stepO3GenMode.ValueStr)
             {
                 case "OFF":    
                     info = Localizer.GetRequiredString("Off");
@@ -496,7 +496,7 @@ namespace Cylavel.HMI.Controls.Screens
         #region Event handlers
         void StepSelState_OnTagValueChange(object sender, TagEventArgs e)
         {
-            switch ((string)this.stepSelState.ValueStr)
+            switch (this.stepSelState.ValueStr)
             {
                 case "NONE": 
                     break;
@@ -543,7 +543,7 @@ namespace Cylavel.HMI.Controls.Screens
         }
         void StepState_OnTagValueChange(object sender, TagEventArgs e)
         {
-            switch ((string)this.stepState.ValueStr)
+            switch (this.stepState.ValueStr)
             {
                 case "NONE":
                     break;

@@ -324,7 +324,7 @@ namespace Cylavel.HMI.Controls.Screens
             else if ( tag is TagDouble )
             {
                 // Float value format
-                info = ( (TagDouble)(ITag)tag ).EU.HmiValueStr + " " + ( (TagDouble)(ITag)tag ).EU.HmiUnitsStr;
+                info = ( (TagDouble)tag ).EU.HmiValueStr + " " + ( (TagDouble)tag ).EU.HmiUnitsStr;
             }
             else if ( tag is TagInt )
             {

@@ -201,7 +201,7 @@ namespace Cylavel.HMI.Controls.Screens
                 }).Select(t =>
                 {
                     // generate name without _PRIGAS or _CONC or _CONC_2 or _CONC_3 or _NOCAL , e.g. convert NO_PRIGAS to NO
-                    return (string)Conc.GasNameFromTagName(t.Name);
+                    return Conc.GasNameFromTagName(t.Name);
                 }));
 
                 InitCheckAllowed();

@@ -155,7 +155,7 @@ namespace Cylavel.HMI.Controls.Screens
 
             try
             {
-                stepDuration.ValueStr = (string)Shell.ShowEditor(stepDuration);
+                stepDuration.ValueStr = Shell.ShowEditor(stepDuration);
                
             }
             catch

@@ -190,7 +190,7 @@ namespace Cylavel.HMI.Controls.Screens
 
             try
             {
-                stepDuration.ValueStr = (string)Shell.ShowEditor(stepDuration);
+                stepDuration.ValueStr = Shell.ShowEditor(stepDuration);
                
             }
             catch

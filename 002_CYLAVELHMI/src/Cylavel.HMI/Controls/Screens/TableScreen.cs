@@ -286,7 +286,7 @@ namespace Cylavel.HMI.Controls.Screens
                 return;
             }
             
-            ((TouchListDefaultItemA)(object)listBoxFlow.Items[index]).Text = FormatDrive(driveArray[index]);
+            ((TouchListDefaultItemA)listBoxFlow.Items[index]).Text = FormatDrive(driveArray[index]);
         }
 
 
@@ -315,7 +315,7 @@ namespace Cylavel.HMI.Controls.Screens
                 return;
             }
 
-            ((TouchListDefaultItemA)(object)listBoxFlow.Items[index]).SubText = FormatFlow(flowArray[index]);
+            ((TouchListDefaultItemA)listBoxFlow.Items[index]).SubText = FormatFlow(flowArray[index]);
         }
 
 

@@ -17,7 +17,7 @@ namespace Cylavel.Tags
 
         private static class DEFAULT
         {
-            public static readonly Int32 StartTagId = 100;
+            public static readonly Int32 StartTagId = UserTagRangeStart;
         }
     
         #region Private Data

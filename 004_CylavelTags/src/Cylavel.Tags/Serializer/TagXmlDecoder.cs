@@ -450,7 +450,7 @@ namespace Cylavel.Tags.Serializer
 			}
 			catch
 			{
-				p.Precision = 3;
+				p.Precision = TagDouble.DefaultHmiPrecision;
 			}
             // and return our array
             return new TagDouble(p.Name, p) { TagID = ID };
@@ -530,7 +530,7 @@ namespace Cylavel.Tags.Serializer
             p.StartTime = new DateTime(temp.Year, temp.Month, temp.Day, temp.Hour, temp.Minute, 0);
              
                         
-            int recs = -1;
+            int recs;
             try
             {
                 string val = xml.GetAttribute("MaxRecords");
@@ -538,7 +538,7 @@ namespace Cylavel.Tags.Serializer
             }
             catch (Exception)
             {
-                recs = 500000;
+                recs = TagDatalog.DEFAULT_MAX_RECORDS_EXISTING;
             }
             p.MaxRecords = recs;
 
@@ -597,7 +597,7 @@ namespace Cylavel.Tags.Serializer
 					}
 					catch
 					{
-						pd.Precision = 3;
+						pd.Precision = TagListDouble.DefaultPrecision;
 					}
 					return new TagListDouble(pd.Name, pd) { TagID = ID, DefaultValueStr = defaultStr };
 			}

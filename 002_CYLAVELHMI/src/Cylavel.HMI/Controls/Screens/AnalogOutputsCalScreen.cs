@@ -56,7 +56,7 @@ namespace Cylavel.HMI.Controls.Screens
 
         calCmd = Shell.TagsManager.FindByName<TagEnum>("AO_CAL_CONTROL");
         states  = new List<TagEnum>();
-        for (int stateGroupNumber = 1; stateGroupNumber <= 4; stateGroupNumber++)
+        for (int stateGroupNumber = 1; stateGroupNumber <= AnalogOut.NUM_AO_CHANNELS; stateGroupNumber++)
         {
           states.Add(Shell.TagsManager.FindByName<TagEnum>(AnalogOut.MakeStateTagName(stateGroupNumber)));
         }
@@ -86,7 +86,7 @@ namespace Cylavel.HMI.Controls.Screens
       // auto outputs as a single "AUTO" entry
       List<EnumItem> enumChannels = new List<EnumItem>();
       lastAuto = 0;
-      for (int ch = 1; ch <= 4; ch++)
+      for (int ch = 1; ch <= AnalogOut.NUM_AO_CHANNELS; ch++)
       {
         TagAnalogOutput theOutput = new TagAnalogOutput(Shell.TagsManager, ch);
         theOutput.Load();

@@ -203,8 +203,7 @@ namespace Cylavel.Common
                     var rootPath = Environment.GetFolderPath(System.Environment.SpecialFolder.LocalApplicationData) ;
                     string appLocalFolder = Path.Combine(Path.Combine(rootPath, "Zenritro"), "NumaViewRemote");
                     Directory.CreateDirectory(appLocalFolder);
-                    string fullpathname = Path.Combine(appLocalFolder, ConfigFile);
-                    return fullpathname;
+                    return Path.Combine(appLocalFolder, ConfigFile);
                 }
             }
         }

@@ -194,8 +194,7 @@ namespace Cylavel.Library
 
         private static string addQuotes(string str)
         {
-            string str1 = string.Format("\"{0}\"", str).Trim();
-            return str1;
+            return string.Format("\"{0}\"", str).Trim();
         }
 
         private string getReportFileName()

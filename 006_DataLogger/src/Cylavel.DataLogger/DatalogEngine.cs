@@ -142,9 +142,7 @@ namespace Cylavel.DataLogger
              * This will give us the file(s) to copy into the USB Storage.
              */
             DirectoryInfo dirInfo = new DirectoryInfo(path);
-            FileInfo[] arrFiles = dirInfo.GetFiles(pattern);
-
-            return arrFiles;
+            return dirInfo.GetFiles(pattern);
         }
 
         private bool IsEnoughSpaceAvailable()

@@ -78,8 +78,7 @@ namespace Cylavel.DataLogger
                     using (StreamReader reader = new StreamReader(path)) {
                         reader.ReadLine(); //read header "Meta-data for"
                         reader.ReadLine(); //skip global info
-                        string line = null;
-                        line = reader.ReadLine(); //read current file info
+                        string line = reader.ReadLine(); //read current file info
 
                         string[] parts = line.Split(',');
                         currentFile = new IndividualFileInfo(
@@ -109,8 +108,7 @@ namespace Cylavel.DataLogger
                     using (StreamReader reader = new StreamReader(path)) {
                         reader.ReadLine(); //read header "Meta-data for"
                         reader.ReadLine(); //skip global info
-                        string line = null;
-                        line = reader.ReadLine(); //read current file info
+                        string line = reader.ReadLine(); //read current file info
 
                         string[] parts = line.Split(',');
                         m.currentFile = new IndividualFileInfo(

@@ -146,8 +146,7 @@ namespace Cylavel.DataLogger
             {
                 bool retVal = false;
 
-                string oldestSubdirName = "";
-                oldestSubdirName = GetOldestSubdirectoryName(baseDirectory);
+                string oldestSubdirName = GetOldestSubdirectoryName(baseDirectory);
                 if (oldestSubdirName != "")
                 {
                     Directory.Delete(Path.Combine(baseDirectory, oldestSubdirName), true);

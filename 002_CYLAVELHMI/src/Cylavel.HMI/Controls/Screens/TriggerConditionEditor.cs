@@ -169,8 +169,7 @@ namespace Cylavel.HMI.Controls.Screens {
 
             if (tag != null) {
                 ITag t;
-                bool res=false;
-                res = Shell.TagsManager.TryFindByName(tag.TriggerTag, out t);
+                bool res = Shell.TagsManager.TryFindByName(tag.TriggerTag, out t);
                 if (res && (t is TagBool || t is TagEvent)) {
                     TriggerTag = t;
                     Condition = tag.TriggerCondition;

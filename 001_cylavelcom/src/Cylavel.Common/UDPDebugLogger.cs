@@ -15,7 +15,7 @@ namespace Cylavel.Common
         private UdpClient m_txClient;
         private int m_txPort;
         private AutoResetEvent m_subListLock;
-        List<IPAddress> m_SubcriberList;
+        List<IPAddress> m_SubscriberList;
         private UdpClient m_rxClient;
         private int m_rxPort;
         private Thread m_taskThread;
@@ -68,7 +68,7 @@ namespace Cylavel.Common
                         isUsedPortsDetected = true;
                     }
                 }
-                m_SubcriberList = new List<IPAddress>();
+                m_SubscriberList = new List<IPAddress>();
                 m_subListLock = new AutoResetEvent(true);
                 m_txPort = txPort;
                 m_rxPort = rxPort;
@@ -89,7 +89,7 @@ namespace Cylavel.Common
         {
             m_subListLock.WaitOne();
             IPEndPoint toAddr;
-            foreach (IPAddress sub in m_SubcriberList)
+            foreach (IPAddress sub in m_SubscriberList)
             {
                 try
                 {
@@ -163,9 +163,9 @@ namespace Cylavel.Common
             try
             {
                 m_subListLock.WaitOne();
-                if (m_SubcriberList.Contains(addr) == false)
+                if (m_SubscriberList.Contains(addr) == false)
                 {
-                    m_SubcriberList.Add(addr);
+                    m_SubscriberList.Add(addr);
                 }
                 m_subListLock.Set();
             }
@@ -180,9 +180,9 @@ namespace Cylavel.Common
             try
             {
                 m_subListLock.WaitOne();
-                if (m_SubcriberList.Contains(addr) == true)
+                if (m_SubscriberList.Contains(addr) == true)
                 {
-                    m_SubcriberList.Remove(addr);
+                    m_SubscriberList.Remove(addr);
                 }
                 m_subListLock.Set();
             }

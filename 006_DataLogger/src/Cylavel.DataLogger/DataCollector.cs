@@ -120,8 +120,8 @@ namespace Cylavel.DataLogger
                 }
                 else
                 {
-                    TagTriggerEvent tgtrgev = d.TriggeredEvent as TagTriggerEvent;
-                    if (tgtrgev != null && tgtrgev.TagName == tagName)
+                    TagTriggerEvent tagTriggerEvent = d.TriggeredEvent as TagTriggerEvent;
+                    if (tagTriggerEvent != null && tagTriggerEvent.TagName == tagName)
                     {
                         ts = TagSource.TRIGGER_TAG;
                     }

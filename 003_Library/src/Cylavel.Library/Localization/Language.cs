@@ -88,11 +88,11 @@ namespace Cylavel.Library.Localization
         /// Check to see if a language pack file is available for the user requested language
         /// </summary>
         /// <returns></returns>
-        public static bool IsLanguagePackAvailable(string languageCode, string langagePackFolderPath, out string languagePackFileName)
+        public static bool IsLanguagePackAvailable(string languageCode, string languagePackFolderPath, out string languagePackFileName)
         {
             bool available = false;
 
-            List<Language> languages = Language.ListSupportedLanguages(langagePackFolderPath);
+            List<Language> languages = Language.ListSupportedLanguages(languagePackFolderPath);
             languagePackFileName = "";
 
             foreach (Language lang in languages)

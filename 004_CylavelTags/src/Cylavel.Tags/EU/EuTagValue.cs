@@ -18,17 +18,6 @@ namespace Cylavel.Tags.EU
         {
             this.t = numericTag;
             UpdateEuTag(euTagName);
-            if (eu != null)
-            {
-                try
-                {
-                    eu.OnTagValueChange -= new EventHandler<TagEventArgs>(eu_OnTagValueChange);
-                    eu.OnTagValueChange += new EventHandler<TagEventArgs>(eu_OnTagValueChange);
-                }
-                catch
-                {
-                }
-            }
 
             try
             {

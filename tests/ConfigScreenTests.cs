@@ -232,6 +232,17 @@ namespace NumaView.Tests
         }
 
         [Fact]
+        public void TableSyncWithAnInstrumentThatDoesNotAnswerEndsInTheTableErrors()
+        {
+            var tags = InstrumentTags();   // no driver answers the handshake
+            var start = new System.Threading.Thread(() => new LITableSync(tags).Start()) { IsBackground = true };
+            start.Start();
+            Assert.True(start.Join(60000));
+            Assert.True(tags.FindByName<TagBool>("CAL1_ERROR").Value);
+            Assert.True(tags.FindByName<TagBool>("DIL_ERROR").Value);
+        }
+
+        [Fact]
         public void TableTheInstrumentFindsInvalidGivesWayToTheLastGoodOne()
         {
             using (var host = StartInstrument())

@@ -268,5 +268,22 @@ namespace NumaView.Tests
                 Assert.Equal(new[] { "NO", "NO2", "NO" }, Gases(home));
             });
         }
+
+        [Fact]
+        public void CldHomeShowsTheO2GasWhileItsFactoryOptionIsOn()
+        {
+            var tags = Tags();
+            var o2 = Add(tags, "O2_CONC", "", "O2 CONC", false);
+            var option = tags.CreateTag<TagBool>("FO_O2_SENSOR_INSTALLED");
+            option.Value = true;
+            With(tags, shell =>
+            {
+                var home = Open(shell, "HomeScreen101");
+                Assert.Equal(new[] { "NO", "NO2", "O2" }, Gases(home));
+                option.Value = false;
+                Assert.Equal(new[] { "NO", "NO2" }, Gases(home));
+                Assert.Empty(o2.Groups);
+            });
+        }
     }
 }

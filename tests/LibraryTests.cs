@@ -571,6 +571,14 @@ namespace NumaView.Tests
             Assert.Equal("OK", state.ValueStr);
             Assert.NotEqual("ERROR", last.ValueStr);
             Assert.Equal(DateTime.Now.AddHours(24).ToString("MM/dd/yyyy"), next.ValueStr.Substring(0, 10));
+
+            using (new UdpClient(new IPEndPoint(IPAddress.Loopback, 123)))   // a server that does not answer
+            {
+                var sync = new Thread(Utility.TimeSyncer.syncTime) { IsBackground = true };
+                sync.Start();
+                Assert.True(sync.Join(15000));
+            }
+            Assert.Equal("ERROR", state.ValueStr);
         }
 
         [Fact]
@@ -593,6 +601,106 @@ namespace NumaView.Tests
             Assert.True(((Tag.Properties)option.GetProperties()).IsReadOnly);
             Assert.Equal(new[] { "FO" }, option.Groups);
             Assert.Empty(FeatureLicense.licenses);
+        }
+
+        /// <summary>The instrument's web API on loopback: each request is recorded; getFiles answers the named file
+        /// of <paramref name="files"/> (404 when it has none), every other path answers <paramref name="status"/>.</summary>
+        static HttpListener InstrumentWebApi(Dictionary<string, string> files, HttpStatusCode status, List<string> requests, out int port)
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var listener = new HttpListener();
+            listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
+            listener.Start();
+            new Thread(() =>
+            {
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext ctx = listener.GetContext();
+                        lock (requests) requests.Add(ctx.Request.HttpMethod + " " + ctx.Request.Url.AbsolutePath);
+                        string path = ctx.Request.QueryString["path"], content;
+                        if (path == null) ctx.Response.StatusCode = (int)status;
+                        else if (files.TryGetValue(path.Split('\\', '/').Last(), out content))
+                            ctx.Response.OutputStream.Write(Encoding.UTF8.GetBytes(content), 0, Encoding.UTF8.GetByteCount(content));
+                        else ctx.Response.StatusCode = 404;
+                        ctx.Response.Close();
+                    }
+                }
+                catch (Exception) { }   // closed
+            }) { IsBackground = true }.Start();
+            return listener;
+        }
+
+        static string TagFile(string instrumentTime, string source)
+        {
+            var tm = new TagsManager();
+            tm.CreateTag<TagString>("INSTRUMENT_TIME").Value = instrumentTime;
+            tm.CreateTag<TagString>("SOURCE").Value = source;
+            return new TagDefinitionXmlEncoder(true).EncodeTags(tm);
+        }
+
+        [Fact]
+        public void RemoteSoftwareReadsTheInstrumentsTagFileWithTheNewestTime()
+        {
+            string download = Kit.TempDir().FullName;
+            var files = new Dictionary<string, string> { { "tags_B.xml", TagFile("01/02/2020 10:00:00", "B") } };
+            int port;
+            using (InstrumentWebApi(files, HttpStatusCode.OK, new List<string>(), out port))
+            {
+                // only one of the alternate files: it is read, and the missing one is no file
+                Assert.False(MelsaRa.Utility.ReadFileFromInstrument("127.0.0.1", port, @"\Hard Disk\Configuration", download, "tags_A.xml"));
+                Assert.Equal("B", MelsaRa.Utility.ReadTagsManagerFromFile("127.0.0.1", port, download).FindByName("SOURCE").ValueStr);
+                // both: the one without a time gives way
+                files["tags_A.xml"] = TagFile("", "A");
+                Assert.Equal("B", MelsaRa.Utility.ReadTagsManagerFromFile("127.0.0.1", port, download).FindByName("SOURCE").ValueStr);
+            }
+        }
+
+        [Fact]
+        public void RemoteFirmwareUpdateStopsAtAChunkTheInstrumentDoesNotAccept()
+        {
+            string firmware = Path.Combine(Kit.TempDir().FullName, "fw.cylavel");
+            File.WriteAllBytes(firmware, new byte[40000]);   // two chunks
+            var requests = new List<string>();
+            var events = new List<string>();
+            int port;
+            using (InstrumentWebApi(new Dictionary<string, string>(), HttpStatusCode.Accepted, requests, out port))
+            {
+                var update = new MelsaRa.Utility.FirmwareUpdateRemote();
+                update.OnRemoteFirmwareUpdateFirmwareSendError += (s, e) => { lock (events) events.Add(e.Action); };
+                update.OnRemoteFirmwareUpdateFirmwareSendComplete += (s, e) => { lock (events) events.Add(e.Action); };
+                update.OnRemoteFirmwareUpdateRestartingInstrument += (s, e) => { lock (events) events.Add(e.Action); };
+                update.performRemoteFirmwareUpdate("127.0.0.1", port, firmware, "640", "640", "1.2.3");
+                Assert.True(Kit.WaitFor(() => { lock (events) return events.Count > 0; }, 10));
+                Thread.Sleep(1000);
+                lock (events) Assert.Equal(new[] { MelsaRa.Utility.FirmwareUpdateRemote.FIRMWARE_SEND_ERROR_ENCOUNTERED }, events);
+                lock (requests) Assert.Equal(new[] { "POST /api/putFirmware" }, requests);
+            }
+        }
+
+        [Fact]
+        public void RemoteSoftwareProbeOfAnInstrumentThatAbortsTheConnectionReturns()
+        {
+            var instrument = new TcpListener(IPAddress.Loopback, 0);
+            instrument.Start();
+            new Thread(() =>
+            {
+                Socket client = instrument.AcceptSocket();
+                client.LingerState = new LingerOption(true, 0);   // too many clients: abort
+                client.Close();
+            }) { IsBackground = true }.Start();
+            try
+            {
+                Assert.Null(Record.Exception(() => MelsaRa.Utility.AreThereTooManyRemoteClientsOnInstrument("127.0.0.1", ((IPEndPoint)instrument.LocalEndpoint).Port)));
+            }
+            finally
+            {
+                instrument.Stop();
+            }
         }
     }
 }

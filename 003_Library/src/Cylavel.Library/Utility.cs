@@ -224,9 +224,9 @@ namespace Cylavel.Library
                 if (foTag.Value) {
                     if (!gasTag.Groups.Contains("SECGAS"))
                         gasTag.Groups.Insert(0, "SECGAS");
-                    else
-                        gasTag.Groups.Remove("SECGAS");
                 }
+                else
+                    gasTag.Groups.Remove("SECGAS");
                 displayUpdate();
             }
 
@@ -472,6 +472,7 @@ namespace Cylavel.Library
 
                 System.Net.Sockets.Socket socket = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.InterNetwork, System.Net.Sockets.SocketType.Dgram, System.Net.Sockets.ProtocolType.Udp);
                 socket.Connect(ipEndPoint);
+                socket.ReceiveTimeout = 5000;   // a server that does not answer ends the sync in ERROR
 
                 socket.Send(NtpData);
                 socket.Receive(NtpData);

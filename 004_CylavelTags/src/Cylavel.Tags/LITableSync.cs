@@ -11,6 +11,7 @@ namespace Cylavel.Tags
         private const string TABLE_ENDING = "_TABLE";
         private const string TABLE_LAST_GOOD_ENDING = "_LAST_GOOD";
         private const string TABLE_ERROR_ENDING = "_ERROR";
+        private const int STATE_CHANGE_TIMEOUT_MS = 10000;
         // Generic tags
         private TagString TableName;
         private TagInt TableIndex;
@@ -242,7 +243,10 @@ namespace Cylavel.Tags
             TableControl.ValueStr = state;
             do
             {
-                StateChangeEvent.WaitOne();
+                if (!StateChangeEvent.WaitOne(STATE_CHANGE_TIMEOUT_MS, false))
+                {
+                    return false;   // the instrument did not answer
+                }
             } while (TableState.ValueStr == "BUSY");
             if (TableState.ValueStr == status)
             {

@@ -459,7 +459,8 @@ namespace MelsaRa
                 // Make sure to close any open connections
                 if (clientSocket != null && clientSocket.Client != null)
                 {
-                    clientSocket.Client.Shutdown(SocketShutdown.Both);
+                    if (clientSocket.Client.Connected)   // not once the instrument has aborted the connection
+                        clientSocket.Client.Shutdown(SocketShutdown.Both);
                     clientSocket.Client.Close();
                     clientSocket.Close();
                 }
@@ -623,11 +624,11 @@ namespace MelsaRa
                             }
                             else if (true == string.IsNullOrEmpty(tagString1.ValueStr))
                             {
-                                bestTM = tm1;
+                                bestTM = tm2;
                             }
                             else if (true == string.IsNullOrEmpty(tagString2.ValueStr))
                             {
-                                bestTM = tm2;
+                                bestTM = tm1;
                             }
                             else
                             {
@@ -636,6 +637,10 @@ namespace MelsaRa
                                 bestTM = (instrumentTime1 > instrumentTime2) ? (tm1) : (tm2);
                             }
                         }
+                    }
+                    else
+                    {
+                        bestTM = (null != tm1) ? (tm1) : (tm2);
                     }
                 }
 
@@ -730,7 +735,7 @@ namespace MelsaRa
 
         public static bool ReadFileFromInstrument(string instrumentIP, int httpPort, string remotePath, string localPath, string filename)
         {
-            bool bResult = false;
+            bool bResult = true; // true: no file (see the return), until the file is read
 
             // Copy the specified file from the instrument over to the local folder
             string fullFilenameOnInstrument = Path.Combine(remotePath, filename);
@@ -1217,7 +1222,7 @@ namespace MelsaRa
                 int bytesToWrite = 0;
                 string url;
                 int currentChunkNumber = 1;
-                HttpStatusCode httpStatusCode;
+                HttpStatusCode httpStatusCode = HttpStatusCode.OK;
                 DateTime startTime = DateTime.Now;
                 DateTime endTime = DateTime.Now;
                 TimeSpan timeElapsedForGroupOfChunks;
@@ -1273,7 +1278,7 @@ namespace MelsaRa
                     filepStream.Close();
                     filepStream.Dispose();
 
-                    if (false == this.cancelFirmwareUpdate)
+                    if (false == this.cancelFirmwareUpdate && HttpStatusCode.OK == httpStatusCode)
                     {
                         if (null != OnRemoteFirmwareUpdateFirmwareSendComplete)
                             OnRemoteFirmwareUpdateFirmwareSendComplete(this, new RemoteFirmwareUpdateEventArgs(FIRMWARE_SEND_COMPLETE, (int)totalChunks, (int)totalChunks, 0));

@@ -646,6 +646,8 @@ namespace Cylavel.DataLogger
             }
             catch (Exception)
             {
+                if (outWriter != null)
+                    outWriter.Close();   // writes the lines already taken from the buffer
                 if (outFile != null)
                     outFile.Close();
             }

@@ -671,9 +671,10 @@ namespace NumaView.Tests
             using (InstrumentWebApi(new Dictionary<string, string>(), HttpStatusCode.Accepted, requests, out port))
             {
                 var update = new MelsaRa.Utility.FirmwareUpdateRemote();
-                update.OnRemoteFirmwareUpdateFirmwareSendError += (s, e) => { lock (events) events.Add(e.Action); };
-                update.OnRemoteFirmwareUpdateFirmwareSendComplete += (s, e) => { lock (events) events.Add(e.Action); };
-                update.OnRemoteFirmwareUpdateRestartingInstrument += (s, e) => { lock (events) events.Add(e.Action); };
+                EventHandler<MelsaRa.Utility.FirmwareUpdateRemote.RemoteFirmwareUpdateEventArgs> record = (s, e) => { lock (events) events.Add(e.Action); };
+                update.OnRemoteFirmwareUpdateFirmwareSendError += record;
+                update.OnRemoteFirmwareUpdateFirmwareSendComplete += record;
+                update.OnRemoteFirmwareUpdateRestartingInstrument += record;
                 update.performRemoteFirmwareUpdate("127.0.0.1", port, firmware, "640", "640", "1.2.3");
                 Assert.True(Kit.WaitFor(() => { lock (events) return events.Count > 0; }, 10));
                 Thread.Sleep(1000);
